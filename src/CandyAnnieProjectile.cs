@@ -1,0 +1,123 @@
+using System;
+using GALNELOR;
+using UnityEngine;
+
+/// <summary>
+/// Thrown candy that flies with a force set at launch and spins. On a collision event it leaves a
+/// bomb trigger at the hit point, and it destroys itself after TimeToLive seconds.
+/// </summary>
+public class CandyAnnieProjectile : MonoBehaviour
+{
+	private const int kAttack = 8411;
+
+	public bool groudedTrigger;
+
+	private float Direction_ = 1f;
+
+	public float TimeToLive = 5f;
+
+	public Vector2 StartForce;
+
+	public Vector2 BombAddBoxRange = new Vector2(40f, 40f);
+
+	public Transform RotateTransform;
+
+	public float AngleSpeed = 60f;
+
+	private ProjectileController Controller_;
+
+	public GameObject Owner { get; private set; }
+
+	public void Initialize(GameObject owner)
+	{
+		this.Owner = owner;
+		base.transform.parent = ISingleton<GameControl>.Instance().GoodsRoot;
+		base.gameObject.SetActive(true);
+		// Direction_ is the owner's x scale, so -1 mirrors both the force and the spin, and a
+		// scale of 2 would double the horizontal force.
+		this.Direction_ = owner.transform.localScale.x;
+		this.Controller_ = base.GetComponent<ProjectileController>();
+		this.Controller_.SetForce(new Vector2(this.StartForce.x * this.Direction_, this.StartForce.y));
+	}
+
+	private void OnEnable()
+	{
+		Messenger.AddListener<ProjectileController>(new Callback<ProjectileController>(this.ColliderObject), new Enum[]
+		{
+			SystemEventType.EN_COLLIDER_OBJECT_EVENT_END
+		});
+	}
+
+	private void OnDisable()
+	{
+		Messenger.RemoveListener<ProjectileController>(new Callback<ProjectileController>(this.ColliderObject), new Enum[]
+		{
+			SystemEventType.EN_COLLIDER_OBJECT_EVENT_END
+		});
+	}
+
+	private void Update()
+	{
+		if (this.RotateTransform)
+		{
+			if (this.Direction_ > 0f)
+			{
+				this.RotateTransform.Rotate(new Vector3(0f, 0f, this.AngleSpeed * Time.deltaTime));
+			}
+			else
+			{
+				this.RotateTransform.Rotate(new Vector3(0f, 0f, -this.AngleSpeed * Time.deltaTime));
+			}
+		}
+		// TimeToLive counts down each frame; once it reaches 0 or below, the object is destroyed.
+		if (base.gameObject.activeSelf)
+		{
+			this.TimeToLive -= Time.deltaTime;
+			if (this.TimeToLive <= 0f)
+			{
+				UnityEngine.Object.Destroy(base.gameObject);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Runs for every broadcast of this event; pc is the projectile that hit, and the bomb is built
+	/// from it.
+	/// </summary>
+	private void ColliderObject(ProjectileController pc)
+	{
+		ISingleton<SoundManager>.Instance().PlayAudio("effect_annie_attack_hit", false, true);
+		UnityEngine.Object.FindObjectOfType<GameObject>();
+		GameObject gameObject2 = new GameObject("Bomb");
+		gameObject2.transform.parent = pc.gameObject.transform.parent;
+		gameObject2.transform.position = pc.gameObject.transform.position;
+		gameObject2.transform.localScale = Vector3.one;
+		gameObject2.layer = LayerMask.NameToLayer("Projectile");
+		BoxCollider2D boxCollider2D = gameObject2.AddComponent<BoxCollider2D>();
+		BoxCollider2D component = pc.gameObject.GetComponent<BoxCollider2D>();
+		BombTrigger bombTrigger = gameObject2.AddComponent<BombTrigger>();
+		bombTrigger.onDestroyAction = delegate()
+		{
+			MonoSingleton<EffectManager>.Instance.PlayEffect(kAttack, gameObject2);
+			UnityEngine.Object.Destroy(gameObject2.gameObject);
+		};
+		bombTrigger.WaitBoomTime = 0f;
+		bombTrigger.AttackerType = BombType.HeroAttack;
+		if (component != null)
+		{
+			// Bomb box = pc's collider bounds times pc's scale, plus BombAddBoxRange. For example,
+			// bounds 30x20 at scale 1 with range 40x40 give 70x60. Without a BoxCollider2D on pc,
+			// the default box is kept.
+			boxCollider2D.size = new Vector2(component.bounds.size.x * pc.transform.localScale.x, component.bounds.size.y * pc.transform.localScale.y);
+			boxCollider2D.size += this.BombAddBoxRange;
+			boxCollider2D.offset = component.offset;
+			boxCollider2D.isTrigger = true;
+		}
+		Rigidbody2D rigidbody2D = gameObject2.AddComponent<Rigidbody2D>();
+		// Kinematic, so the bomb does not fall under gravity but its trigger still registers
+		// contacts.
+		rigidbody2D.isKinematic = true;
+		// pc is destroyed only after its parent, position and collider have been copied.
+		UnityEngine.Object.Destroy(pc.gameObject);
+	}
+}

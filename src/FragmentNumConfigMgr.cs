@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using UnityEngine;
+
+/// <summary>
+/// Holds fragment count rows keyed by nID and hands the whole table out.
+/// </summary>
+public class FragmentNumConfigMgr: ISingleton<FragmentNumConfigMgr> {  
+
+	private Dictionary<int, FragmentNumConfig> _table;
+    public string _strAssetPath = "FragmentNumConfig";
+
+    public FragmentNumConfigMgr()
+    {
+        _table = new Dictionary<int, FragmentNumConfig>();
+    }
+
+    public void LoadResource()
+    {
+        DownLoadResources.Instance().ResourcesDownload("Data/", _strAssetPath, LoadResourceConfig);
+    }
+
+    private void LoadResourceConfig(UnityEngine.Object asset, DownLoadResult reuslt)
+    {
+        // On failure the previous table stays and no completion event is sent.
+        if (asset == null || reuslt != DownLoadResult.Success) return;
+
+        // Clearing makes a reload replace the table. A repeated nID in the file makes Add throw.
+        _table.Clear();
+        TextAsset textText = (TextAsset)asset;
+
+        MemoryStream ms = new MemoryStream(textText.bytes);
+        StreamReader reader = new StreamReader(ms, System.Text.Encoding.UTF8);
+        //第1行
+        reader.ReadLine();
+        //第2行
+        reader.ReadLine();
+        //读取文件
+        while (!reader.EndOfStream)
+        {
+            string str = reader.ReadLine();
+            if (str == null || str == string.Empty || str.Length == 0) continue;
+
+            int nSequence = 0;
+            // 预处理
+            string[] split = str.Split(',');
+
+            //构造FragmentNumConfig
+            FragmentNumConfig data = new FragmentNumConfig(); 
+            // Column order is id, count, probability. A missing or non-numeric column throws.
+            data.nID = int.Parse(UtilityFunction.StringIsNullOrEmpty(split[nSequence++]));
+            data.nNum = int.Parse(UtilityFunction.StringIsNullOrEmpty(split[nSequence++]));
+            // float.Parse follows the current culture's decimal separator.
+            data.fProbability = float.Parse(UtilityFunction.StringIsNullOrEmpty(split[nSequence++]));
+            _table.Add(data.nID, data);
+        }
+        Messenger.Broadcast<object>(SystemEventType.EN_CONFIG_COMPLETE, this);
+    }
+
+    private void LoadConfig(AssetBundle asset, DownLoadResult reuslt)
+    {
+        if (asset == null || reuslt != DownLoadResult.Success) return;
+
+        _table.Clear();
+        TextAsset textText = (TextAsset)asset.LoadAsset(_strAssetPath, typeof(TextAsset));
+
+        MemoryStream ms = new MemoryStream(textText.bytes);
+        StreamReader reader = new StreamReader(ms, System.Text.Encoding.UTF8);
+        //第1行
+        reader.ReadLine();
+        //第2行
+        reader.ReadLine();
+        //读取文件
+        while (!reader.EndOfStream)
+        {
+            string str = reader.ReadLine();
+            if (str == null || str == string.Empty || str.Length == 0) continue;
+
+            int nSequence = 0;
+            // 预处理
+            string[] split = str.Split(',');
+
+            //构造FragmentNumConfig
+            FragmentNumConfig data = new FragmentNumConfig(); 
+            data.nID = int.Parse(UtilityFunction.StringIsNullOrEmpty(split[nSequence++]));
+            data.nNum = int.Parse(UtilityFunction.StringIsNullOrEmpty(split[nSequence++]));
+            data.fProbability = float.Parse(UtilityFunction.StringIsNullOrEmpty(split[nSequence++]));
+            _table.Add(data.nID, data);
+        }
+        asset.Unload(true);
+        Messenger.Broadcast<object>(SystemEventType.EN_CONFIG_COMPLETE, this);
+    }
+
+    /// <summary>
+    /// Returns the live dictionary, not a copy. Changes made by callers alter the loaded table.
+    /// </summary>
+    public Dictionary<int, FragmentNumConfig> GetFragmentNumConfig()
+    {
+        return _table;
+    }
+}

@@ -1,0 +1,42 @@
+public class GiftPanelMgr : ISingleton<GiftPanelMgr>
+{
+	public void ShowGiftPanel(GiftPanelMgr.GiftType giftType, GiftPanelMgr.GiftPanelOpenType openType = GiftPanelMgr.GiftPanelOpenType.kOtherPanel, ShopHeroItemInfo info = null)
+	{
+		this.currGiftType = giftType;
+		this.currOpenType = openType;
+		if (info != null)
+		{
+			this.heroInfo = info;
+		}
+		ISingleton<UIWindowManager>.Instance().AddShowWindow(UIWindowID.EN_UIWID_GIFT_PANEL, 300, true, true);
+	}
+
+	public void ShowGiftPanel()
+	{
+		ISingleton<UIWindowManager>.Instance().AddShowWindow(UIWindowID.EN_UIWID_GIFT_PANEL, 300, true, true);
+	}
+
+	public GiftPanelMgr.GiftType currGiftType = GiftPanelMgr.GiftType.kSevenDaysPackage;
+
+	public GiftPanelMgr.GiftPanelOpenType currOpenType = GiftPanelMgr.GiftPanelOpenType.kOtherPanel;
+
+	public ShopHeroItemInfo heroInfo;
+
+	public enum GiftPanelOpenType
+	{
+		kOtherPanel,
+		kFromResultPanel,
+		kFromHeroBuyPanel,
+		kFromMainPanel
+	}
+
+	public enum GiftType
+	{
+		kSevenDaysPackage = 1,
+		kPropPackage,
+		kPlayPackage,
+		kHeroPackage,
+		kFirstPunchPackage,
+		kMonthCardPackage
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class SystemLogoUIManager : MonoBehaviour {
+
+	void OnEnable() 
+	{
+	}
+	
+
+	void OnDisable()
+	{
+		
+	}
+}

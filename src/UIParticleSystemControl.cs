@@ -1,0 +1,85 @@
+using System;
+using UnityEngine;
+
+public class UIParticleSystemControl : MonoBehaviour
+{
+	private void Start()
+	{
+		this.SetOrder();
+	}
+
+	/// <summary>
+	/// Sets the panel's depth as the sorting order of the panel, its child panels and every listed
+	/// particle renderer. Does nothing while uiPanel is unset; null entries and entries without a
+	/// particle system or renderer are skipped.
+	/// </summary>
+	public void SetOrder()
+	{
+		if (this.uiPanel == null)
+		{
+			return;
+		}
+		int depth = this.uiPanel.depth;
+		this.uiPanel.sortingOrder = depth;
+		for (int i = 0; i < this.uiPanelChildren.Length; i++)
+		{
+			this.uiPanelChildren[i].sortingOrder = depth;
+		}
+		for (int j = 0; j < this.uiParticleSystemTypeArray.Length; j++)
+		{
+			UIParticleSystemType uiparticleSystemType = this.uiParticleSystemTypeArray[j];
+			if (!(uiparticleSystemType == null))
+			{
+				ParticleSystem component = uiparticleSystemType.transform.GetComponent<ParticleSystem>();
+				if (!(component == null))
+				{
+					Renderer component2 = component.GetComponent<Renderer>();
+					if (!(component2 == null))
+					{
+						// A BelowPanel entry sorts one above the panel (depth 5 gives 6); every
+						// other type shares the panel's order.
+						if (uiparticleSystemType.Type == UIParticleSystemShowType.BelowPanel)
+						{
+							component2.sortingOrder = depth + 1;
+						}
+						else
+						{
+							component2.sortingOrder = depth;
+						}
+					}
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// Refills the array from this object and all its children; Close/OpenAllUIParticle only touch
+	/// what this array holds.
+	/// </summary>
+	public void GetUIParticleSystemTypeArray()
+	{
+		this.uiParticleSystemTypeArray = base.transform.GetComponentsInChildren<UIParticleSystemType>();
+	}
+
+	public void CloseAllUIParticle()
+	{
+		for (int i = 0; i < this.uiParticleSystemTypeArray.Length; i++)
+		{
+			this.uiParticleSystemTypeArray[i].gameObject.SetActive(false);
+		}
+	}
+
+	public void OpenAllUIParticle()
+	{
+		for (int i = 0; i < this.uiParticleSystemTypeArray.Length; i++)
+		{
+			this.uiParticleSystemTypeArray[i].gameObject.SetActive(true);
+		}
+	}
+
+	public UIParticleSystemType[] uiParticleSystemTypeArray;
+
+	public UIPanel uiPanel;
+
+	public UIPanel[] uiPanelChildren;
+}

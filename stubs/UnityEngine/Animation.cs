@@ -1,0 +1,88 @@
+// Stand-in for Unity's Animation, Animator and AssetBundle: they hold their state; nothing is animated or streamed.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
+
+    public class AnimationState
+    {
+        public float normalizedTime;
+        public float length = 1f;
+        public WrapMode wrapMode;
+    }
+
+    /// <summary>Clips are known by name; each lasts a second unless its state says otherwise.</summary>
+    public class Animation : Behaviour
+    {
+        readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+
+        public AnimationState this[string name]
+        {
+            get
+            {
+                if (!states.ContainsKey(name)) states[name] = new AnimationState();
+                return states[name];
+            }
+        }
+
+        public bool Play(string animation)
+        {
+            this[animation].normalizedTime = 0f;
+            return true;
+        }
+
+        public void Sample() { }
+    }
+
+    public enum AnimatorControllerParameterType { Float = 1, Int = 3, Bool = 4, Trigger = 9 }
+
+    public class AnimatorControllerParameter
+    {
+        public string name;
+        public AnimatorControllerParameterType type;
+    }
+
+    public class Animator : Behaviour
+    {
+        readonly Dictionary<string, object> values = new Dictionary<string, object>();
+
+        /// <summary>The controller's parameters; a view or the code declares them.</summary>
+        public AnimatorControllerParameter[] parameters = new AnimatorControllerParameter[0];
+
+        public void SetBool(string name, bool value) { values[name] = value; }
+
+        public void SetFloat(string name, float value) { values[name] = value; }
+
+        public void SetInteger(string name, int value) { values[name] = value; }
+    }
+
+    public class AssetBundle : Object
+    {
+        readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+
+        public bool Contains(string name) { return assets.ContainsKey(name); }
+
+        public Object LoadAsset(string name) { return Contains(name) ? assets[name] : null; }
+
+        public Object LoadAsset(string name, System.Type type) { Object o = LoadAsset(name); return type.IsInstanceOfType(o) ? o : null; }
+
+        public void Unload(bool unloadAllLoadedObjects) { assets.Clear(); }
+    }
+
+    public struct RaycastHit2D
+    {
+        public Collider2D collider;
+    }
+
+    public class Collider2D : Behaviour { }
+
+    public static class Physics2D
+    {
+        /// <summary>No collider of the stand-in lies on a ray yet: no hit.</summary>
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
+        {
+            return default(RaycastHit2D);
+        }
+    }
+}

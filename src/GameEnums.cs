@@ -109,3 +109,16 @@ public enum LanguageType
 	kChinese = 0,
 	English = 1,
 }
+
+/// <summary>Which buttons a SimpleDialog shows.</summary>
+public enum DialogStyle
+{
+	EN_DIALOG_TYPE_ONLY_CONTEXT,
+	EN_DIALOG_TYPE_SINGLE_BUTTON,
+	EN_DIALOG_TYPE_DOUBLE_BUTTON,
+	EN_DIALOG_TYPE_THREE_BUTTON,
+}
+
+public enum DialogType
+{
+}

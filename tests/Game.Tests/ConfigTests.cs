@@ -1,10 +1,10 @@
-[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
-
 using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public class ConfigTests
 {

@@ -1,4 +1,4 @@
-using System.Runtime.Remoting.Messaging;
+//using System.Runtime.Remoting.Messaging;
 using UnityEngine;
 
 public class UnlockPanel : BaseWindow

@@ -1,0 +1,70 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class WindowTests
+{
+	private readonly GameObject _uiRoot;
+
+	public WindowTests()
+	{
+		TestWorld.Reset();
+		_uiRoot = new GameObject("UI Root");
+	}
+
+	[Fact]
+	public void AWindowShownByIDComesFromItsViewUnderUIRootWithItsDepth()
+	{
+		ISingleton<UIWindowManager>.Instance().AddShowWindow(UIWindowID.EN_UIWID_SPLASH_PANEL, 200);
+
+		SplashPanel splash = Object.FindObjectOfType<SplashPanel>();
+		Assert.Equal("SplashPanel(Clone)", splash.name);
+		Assert.Same(_uiRoot.transform, splash.transform.parent);
+		Assert.Equal(200, splash.GetComponent<UIPanel>().depth);
+		Assert.True(ISingleton<UIWindowManager>.Instance().IsActiveWindow(UIWindowID.EN_UIWID_SPLASH_PANEL));
+	}
+
+	[Fact]
+	public void AWindowClosedWithATweenIsHiddenOnlyWhenTheTweenEnds()
+	{
+		UIWindowManager manager = ISingleton<UIWindowManager>.Instance();
+		ISingleton<TextTipsPanelMgr>.Instance().ShowTips("tip", Vector2.zero);
+		TextTipsPanel tips = Object.FindObjectOfType<TextTipsPanel>();
+		tips.closeWindowTweenType = WindowTweenType.kZoomOut;
+
+		manager.CloseWindow(UIWindowID.EN_UIWID_TEXT_TIPS_PANEL, false, true);
+		TestWorld.Run(0.3f);
+		Assert.True(tips.gameObject.activeSelf);
+		TestWorld.Run(0.3f);
+		Assert.False(tips.gameObject.activeSelf);
+		Assert.False(manager.IsActiveWindow(UIWindowID.EN_UIWID_TEXT_TIPS_PANEL));
+	}
+
+	[Fact]
+	public void AWindowAddedOnTopKeepsTheOneBeneathActive()
+	{
+		UIWindowManager manager = ISingleton<UIWindowManager>.Instance();
+		manager.ShowWindow(UIWindowID.EN_UIWID_SPLASH_PANEL, true);
+		ISingleton<TextTipsPanelMgr>.Instance().ShowTips("tip", new Vector2(5f, 6f));
+
+		Assert.True(manager.IsActiveWindow(UIWindowID.EN_UIWID_SPLASH_PANEL));
+		Assert.True(manager.IsActiveWindow(UIWindowID.EN_UIWID_TEXT_TIPS_PANEL));
+		TextTipsPanel tips = Object.FindObjectOfType<TextTipsPanel>();
+		Assert.Equal("tip", tips.labTextTips.text);
+		Assert.Equal(20, tips.GetComponent<UIPanel>().depth);
+	}
+
+	[Fact]
+	public void AButtonClickRunsTheListenersThatUtilityFunctionAdded()
+	{
+		UIButton button = new GameObject("Button").AddComponent<UIButton>();
+		List<GameObject> clicked = new List<GameObject>();
+		UtilityFunction.AddButtonClickListener(button, go => clicked.Add(go));
+
+		button.SendMessage("OnClick");
+		UtilityFunction.RemoveButtonClickListener(button);
+		button.SendMessage("OnClick");
+
+		Assert.Equal(new[] { button.gameObject }, clicked);
+	}
+}

@@ -277,7 +277,7 @@ public class GameInit
 			JsonData levelDataConfig = ISingleton<SelectLevelConfigMgr>.Instance().GetLevelDataConfigJD();
 			for (int i = 0; i < levelData.Count; i++)
 			{
-				foreach (KeyValuePair<string, JsonData> keyValuePair in (IEnumerable<KeyValuePair<string, JsonData>>)levelData.Inst_Object)
+				foreach (KeyValuePair<string, JsonData> keyValuePair in levelData)
 				{
 					// Every saved key must be numeric, because int.Parse throws on anything else.
 					// Level ID 0 is never copied.

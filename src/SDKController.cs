@@ -35,6 +35,7 @@ public class SDKController : MonoSingleton<SDKController>
 	public bool bEnableOppo = true;		//Oppo  pay
 	public bool bEnableXiaoAo=  true;   //Xiao ao  Pay
     public bool bEnable4399 = true;     //4399
+    public bool bEnableDorsaVik = true;
     public bool bEanbleTellFare = true;
 	[HideInInspector]
 	public string strIOSVersion = string.Empty;

@@ -273,7 +273,7 @@ public class AchievementPanel : BaseWindow
 
     void OnBackMainScene()
     {
-        ISingleton<MainScenePanelMgr>.Instance().ShowMainScenePanelWithAlphaAnimWithBook();
+        ISingleton<MainScenePanelMgr>.Instance().ShowMainScenePanelWithAlphaAnimWithBook(null);
         BookCloseAnimStart();
     }
 }

@@ -261,7 +261,7 @@ public class AlbumPanel : BaseWindow
 
     void OnBackMainScene()
     {
-        ISingleton<MainScenePanelMgr>.Instance().ShowMainScenePanelWithAlphaAnimWithBook();
+        ISingleton<MainScenePanelMgr>.Instance().ShowMainScenePanelWithAlphaAnimWithBook(null);
         BookCloseAnimStart();
     }
 

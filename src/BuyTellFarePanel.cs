@@ -95,11 +95,11 @@ public class BuyTellFarePanel : BaseWindow {
 
     void OnPostRecharge(string strPackCode)
     {
-        string huafeiUrl = "http://phone.flow.17188.com/phone-api-web/trade/mobile/recharge";
+        string huafeiUrl = IdentifyPanelMgr.strHost + "/phone-api-web/trade/mobile/recharge";
 
         if ((int)ISingleton<IdentifyPanelMgr>.Instance().curGetPropType >= 5)
         {
-            huafeiUrl = "http://api.flow.17188.com/flow-api-web/trade/recharge";
+            huafeiUrl = IdentifyPanelMgr.strHost + "/flow-api-web/trade/recharge";
         }
 
 		WWWForm wForm= ISingleton<IdentifyPanelMgr>.Instance().getPostTellFareParams (strPackCode,iptMobile.value);

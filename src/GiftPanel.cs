@@ -178,6 +178,11 @@ public class GiftPanel : BaseWindow
 	{
 		this._curGiftItemInfo = info;
 		this._curGiftItem = item;
+		if (info.nCost == 0)
+		{
+			this.PayCompleteHandleEvent();
+			return;
+		}
 		if (SDKController.GetSingleton().bEnableYiDongMM)
 		{
 			return;

@@ -71,7 +71,7 @@ public class IdentifyPanel : BaseWindow
 			{
 				Debug.Log("===========================输入正确的联通手机号码！" + this.iptMobile.value);
 			}
-			string url = "http://203.0.113.10/fee-api-webapp/billing/validatecode";
+			string url = IdentifyPanelMgr.strHost + "/fee-api-webapp/billing/validatecode";
 			WWWForm wwwform = ISingleton<IdentifyPanelMgr>.Instance().getPostIdentifyParams(this.iptMobile.value);
 			Debug.Log("param:=========>" + wwwform);
 			base.StartCoroutine(this.SendPost(url, wwwform, null));
@@ -84,7 +84,7 @@ public class IdentifyPanel : BaseWindow
 		{
 			return;
 		}
-		string url = "http://203.0.113.10/fee-api-webapp/billing/payment";
+		string url = IdentifyPanelMgr.strHost + "/fee-api-webapp/billing/payment";
 		WWWForm wwwform = ISingleton<IdentifyPanelMgr>.Instance().getPostPaymentParams(this.iptIdentify.value, this.iptMobile.value);
 		Debug.Log("param:=========>" + wwwform);
 		base.StartCoroutine(this.SendPost(url, wwwform, delegate(WWW postData)

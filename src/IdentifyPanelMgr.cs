@@ -23,6 +23,8 @@ public class IdentifyPanelMgr : ISingleton<IdentifyPanelMgr>
 
     private string sOutTradeNo = string.Empty; //订单ID
 
+    public static string strHost = "http://127.0.0.1:8642"; //计费、话费和流量服务器 (the billing and recharge hosts)
+
     private string appKey = "YOUR_APP_KEY";//appKey
     private string secret = "YOUR_APP_SECRET";//密钥
 

@@ -223,7 +223,7 @@ public class MainScenePanel : BaseWindow
 		BookOpenAnimStart();
 		// The level selection and main menu fade in while the book is opening; this panel closes
 		// only when EN_UI_BOOK_ANIM_END arrives.
-		SelectLevelPanelMgr.Instance().ShowSelectLevelPanelWithAlphaAnim();
+		SelectLevelPanelMgr.Instance().ShowSelectLevelPanelWithAlphaAnim(null);
 		MainMenuPanelMgr.Instance().ShowMainMenuPanelWithAlpha();
 		SDKController.GetSingleton().CustomEventStatDE(CustomEventStatDEType.ClickOpenBook);
 	}

@@ -18,6 +18,7 @@ public static class Messenger
 	public static void AddListener<T>(Callback<T> handler, params Enum[] types) { Add(handler, types); }
 	public static void AddListener<T, U>(Callback<T, U> handler, params Enum[] types) { Add(handler, types); }
 	public static void AddListener<T, U, V>(Callback<T, U, V> handler, params Enum[] types) { Add(handler, types); }
+	public static void AddListener(Callback handler, string eventType) { Add(handler, eventType); }
 	public static void AddListener<T>(Callback<T> handler, string eventType) { Add(handler, eventType); }
 	public static void AddListener<T, U>(Callback<T, U> handler, string eventType) { Add(handler, eventType); }
 	public static void AddListener<T, U, V>(Callback<T, U, V> handler, string eventType) { Add(handler, eventType); }
@@ -26,11 +27,15 @@ public static class Messenger
 	public static void RemoveListener<T>(Callback<T> handler, params Enum[] types) { Remove(handler, types); }
 	public static void RemoveListener<T, U>(Callback<T, U> handler, params Enum[] types) { Remove(handler, types); }
 	public static void RemoveListener<T, U, V>(Callback<T, U, V> handler, params Enum[] types) { Remove(handler, types); }
+	public static void RemoveListener(Callback handler, string eventType) { Remove(handler, eventType); }
 	public static void RemoveListener<T>(Callback<T> handler, string eventType) { Remove(handler, eventType); }
 	public static void RemoveListener<T, U>(Callback<T, U> handler, string eventType) { Remove(handler, eventType); }
 	public static void RemoveListener<T, U, V>(Callback<T, U, V> handler, string eventType) { Remove(handler, eventType); }
 
-	public static void Broadcast(Enum eventType)
+	public static void Broadcast(Enum eventType) { Broadcast((object)eventType); }
+	public static void Broadcast(string eventType) { Broadcast((object)eventType); }
+
+	private static void Broadcast(object eventType)
 	{
 		foreach (Delegate d in Listeners(eventType)) { (d as Callback)?.Invoke(); }
 	}

@@ -467,6 +467,15 @@ public class UserInfoMgr : ISingleton<UserInfoMgr>
 		return LoginRewardGetType.kCanNotGet;
 	}
 
+	/// <summary>
+	/// Takes today's login reward: records today and counts the day (the login-reward window).
+	/// </summary>
+	public void SignIn()
+	{
+		_strSignInDay = GetToday();
+		_nSignInDays++;
+	}
+
 	#endregion
 
 	#region 章节与关卡

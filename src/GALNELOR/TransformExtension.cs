@@ -138,7 +138,7 @@ namespace GALNELOR {
         /// Depth-first pre-order and includes node itself. Returns the first exact name match or
         /// null.
         /// </summary>
-        public static Transform FindNode(Transform node, string name)
+        public static Transform FindNode(this Transform node, string name)
         {
             if (node.name == name)
                 return node;

@@ -51,6 +51,9 @@ public class UIToggle : MonoBehaviour
 
     void OnDisable() { list.Remove(this); }
 
+    // NGUI reports each toggle's starting state once, when it starts.
+    void Start() { EventDelegate.Execute(onChange); }
+
     void OnClick()
     {
         // A radio button that is on stays on when clicked again.

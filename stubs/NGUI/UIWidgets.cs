@@ -46,7 +46,7 @@ public class UISprite : UIWidget
 public class UITexture : UIWidget
 {
     // A Texture; typed as Object until the engine stand-in has Texture.
-    public Object mainTexture;
+    public Texture mainTexture;
 }
 
 public class UIDrawCall : MonoBehaviour

@@ -69,20 +69,4 @@ namespace UnityEngine
 
         public void Unload(bool unloadAllLoadedObjects) { assets.Clear(); }
     }
-
-    public struct RaycastHit2D
-    {
-        public Collider2D collider;
-    }
-
-    public class Collider2D : Behaviour { }
-
-    public static class Physics2D
-    {
-        /// <summary>No collider of the stand-in lies on a ray yet: no hit.</summary>
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
-        {
-            return default(RaycastHit2D);
-        }
-    }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's immediate-mode GUI (GUI, GUIStyle, Screen): nothing is drawn and no button is ever pressed.
+// Stand-in for Unity's screen and input (GUI, GUIStyle, Screen, Input): nothing is drawn, no GUI button is ever pressed, the touch stays where it was put.
 namespace UnityEngine
 {
     public enum TextAnchor { MiddleLeft = 3 }
@@ -27,5 +27,11 @@ namespace UnityEngine
     {
         public static int width = 1280;
         public static int height = 720;
+    }
+
+    public static class Input
+    {
+        /// <summary>Where the last touch is, in pixels.</summary>
+        public static Vector3 mousePosition;
     }
 }

@@ -71,6 +71,8 @@ namespace UnityEngine
 
         public static void LogWarning(object message) { Application.Log(message, LogType.Warning); }
 
+        public static void LogWarning(object message, Object context) { LogWarning(message); }
+
         public static void LogError(object message) { Application.Log(message, LogType.Error); }
 
         public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }

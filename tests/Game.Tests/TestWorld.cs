@@ -6,7 +6,7 @@ using UnityEngine;
 /// <summary>A fresh scene for each test: no objects, no listeners, no singletons, an empty save folder.</summary>
 static class TestWorld
 {
-	internal static void Reset()
+	internal static void Reset(bool bKeepSave = false)
 	{
 		EngineLoop.Reset();
 		Messenger.Cleanup();
@@ -18,15 +18,10 @@ static class TestWorld
 				baseType.GetMethod("Destroy").Invoke(null, null);
 			}
 		}
-		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-		EngineLoop.Reset();
-	}
-
-	internal static void Run(float seconds, float step = 0.1f)
-	{
-		for (float t = 0f; t < seconds - 1e-4f; t += step)
+		if (!bKeepSave)
 		{
-			EngineLoop.RunFrame(step);
+			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 		}
+		EngineLoop.Reset();
 	}
 }

@@ -33,9 +33,9 @@ public class WindowTests
 		tips.closeWindowTweenType = WindowTweenType.kZoomOut;
 
 		manager.CloseWindow(UIWindowID.EN_UIWID_TEXT_TIPS_PANEL, false, true);
-		TestWorld.Run(0.3f);
+		GameScene.Run(0.3f);
 		Assert.True(tips.gameObject.activeSelf);
-		TestWorld.Run(0.3f);
+		GameScene.Run(0.3f);
 		Assert.False(tips.gameObject.activeSelf);
 		Assert.False(manager.IsActiveWindow(UIWindowID.EN_UIWID_TEXT_TIPS_PANEL));
 	}

@@ -1,0 +1,64 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Starts the game as Unity would and turns typed lines into touches:
+/// click PATH, type PATH TEXT, wait SECONDS, quit. PATH is below "UI Root".
+/// After each line it prints the shown windows whenever they change.
+/// </summary>
+public static class Program
+{
+	public static void Main(string[] args)
+	{
+		Application.persistentDataPath = Environment.GetEnvironmentVariable("GAME_DATA") ?? Application.persistentDataPath;
+		LanguageType language = Array.IndexOf(args, "--english") >= 0 ? LanguageType.English : LanguageType.Chinese;
+		GameScene.Load(language);
+		string last = null;
+		Step(1, ref last);
+		string line;
+		while (!EngineLoop.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			string[] parts = line.Trim().Split(' ', 3);
+			Transform target = parts.Length > 1 ? GameScene.UIRoot.transform.Find(parts[1]) : null;
+			switch (parts[0])
+			{
+				case "click" when target != null:
+					target.gameObject.SendMessage("OnClick");
+					Step(1, ref last);
+					break;
+				case "type" when target != null && target.GetComponent<UIInput>() != null:
+					target.GetComponent<UIInput>().value = parts.Length > 2 ? parts[2] : "";
+					Step(1, ref last);
+					break;
+				case "wait":
+					Step((int)Math.Round(float.Parse(parts[1]) / GameScene.FrameTime), ref last);
+					break;
+				case "quit":
+					Application.Quit();
+					break;
+				case "":
+					break;
+				default:
+					Console.WriteLine("? " + line);
+					break;
+			}
+		}
+		Application.Quit();
+		Console.WriteLine("saved, bye");
+	}
+
+	private static void Step(int frames, ref string last)
+	{
+		for (int i = 0; i < frames; i++)
+		{
+			EngineLoop.RunFrame(GameScene.FrameTime);
+			string now = GameScene.Describe();
+			if (now != last)
+			{
+				Console.WriteLine("-- " + Time.realtimeSinceStartup.ToString("0.00") + "s");
+				Console.Write(now);
+				last = now;
+			}
+		}
+	}
+}

@@ -1,0 +1,339 @@
+using GALNELOR;
+using UnityEngine;
+
+/// <summary>
+/// A hero of the team: its prefab under GameControl.HeroRoot, tagged Hero, moved by its
+/// PhysicsController (Controller) and steered by its PlayerBehavior (Player), which also hands it
+/// the prefab's trigger messages. Its state machine runs the attack states the subclasses ask for.
+/// </summary>
+public class HeroObject : BaseObject, GameInterface
+{
+	public HeroModel Model;
+	public PlayerBehavior Player;
+	public PhysicsController Controller;
+	public bool IsHeroDashAttack;
+	private FSM<HeroObject> _fsm;
+
+	public HeroObject(HeroModel model, Vector3 position)
+	{
+		Model = model;
+		Interface_ = this;
+		ResourceName = "Hero_" + model.Id;
+		initPosition = position;
+		_fsm = new FSM<HeroObject>(this);
+		_fsm.Set(FSMStateSet.Idle, new FSMIdle(_fsm));
+		_fsm.Set(FSMStateSet.LongIdle, new FSMLongIdle(_fsm));
+		_fsm.Set(FSMStateSet.Move, new FSMMove(_fsm));
+		_fsm.Set(FSMStateSet.Jump, new FSMJump(_fsm));
+		_fsm.Set(FSMStateSet.AirIdle, new FSMAirIdle(_fsm));
+		_fsm.Set(FSMStateSet.Launching, new FSMLaunching(_fsm));
+		_fsm.Set(FSMStateSet.MoveLaunch, new FSMMoveLaunch(_fsm));
+		_fsm.Set(FSMStateSet.AirLaunch, new FSMAirLaunch(_fsm));
+		_fsm.Set(FSMStateSet.Swing, new FSMSwing(_fsm));
+		InitObj();
+	}
+
+	public virtual void DownloadCompleteHandleEvent()
+	{
+		Obj.transform.parent = ISingleton<GameControl>.Instance().HeroRoot;
+		Obj.transform.localPosition = initPosition;
+		Obj.tag = "Hero";
+		Transform model = Obj.transform.Find("Model");
+		actor = (model != null ? model.gameObject : Obj).CreateOrGetComponent<Actor>();
+		Controller = Obj.CreateOrGetComponent<PhysicsController>();
+		Player = Obj.CreateOrGetComponent<PlayerBehavior>();
+		Player.Hero = this;
+	}
+
+	/// <summary>
+	/// Offset of the prefab's "Model" child, which carries the hero's look.
+	/// </summary>
+	public Vector3 vecModelOffset
+	{
+		set
+		{
+			Transform model = Obj.transform.Find("Model");
+			if (model != null)
+			{
+				model.localPosition = value;
+			}
+		}
+	}
+
+	public string CurrentFSMState
+	{
+		get { return _fsm.CurrentState; }
+	}
+
+	/// <summary>
+	/// Enters state when it accepts the context, leaving the current state first: at once for a
+	/// context that interrupts, else only once the current state has ended.
+	/// </summary>
+	public void UpdateFSM(string state, IFSMContext context)
+	{
+		if (!_fsm.Verify(state, context))
+		{
+			return;
+		}
+		if (_fsm.CurrentState != FSMStateSet.Invalid && !context.Interrupt() && !_fsm.End(_fsm.Context))
+		{
+			return;
+		}
+		_fsm.Exit(_fsm.Context);
+		_fsm.Enter(state, context);
+	}
+
+	/// <summary>
+	/// Runs the current state; a state played once (a launch, the long idle) is left when it ends.
+	/// </summary>
+	public override void Update()
+	{
+		string state = _fsm.CurrentState;
+		_fsm.Process(_fsm.Context);
+		if ((state == FSMStateSet.Launching || state == FSMStateSet.MoveLaunch || state == FSMStateSet.AirLaunch || state == FSMStateSet.LongIdle) && _fsm.End(_fsm.Context))
+		{
+			_fsm.Exit(_fsm.Context);
+		}
+	}
+
+	/// <summary>
+	/// The hero's own attack; the skill components on the prefab answer EN_HERO_ATTACK.
+	/// </summary>
+	public virtual void StartAttack(HeroStateType stateType)
+	{
+	}
+
+	/// <summary>
+	/// Reaching the level's chest wins the level.
+	/// </summary>
+	public virtual void TriggerEnter2D(Collider2D collider)
+	{
+		if (collider.CompareTag("Chest"))
+		{
+			ISingleton<GameDataManager>.Instance().GameOver(true);
+		}
+	}
+
+	public virtual void TriggerStay2D(Collider2D collider)
+	{
+	}
+
+	public virtual void TriggerExit2D(Collider2D collider)
+	{
+	}
+
+	public void OnUseMagnetProp()
+	{
+		ISingleton<SoundManager>.Instance().PlayAudio("effect_get_prop", false, true);
+	}
+
+	/// <summary>
+	/// The hero cannot be hit from now on, until the prop (HeroSpecialSkillMgr) runs out.
+	/// </summary>
+	public void OnUseInvincibleProp()
+	{
+		Player.BehaviorState.IsCanHit = false;
+		ISingleton<SoundManager>.Instance().PlayAudio("effect_get_prop", false, true);
+	}
+}
+
+/// <summary>
+/// What the hero is doing; skills, props and scene objects read and set these.
+/// </summary>
+public class PlayerBehaviorState
+{
+	public bool Attacking;
+	public bool AttackFinished = true;
+	public bool Dashing;
+	public bool IsBodyState;
+	public bool IsCanHit = true;
+	public bool IsCanPendulumShooting;
+	public bool IsIgnoreGravity;
+	public bool IsStandingOnSpring;
+	public bool IsUpFlying;
+	public int FiringDirection;
+}
+
+public class PlayerPermissions
+{
+	public bool AttackEnabled = true;
+}
+
+/// <summary>
+/// The hero's steering: the horizontal move (facing follows its sign), the jump (JumpForce, plus
+/// SpringForce while on a spring) and the trigger messages of the hero's prefab, which it hands to
+/// its HeroObject. The hero can be hit unless the invincible prop runs (HeroSpecialSkillMgr).
+/// </summary>
+public class PlayerBehavior : MonoBehaviour
+{
+	public float MoveSpeed = 300f;
+	public float JumpForce = 600f;
+	public PlayerBehaviorState BehaviorState = new PlayerBehaviorState();
+	public PlayerPermissions Permissions = new PlayerPermissions();
+	public float SpringForce;
+	public HeroObject Hero;
+	private float _fHorizontalMove;
+
+	public void SetHorizontalMove(float fValue)
+	{
+		_fHorizontalMove = fValue;
+	}
+
+	public void ResetSpeedHero()
+	{
+		_fHorizontalMove = 0f;
+		Hero.Controller.ResetObjSpeed();
+	}
+
+	/// <summary>
+	/// The press is told to the skills that steer in the air; only a grounded hero jumps.
+	/// </summary>
+	public void JumpStart()
+	{
+		Messenger.Broadcast(UIEventType.EN_UI_JUMP_START);
+		if (Hero.Controller.State.IsGrounded)
+		{
+			Hero.Controller.SetVerticalForce(JumpForce + SpringForce);
+		}
+	}
+
+	private void Update()
+	{
+		if (ISingleton<GameDataManager>.Instance().IsPauseGame)
+		{
+			return;
+		}
+		BehaviorState.IsCanHit = !HeroSpecialSkillMgr.GetSingleton().IsUsingProp(PropType.kInvincible);
+		Hero.Controller.SetHorizontalForce(_fHorizontalMove * MoveSpeed);
+		if (_fHorizontalMove != 0f)
+		{
+			Vector3 scale = transform.localScale;
+			scale.x = Mathf.Abs(scale.x) * (_fHorizontalMove > 0f ? 1f : -1f);
+			transform.localScale = scale;
+		}
+	}
+
+	private void OnTriggerEnter2D(Collider2D collider)
+	{
+		Hero.TriggerEnter2D(collider);
+	}
+
+	private void OnTriggerStay2D(Collider2D collider)
+	{
+		Hero.TriggerStay2D(collider);
+	}
+
+	private void OnTriggerExit2D(Collider2D collider)
+	{
+		Hero.TriggerExit2D(collider);
+	}
+}
+
+public class PhysicsControllerState
+{
+	public bool IsGrounded;
+}
+
+/// <summary>
+/// Moves its object by its speed plus OtherSpeed each frame of play. Gravity pulls the speed down
+/// (unless the Player on the object ignores gravity) until the object's box lands on a solid
+/// collider of PlatformMask: then it is grounded and StandingOn that collider's object.
+/// </summary>
+public class PhysicsController : MonoBehaviour
+{
+	public float Gravity = -1500f;
+	public LayerMask PlatformMask = -1;
+	public PhysicsControllerState State = new PhysicsControllerState();
+	public Vector2 OtherSpeed;
+	// While set, the object keeps its x.
+	public bool isCloseHorizontalMove;
+	private Vector2 _vSpeed;
+	private GameObject _standingOn;
+
+	public Vector2 Speed
+	{
+		get { return _vSpeed; }
+	}
+
+	public GameObject StandingOn
+	{
+		get { return _standingOn; }
+	}
+
+	public void SetForce(Vector2 force)
+	{
+		_vSpeed = force;
+	}
+
+	public void SetHorizontalForce(float fX)
+	{
+		_vSpeed.x = fX;
+	}
+
+	public void SetVerticalForce(float fY)
+	{
+		_vSpeed.y = fY;
+		State.IsGrounded = false;
+	}
+
+	public void ResetObjSpeed()
+	{
+		_vSpeed = Vector2.zero;
+	}
+
+	/// <summary>
+	/// Drops every speed, its own and OtherSpeed.
+	/// </summary>
+	public void ResetHeroForce()
+	{
+		_vSpeed = Vector2.zero;
+		OtherSpeed = Vector2.zero;
+	}
+
+	/// <summary>
+	/// Lets go of what it stands on, so gravity pulls it again.
+	/// </summary>
+	public void ResetMovingPlatformsGravity()
+	{
+		_standingOn = null;
+		State.IsGrounded = false;
+	}
+
+	private void Update()
+	{
+		if (ISingleton<GameDataManager>.Instance().IsPauseGame)
+		{
+			return;
+		}
+		PlayerBehavior player = GetComponent<PlayerBehavior>();
+		if (!State.IsGrounded && (player == null || !player.BehaviorState.IsIgnoreGravity))
+		{
+			_vSpeed.y += Gravity * Time.deltaTime;
+		}
+		Vector2 move = (_vSpeed + OtherSpeed) * Time.deltaTime;
+		if (isCloseHorizontalMove)
+		{
+			move.x = 0f;
+		}
+		BoxCollider2D box = GetComponent<BoxCollider2D>();
+		Vector3 feet = box != null ? new Vector3(box.bounds.center.x, box.bounds.min.y, 0f) : transform.position;
+		transform.position += new Vector3(move.x, 0f, 0f);
+		feet.x += move.x;
+		_standingOn = null;
+		if (move.y <= 0f)
+		{
+			foreach (RaycastHit2D hit in Physics2D.RaycastAll(feet, Vector2.up * -1f, -move.y + 0.01f, PlatformMask))
+			{
+				if (!hit.collider.isTrigger && hit.collider != box)
+				{
+					_standingOn = hit.collider.gameObject;
+					move.y = -hit.distance;
+					_vSpeed.y = 0f;
+					break;
+				}
+			}
+		}
+		State.IsGrounded = _standingOn != null;
+		transform.position += new Vector3(0f, move.y, 0f);
+	}
+}

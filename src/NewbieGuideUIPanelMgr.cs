@@ -1,0 +1,33 @@
+/// <summary>
+/// Opens the newbie guide over the level map and keeps the step it shows (NewbieGuideUIPanel's
+/// step containers). Each part of the guide ends on the next level to play: steps 0-1 on level 1,
+/// 2-7 (use hero 1002) on level 2, 8-13 (use hero 1003) on level 3, 14-15 on level 4, then 16-18
+/// (try hero 1007).
+/// </summary>
+public class NewbieGuideUIPanelMgr : ISingleton<NewbieGuideUIPanelMgr>
+{
+	private static readonly int[] _nPartStartArray = { 0, 2, 8, 14, 16 };
+
+	public int Index { get; set; }
+
+	/// <summary>
+	/// Opens the guide at the part the player is on, unless it is over or already shown.
+	/// </summary>
+	public void ShowNewbieGuideUIPanel()
+	{
+		UserInfoMgr userInfoMgr = ISingleton<UserInfoMgr>.Instance();
+		UIWindowManager windowMgr = ISingleton<UIWindowManager>.Instance();
+		if (!userInfoMgr.NeedShowNewbieGuideUI || windowMgr.IsActiveWindow(UIWindowID.EN_UIWID_NEWBIEGUIDEUI_PANEL))
+		{
+			return;
+		}
+
+		int nPart = 0;
+		while (nPart < 4 && userInfoMgr.GetLevelPassed(nPart + 1))
+		{
+			++nPart;
+		}
+		Index = _nPartStartArray[nPart];
+		windowMgr.AddShowWindow(UIWindowID.EN_UIWID_NEWBIEGUIDEUI_PANEL);
+	}
+}

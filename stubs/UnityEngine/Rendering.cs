@@ -1,0 +1,34 @@
+// Stand-in for Unity's renderers, materials, textures and particle systems: they hold their state; nothing is drawn.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Texture : Object { }
+
+    public class Material : Object
+    {
+        readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
+        public int renderQueue;
+        public Vector2 mainTextureOffset;
+        public Vector2 mainTextureScale = Vector2.one;
+
+        public void SetColor(string name, Color color) { colors[name] = color; }
+    }
+
+    public class Renderer : Component
+    {
+        public int sortingOrder;
+        public Material sharedMaterial = new Material();
+    }
+
+    public class MeshRenderer : Renderer { }
+
+    public class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+
+        public void Play() { isPlaying = true; }
+
+        public void Stop() { isPlaying = false; }
+    }
+}

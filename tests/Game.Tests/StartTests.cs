@@ -1,0 +1,46 @@
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+	private static void Start(LanguageType language, bool bKeepSave = false)
+	{
+		TestWorld.Reset(bKeepSave);
+		GameScene.Load(language);
+		GameScene.Run(7f);
+	}
+
+	[Fact]
+	public void TheStartReachesTheIntroCutScenes()
+	{
+		Start(LanguageType.Chinese);
+
+		UIWindowManager manager = ISingleton<UIWindowManager>.Instance();
+		Assert.True(manager.IsActiveWindow(UIWindowID.EN_UIWID_CUTSCENES_PANEL));
+		Assert.False(manager.IsActiveWindow(UIWindowID.EN_UIWID_LOADING_PANEL));
+		Assert.False(manager.IsActiveWindow(UIWindowID.EN_UIWID_SPLASH_PANEL));
+		Assert.Equal("森林小径", ISingleton<ChapterConfigMgr>.Instance().GetChapterConfigByCID(1).strName);
+	}
+
+	[Fact]
+	public void DataSavedAtPauseIsThereAfterANewStart()
+	{
+		Start(LanguageType.Chinese);
+		Assert.Equal(150, ISingleton<UserInfoMgr>.Instance().Diamond);
+		ISingleton<UserInfoMgr>.Instance().Diamond -= 30;
+		EngineLoop.SendToAll("OnApplicationPause", true);
+
+		Start(LanguageType.Chinese, true);
+
+		Assert.Equal(120, ISingleton<UserInfoMgr>.Instance().Diamond);
+	}
+
+	[Fact]
+	public void AnEnglishStartLoadsTheEnglishTables()
+	{
+		Start(LanguageType.English);
+
+		Assert.True(ISingleton<UIWindowManager>.Instance().IsActiveWindow(UIWindowID.EN_UIWID_CUTSCENES_PANEL));
+		Assert.Equal("Forest Path", ISingleton<ChapterConfigMgr>.Instance().GetChapterConfigByCID(1).strName);
+	}
+}

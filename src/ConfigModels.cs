@@ -77,11 +77,15 @@ public struct EnemyStruct
 public class EnemyModel
 {
 	public int Id;
+	public string PrefabName;
+	public int Score;
 	public Dictionary<OperationStateCode, int> effectFXs;
 
 	public EnemyModel(EnemyStruct data)
 	{
 		Id = data.id;
+		PrefabName = data.prefabName;
+		Score = data.score;
 		effectFXs = data.effectFXs;
 	}
 }
@@ -129,12 +133,14 @@ public struct HeroStruct
 public class HeroModel
 {
 	public int Id;
+	public string PrefabName;
 	public HeroSpeciality Speciality;
 	public Dictionary<OperationStateCode, int> effectFXs;
 
 	public HeroModel(HeroStruct data)
 	{
 		Id = data.id;
+		PrefabName = data.prefabName;
 		Speciality = data.speciality;
 		effectFXs = data.effectFXs;
 	}

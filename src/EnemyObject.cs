@@ -12,7 +12,7 @@ public class EnemyObject : BaseObject, GameInterface
 	{
 		Model = model;
 		Interface_ = this;
-		ResourceName = "Enemy_" + model.Id;
+		ResourceName = model.PrefabName;
 		initPosition = position;
 		initRotation = rotation;
 		initScale = scale;

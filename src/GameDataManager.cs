@@ -9,7 +9,6 @@ using UnityEngine;
 public class GameDataManager : ISingleton<GameDataManager>
 {
 	private const int kMaxBlood = 3;
-	private const int kEnemyScore = 100;
 	private HeroObject[] _arrHero = new HeroObject[0];
 	private int _nBlood;
 	private int _nScore;
@@ -154,12 +153,6 @@ public class GameDataManager : ISingleton<GameDataManager>
 		Messenger.Broadcast(UIEventType.EN_UI_REFRESHSCORE);
 	}
 
-	public void AddStar()
-	{
-		_nStar++;
-		Messenger.Broadcast(UIEventType.EM_UI_ADDSTAR);
-	}
-
 	/// <summary>
 	/// Keeps the album piece found in this level; ResultPanel unlocks it on a win.
 	/// </summary>
@@ -242,7 +235,7 @@ public class GameDataManager : ISingleton<GameDataManager>
 			return;
 		}
 		enemy.Destroy();
-		AddScore(kEnemyScore);
+		AddScore(enemy.Model.Score);
 	}
 
 	private void OnCountDownComplete()

@@ -143,6 +143,7 @@ public class GetPanel : BaseWindow
 	/// </summary>
 	private void CreateItem()
 	{
+		NGUITools.DestroyChildren(goTable.transform);
 		List<GetInfo> list = ISingleton<GetPanelMgr>.Instance().getInfoList;
 		for(int i = 0; i < list.Count; ++i)
 		{

@@ -178,11 +178,6 @@ public class GiftPanel : BaseWindow
 	{
 		this._curGiftItemInfo = info;
 		this._curGiftItem = item;
-		if (info.nCost == 0)
-		{
-			this.PayCompleteHandleEvent();
-			return;
-		}
 		if (SDKController.GetSingleton().bEnableYiDongMM)
 		{
 			return;

@@ -18,7 +18,7 @@ public class HeroObject : BaseObject, GameInterface
 	{
 		Model = model;
 		Interface_ = this;
-		ResourceName = "Hero_" + model.Id;
+		ResourceName = model.PrefabName;
 		initPosition = position;
 		_fsm = new FSM<HeroObject>(this);
 		_fsm.Set(FSMStateSet.Idle, new FSMIdle(_fsm));

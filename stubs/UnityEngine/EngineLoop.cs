@@ -62,6 +62,7 @@ namespace UnityEngine
                     if (r is IEnumerator e) StartCoroutine(mb, e, "Start");
                 }
             }
+            Physics2D.Step();
             foreach (MonoBehaviour mb in Live())
             {
                 if (mb.started && mb.isActiveAndEnabled) Call(mb, "Update", null);

@@ -66,14 +66,11 @@ namespace UnityEngine
         public Collider2D collider;
 
         public Transform transform { get { return collider.transform; } }
-
-        public GameObject gameObject { get { return collider.gameObject; } }
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
         public float distance;
     }
 
@@ -100,7 +97,7 @@ namespace UnityEngine
                 float enter = 0f, exit = distance;
                 if (Slab(origin.x, dir.x, b.min.x, b.max.x, ref enter, ref exit) && Slab(origin.y, dir.y, b.min.y, b.max.y, ref enter, ref exit))
                 {
-                    hits.Add(new RaycastHit2D { collider = c, point = origin + dir * enter, distance = enter });
+                    hits.Add(new RaycastHit2D { collider = c, distance = enter });
                 }
             }
             return hits.OrderBy(h => h.distance).ToArray();

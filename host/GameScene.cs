@@ -70,14 +70,33 @@ public static class GameScene
 		return sb.ToString();
 	}
 
+	/// <summary>A path below UI Root; a name that several siblings share carries its place, "Item[2]".</summary>
 	public static string Path(Transform t)
 	{
 		List<string> names = new List<string>();
 		for (; t != null && t != UIRoot.transform; t = t.parent)
 		{
-			names.Insert(0, t.name);
+			List<Transform> same = t.parent.Cast<Transform>().Where(c => c.name == t.name).ToList();
+			names.Insert(0, same.Count > 1 ? t.name + "[" + same.IndexOf(t) + "]" : t.name);
 		}
 		return string.Join("/", names);
+	}
+
+	public static Transform Find(string path)
+	{
+		Transform t = UIRoot.transform;
+		foreach (string part in path.Split('/'))
+		{
+			int open = part.LastIndexOf('[');
+			string name = open > 0 && part.EndsWith("]") ? part.Substring(0, open) : part;
+			int index = open > 0 && part.EndsWith("]") ? int.Parse(part.Substring(open + 1, part.Length - open - 2)) : 0;
+			t = t.Cast<Transform>().Where(c => c.name == name).Skip(index).FirstOrDefault();
+			if (t == null)
+			{
+				return null;
+			}
+		}
+		return t;
 	}
 
 	private static string Widget(Component c)
@@ -87,7 +106,7 @@ public static class GameScene
 			case UILabel label: return "label \"" + label.text.Replace("\n", "\\n") + "\"";
 			case UISprite sprite: return "sprite " + sprite.spriteName;
 			case UIToggle toggle: return "toggle " + (toggle.value ? "on" : "off");
-			case UIButton _: return "button";
+			case UIButton button: return button.isEnabled ? "button" : "button (disabled)";
 			case UISlider slider: return "slider " + slider.value.ToString("0.00");
 			case UIInput input: return "input \"" + input.value + "\"";
 			default: return null;

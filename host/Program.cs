@@ -4,6 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Starts the game as Unity would and turns typed lines into touches:
 /// click PATH, type PATH TEXT, wait SECONDS, quit. PATH is below "UI Root".
+/// Options: --english, --billing-port N (the local billing stand-in's port; a free one by default).
 /// After each line it prints the shown windows whenever they change.
 /// </summary>
 public static class Program
@@ -12,6 +13,11 @@ public static class Program
 	{
 		Application.persistentDataPath = Environment.GetEnvironmentVariable("GAME_DATA") ?? Application.persistentDataPath;
 		LanguageType language = Array.IndexOf(args, "--english") >= 0 ? LanguageType.English : LanguageType.Chinese;
+		// The phone-bill and top-up services are the local billing stand-in, on a free port unless one is named.
+		int port = Array.IndexOf(args, "--billing-port");
+		BillingServer billing = new BillingServer();
+		billing.Start(port >= 0 ? int.Parse(args[port + 1]) : 0);
+		IdentifyPanelMgr.strHost = billing.url;
 		GameScene.Load(language);
 		string last = null;
 		Step(1, ref last);
@@ -19,7 +25,7 @@ public static class Program
 		while (!EngineLoop.QuitRequested && (line = Console.ReadLine()) != null)
 		{
 			string[] parts = line.Trim().Split(' ', 3);
-			Transform target = parts.Length > 1 ? GameScene.UIRoot.transform.Find(parts[1]) : null;
+			Transform target = parts.Length > 1 ? GameScene.Find(parts[1]) : null;
 			switch (parts[0])
 			{
 				case "click" when target != null:
@@ -44,6 +50,7 @@ public static class Program
 			}
 		}
 		Application.Quit();
+		billing.Stop();
 		Console.WriteLine("saved, bye");
 	}
 
@@ -52,6 +59,8 @@ public static class Program
 		for (int i = 0; i < frames; i++)
 		{
 			EngineLoop.RunFrame(GameScene.FrameTime);
+			// Leaves an HTTP answer time to arrive, as frames take time on a phone.
+			System.Threading.Thread.Sleep(2);
 			string now = GameScene.Describe();
 			if (now != last)
 			{

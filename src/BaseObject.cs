@@ -9,6 +9,24 @@ public interface GameInterface
 }
 
 /// <summary>
+/// What an object does with the trigger messages of its prefab, handed on by AIBehaviour.
+/// </summary>
+public interface TriggerEnter2DInterface
+{
+	void TriggerEnter2D(Collider2D collider);
+	void TriggerStay2D(Collider2D collider);
+	void TriggerExit2D(Collider2D collider);
+}
+
+/// <summary>
+/// What an object does when an animation of its prefab ends, told by AIBehaviour.
+/// </summary>
+public interface AnimationOverInterface
+{
+	void AnimationOverCallBack(string type);
+}
+
+/// <summary>
 /// One object of the battle (hero, enemy, scene object, effect). It is not a component: InitObj
 /// loads the prefab named ResourceName from "Prefabs/" and gives it the init transform, then
 /// Interface_ places it; GameObjectManager ticks Update every frame of play until Destroy.

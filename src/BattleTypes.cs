@@ -116,3 +116,13 @@ public class CameraController : MonoBehaviour
 		transform.position = _vPos;
 	}
 }
+
+/// <summary>
+/// Which list of a level's map (MapJson) an object placed in the level editor goes to.
+/// </summary>
+public enum AIType
+{
+	Enemy,
+	Goods,
+	Nature,
+}

@@ -3,11 +3,13 @@ using LitJson;
 using UnityEngine;
 
 /// <summary>
-/// Loads and runs a level. At start it makes the battle's roots: LevelRoot (holding GoodsRoot,
-/// NatureRoot and the enemies), HeroRoot and the battle camera. A level loads behind the loading
-/// window toward the battle window: its map (Data/Level{id}, as MapInfo writes it) gives the
-/// enemies, the team (UserInfoMgr) gives the heroes. While it is played the battle's objects are
-/// ticked every frame. ClearData tears it all down and tells EN_GAME_DESTROY_COMPLETE.
+/// Loads and runs a level. At start it makes the battle's roots: LevelRoot (holding the scene,
+/// GoodsRoot, NatureRoot and the enemies), HeroRoot and the battle camera. A level loads behind
+/// the loading window toward the battle window: its scene (Prefabs/Scene{id}: ground, goal and
+/// props), its map (Data/Level{id}, as MapInfo writes it) with the enemies and scene objects, its
+/// drop-outs (DropOutConfig), and the team (UserInfoMgr) gives the heroes. While it is played the
+/// battle's objects are ticked every frame. ClearData tears it all down and tells
+/// EN_GAME_DESTROY_COMPLETE.
 /// </summary>
 public class GameControl : ISingleton<GameControl>
 {
@@ -20,6 +22,8 @@ public class GameControl : ISingleton<GameControl>
 	// v3Delta.
 	public bool bInstance;
 	public Vector3 v3Delta = Vector3.zero;
+	// Only a few levels are shipped with a scene and map; the others are played on this one's.
+	private const int kDefaultSceneID = 1;
 	private CameraController _camera;
 	private SchedulerID _tickID;
 
@@ -33,6 +37,7 @@ public class GameControl : ISingleton<GameControl>
 		NatureRoot.parent = LevelRoot;
 		GameObject goCamera = new GameObject("BattleCamera");
 		goCamera.tag = "MainCamera";
+		goCamera.AddComponent<Camera>().orthographicSize = 360f;
 		_camera = goCamera.AddComponent<CameraController>();
 	}
 
@@ -123,12 +128,19 @@ public class GameControl : ISingleton<GameControl>
 	}
 
 	/// <summary>
-	/// A level without a map file has no enemies.
+	/// A level without a map file is played on the default scene.
 	/// </summary>
 	private void LoadMapComplete(Object asset, DownLoadResult result)
 	{
 		TextAsset text = asset as TextAsset;
-		MapJson map = text != null ? JsonMapper.ToObject<MapJson>(text.text) : new MapJson();
+		if (text == null && SceneData.id != kDefaultSceneID)
+		{
+			SceneData = new SceneModel { id = kDefaultSceneID };
+			DownLoadResources.Instance().ResourcesDownload("Data/", "Level" + SceneData.id, LoadMapComplete);
+			return;
+		}
+		DownLoadResources.Instance().ResourcesDownload("Prefabs/", "Scene" + SceneData.id, LoadSceneComplete);
+		MapJson map = JsonMapper.ToObject<MapJson>(text.text);
 		Vector3 delta = bInstance ? v3Delta : Vector3.zero;
 		foreach (LevelItem item in map.EnemyItemList)
 		{
@@ -140,9 +152,41 @@ public class GameControl : ISingleton<GameControl>
 				ISingleton<GameObjectManager>.Instance().AddAction(enemy);
 			}
 		}
+		DropOutConfig dropOut = ISingleton<DropOutConfigMgr>.Instance().GetDropOutConfig(SceneData.id);
+		if (dropOut != null)
+		{
+			foreach (GoodsData goods in dropOut.GoodsList)
+			{
+				DownLoadResources.Instance().ResourcesDownload("Prefabs/", dropOut.strResourceName, goods, PlaceDropOut);
+			}
+		}
 		CreateHeroes();
 		_tickID = FrameScheduler.Start(1, 1f, Tick);
 		ISingleton<LoadingPanelMgr>.Instance().LoadCompleted();
+	}
+
+	/// <summary>
+	/// The scene stays where it was made; only the map is shifted on an instance level.
+	/// </summary>
+	private void LoadSceneComplete(Object asset, DownLoadResult result)
+	{
+		GameObject scene = Object.Instantiate(asset) as GameObject;
+		scene.transform.parent = LevelRoot;
+		scene.transform.localPosition = Vector3.zero;
+	}
+
+	/// <summary>
+	/// A drop-out (the level's falling trap, strResourceName) hung where the level designer put
+	/// it (DropOutInfo), under GoodsRoot.
+	/// </summary>
+	private void PlaceDropOut(Object asset, DownLoadResult result, object param)
+	{
+		GoodsData goods = param as GoodsData;
+		Transform dropOut = (Object.Instantiate(asset) as GameObject).transform;
+		dropOut.parent = GoodsRoot;
+		dropOut.localPosition = goods.Position + (bInstance ? v3Delta : Vector3.zero);
+		dropOut.localRotation = goods.Rotation;
+		dropOut.localScale = goods.Scale;
 	}
 
 	/// <summary>
@@ -188,6 +232,8 @@ public class GameControl : ISingleton<GameControl>
 			return new PeterPanObject(model, Vector3.zero);
 		case HeroType.aladdin:
 			return new AladdinObject(model, Vector3.zero);
+		case (HeroType)12: // 1012, the ninja frog of HeroConfig, has no HeroType name
+			return new NinjaFrogObject(model, Vector3.zero);
 		default:
 			return new HeroObject(model, Vector3.zero);
 		}

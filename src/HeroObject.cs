@@ -84,15 +84,23 @@ public class HeroObject : BaseObject, GameInterface
 	}
 
 	/// <summary>
-	/// Runs the current state; a state played once (a launch, the long idle) is left when it ends.
+	/// Runs the current state; a state played once (a launch, the long idle) is left when it ends,
+	/// an air launch once the hero has landed. Out of those, the hero takes the base state its
+	/// controller shows: Jump in the air, Move when running on the ground, else Idle.
 	/// </summary>
 	public override void Update()
 	{
 		string state = _fsm.CurrentState;
 		_fsm.Process(_fsm.Context);
-		if ((state == FSMStateSet.Launching || state == FSMStateSet.MoveLaunch || state == FSMStateSet.AirLaunch || state == FSMStateSet.LongIdle) && _fsm.End(_fsm.Context))
+		if ((state == FSMStateSet.Launching || state == FSMStateSet.MoveLaunch || (state == FSMStateSet.AirLaunch && Controller.State.IsGrounded) || state == FSMStateSet.LongIdle) && _fsm.End(_fsm.Context))
 		{
 			_fsm.Exit(_fsm.Context);
+		}
+		state = _fsm.CurrentState;
+		string next = !Controller.State.IsGrounded ? FSMStateSet.Jump : Controller.Speed.x != 0f ? FSMStateSet.Move : FSMStateSet.Idle;
+		if (next != state && (state == FSMStateSet.Invalid || state == FSMStateSet.Idle || state == FSMStateSet.Move || state == FSMStateSet.Jump))
+		{
+			UpdateFSM(next, next == FSMStateSet.Jump ? new FSMJumpContext { actionName = ActionHelper.Jump } : next == FSMStateSet.Move ? (IFSMContext)new FSMMoveContext() : new FSMIdleContext());
 		}
 	}
 

@@ -14,18 +14,12 @@ public class MainMenuPanel : BaseWindow
 	public UIToggle togAlbum;
 	public UIButton btnBack;
 
-	private EventDelegate _edToggleChange;
 	private bool _bInitListener = false;
-
-	void Awake()
-	{
-		_edToggleChange = new EventDelegate(OnToggleChange);
-	}
 
 	void OnEnable()
 	{
-		// The menu always opens on the level map, which its callers show with it; the tabs are set
-		// before the listeners so the map is not opened a second time.
+		// The menu always opens on the level map, which its callers show with it. Pages open on a
+		// tab's click, not on its onChange, which NGUI also sends when a toggle starts.
 		togSelectHero.value = togShop.value = togAchievement.value = togAlbum.value = false;
 		togSelectLevel.value = true;
 		AddListener();
@@ -50,11 +44,11 @@ public class MainMenuPanel : BaseWindow
 			return;
 		_bInitListener = true;
 
-		EventDelegate.Add(togSelectHero.onChange, _edToggleChange);
-		EventDelegate.Add(togSelectLevel.onChange, _edToggleChange);
-		EventDelegate.Add(togShop.onChange, _edToggleChange);
-		EventDelegate.Add(togAchievement.onChange, _edToggleChange);
-		EventDelegate.Add(togAlbum.onChange, _edToggleChange);
+		UtilityFunction.AddToggleClickListener(togSelectHero, OnClickTab);
+		UtilityFunction.AddToggleClickListener(togSelectLevel, OnClickTab);
+		UtilityFunction.AddToggleClickListener(togShop, OnClickTab);
+		UtilityFunction.AddToggleClickListener(togAchievement, OnClickTab);
+		UtilityFunction.AddToggleClickListener(togAlbum, OnClickTab);
 		UtilityFunction.AddButtonClickListener(btnBack, OnClickBtnBack);
 	}
 
@@ -64,30 +58,27 @@ public class MainMenuPanel : BaseWindow
 			return;
 		_bInitListener = false;
 
-		EventDelegate.Remove(togSelectHero.onChange, _edToggleChange);
-		EventDelegate.Remove(togSelectLevel.onChange, _edToggleChange);
-		EventDelegate.Remove(togShop.onChange, _edToggleChange);
-		EventDelegate.Remove(togAchievement.onChange, _edToggleChange);
-		EventDelegate.Remove(togAlbum.onChange, _edToggleChange);
+		UtilityFunction.RemoveToggleClickListener(togSelectHero);
+		UtilityFunction.RemoveToggleClickListener(togSelectLevel);
+		UtilityFunction.RemoveToggleClickListener(togShop);
+		UtilityFunction.RemoveToggleClickListener(togAchievement);
+		UtilityFunction.RemoveToggleClickListener(togAlbum);
 		UtilityFunction.RemoveButtonClickListener(btnBack);
 	}
 
-	private void OnToggleChange()
+	private void OnClickTab(GameObject go)
 	{
-		// onChange comes for the tab turning off too; only the tab now on opens its page.
 		UIWindowManager windowMgr = ISingleton<UIWindowManager>.Instance();
-		if (togSelectHero.value)
+		if (go == togSelectHero.gameObject)
 			windowMgr.ShowWindow(UIWindowID.EN_UIWID_SELECTHERO_PANEL);
-		else if (togSelectLevel.value)
+		else if (go == togSelectLevel.gameObject)
 			ISingleton<SelectLevelPanelMgr>.Instance().ShowSelectLevelPanel();
-		else if (togShop.value)
+		else if (go == togShop.gameObject)
 			windowMgr.ShowWindow(UIWindowID.EN_UIWID_SHOP_PANEL);
-		else if (togAchievement.value)
+		else if (go == togAchievement.gameObject)
 			windowMgr.ShowWindow(UIWindowID.EN_UIWID_ACHIEVEMENT_PANEL);
-		else if (togAlbum.value)
-			windowMgr.ShowWindow(UIWindowID.EN_UIWID_ALBUM_PANEL);
 		else
-			return;
+			windowMgr.ShowWindow(UIWindowID.EN_UIWID_ALBUM_PANEL);
 
 		// A guide step pointing at a tab moves on once the tab's page is shown.
 		if (windowMgr.IsActiveWindow(UIWindowID.EN_UIWID_NEWBIEGUIDEUI_PANEL))

@@ -70,6 +70,8 @@ public class SystemBattleUIManager : BaseWindow
 	}
 	private void OnDisable()
 	{
+		// A press the hidden HUD never sees released does not keep the hero running.
+		this._IsLeftMovePress = this._IsRightMovePress = false;
 		this.RemoveListener();
 	}
 	private void AddListener()
@@ -188,10 +190,18 @@ public class SystemBattleUIManager : BaseWindow
 		}
 	}
 	/// <summary>
-	/// Presses act on the way down; releasing jump only sends the jump-end events.
+	/// Presses act on the way down; releasing jump only sends the jump-end events, releasing a
+	/// direction stops the run.
 	/// </summary>
 	private void OnPressEvent(GameObject obj, bool isPress)
 	{
+		// The hero runs while a direction is held: right minus left.
+		if (obj == this.LeftButton || obj == this.RightButton)
+		{
+			this._IsLeftMovePress = (obj == this.LeftButton) ? isPress : this._IsLeftMovePress;
+			this._IsRightMovePress = (obj == this.RightButton) ? isPress : this._IsRightMovePress;
+			ISingleton<GameDataManager>.Instance().Hero.Player.SetHorizontalMove((this._IsRightMovePress ? 1f : 0f) - (this._IsLeftMovePress ? 1f : 0f));
+		}
 		if (isPress)
 		{
 			if (obj == this.AttackButton)

@@ -3,17 +3,10 @@ using Xunit;
 
 public class StartTests
 {
-	private static void Start(LanguageType language, bool bKeepSave = false)
-	{
-		TestWorld.Reset(bKeepSave);
-		GameScene.Load(language);
-		GameScene.Run(7f);
-	}
-
 	[Fact]
 	public void TheStartReachesTheIntroCutScenes()
 	{
-		Start(LanguageType.Chinese);
+		TestWorld.StartGame(LanguageType.Chinese);
 
 		UIWindowManager manager = ISingleton<UIWindowManager>.Instance();
 		Assert.True(manager.IsActiveWindow(UIWindowID.EN_UIWID_CUTSCENES_PANEL));
@@ -25,12 +18,12 @@ public class StartTests
 	[Fact]
 	public void DataSavedAtPauseIsThereAfterANewStart()
 	{
-		Start(LanguageType.Chinese);
+		TestWorld.StartGame(LanguageType.Chinese);
 		Assert.Equal(150, ISingleton<UserInfoMgr>.Instance().Diamond);
 		ISingleton<UserInfoMgr>.Instance().Diamond -= 30;
 		EngineLoop.SendToAll("OnApplicationPause", true);
 
-		Start(LanguageType.Chinese, true);
+		TestWorld.StartGame(LanguageType.Chinese, true);
 
 		Assert.Equal(120, ISingleton<UserInfoMgr>.Instance().Diamond);
 	}
@@ -38,7 +31,7 @@ public class StartTests
 	[Fact]
 	public void AnEnglishStartLoadsTheEnglishTables()
 	{
-		Start(LanguageType.English);
+		TestWorld.StartGame(LanguageType.English);
 
 		Assert.True(ISingleton<UIWindowManager>.Instance().IsActiveWindow(UIWindowID.EN_UIWID_CUTSCENES_PANEL));
 		Assert.Equal("Forest Path", ISingleton<ChapterConfigMgr>.Instance().GetChapterConfigByCID(1).strName);

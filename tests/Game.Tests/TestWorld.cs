@@ -1,7 +1,7 @@
 using System;
 using System.IO;
-using System.Linq;
 using UnityEngine;
+using Xunit;
 
 /// <summary>A fresh scene for each test: no objects, no listeners, no singletons, an empty save folder.</summary>
 static class TestWorld
@@ -23,5 +23,32 @@ static class TestWorld
 			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 		}
 		EngineLoop.Reset();
+	}
+
+	/// <summary>Starts the game through the host's scene and runs it to the intro cut-scenes.</summary>
+	internal static void StartGame(LanguageType language = LanguageType.Chinese, bool bKeepSave = false)
+	{
+		Reset(bKeepSave);
+		GameScene.Load(language);
+		GameScene.Run(7f);
+	}
+
+	/// <summary>A touch on the object at that path below UI Root, then a frame.</summary>
+	internal static void Click(string path)
+	{
+		Transform target = GameScene.Find(path);
+		Assert.True(target != null, "nothing at " + path);
+		target.gameObject.SendMessage("OnClick");
+		GameScene.Run(GameScene.FrameTime);
+	}
+
+	internal static void Type(string path, string text)
+	{
+		GameScene.Find(path).GetComponent<UIInput>().value = text;
+	}
+
+	internal static bool IsShown(UIWindowID id)
+	{
+		return ISingleton<UIWindowManager>.Instance().IsActiveWindow(id);
 	}
 }

@@ -46,6 +46,15 @@ public static class GameScene
 		}
 	}
 
+	/// <summary>A swipe on the object: NGUI's drag messages, the touch moving dx pixels across.</summary>
+	public static void Drag(Transform target, float dx)
+	{
+		Input.mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
+		target.gameObject.SendMessage("OnDragStart");
+		Input.mousePosition += new Vector3(dx, 0f, 0f);
+		target.gameObject.SendMessage("OnDragEnd");
+	}
+
 	/// <summary>The text stand-in for the renderer: each shown window with its active widgets by path.</summary>
 	public static string Describe()
 	{

@@ -7,6 +7,8 @@
 public class NewbieGuideUIPanelMgr : ISingleton<NewbieGuideUIPanelMgr>
 {
 	private static readonly int[] _nPartStartArray = { 0, 2, 8, 14, 16 };
+	// The step group NewbieGuideUIPanel records as shown at the end of each part.
+	private static readonly int[] _nPartGroupArray = { 1, 2, 4, 5, 6 };
 
 	public int Index { get; set; }
 
@@ -26,6 +28,10 @@ public class NewbieGuideUIPanelMgr : ISingleton<NewbieGuideUIPanelMgr>
 		while (nPart < 4 && userInfoMgr.GetLevelPassed(nPart + 1))
 		{
 			++nPart;
+		}
+		if (!userInfoMgr.GetNewbieGuideUIStepNeedShow(_nPartGroupArray[nPart]))
+		{
+			return;
 		}
 		Index = _nPartStartArray[nPart];
 		windowMgr.AddShowWindow(UIWindowID.EN_UIWID_NEWBIEGUIDEUI_PANEL);

@@ -410,6 +410,15 @@ public class UserInfoMgr : ISingleton<UserInfoMgr>
 	}
 
 	/// <summary>
+	/// True until the group of guide steps is recorded as shown.
+	/// </summary>
+	public bool GetNewbieGuideUIStepNeedShow(int nStep)
+	{
+		bool bNeedShow;
+		return !_dictNewbieGuideUIStep.TryGetValue(nStep.ToString(), out bNeedShow) || bNeedShow;
+	}
+
+	/// <summary>
 	/// Diamonds given for each album piece that is already unlocked.
 	/// </summary>
 	public int AlbumToDiamond

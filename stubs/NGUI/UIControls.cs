@@ -81,6 +81,9 @@ public class UISlider : MonoBehaviour
     public List<EventDelegate> onChange = new List<EventDelegate>();
     [SerializeField] float mValue = 1f;
 
+    // NGUI reports the starting value once, when the slider starts.
+    void Start() { EventDelegate.Execute(onChange); }
+
     /// <summary>0..1; a change runs onChange.</summary>
     public float value
     {

@@ -176,7 +176,7 @@ namespace UnityEngine
 
     public struct LayerMask
     {
-        static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "UIHigh" };
+        static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "UIHigh", "Projectile", "FrontStage" };
         int mask;
 
         public int value { get { return mask; } set { mask = value; } }

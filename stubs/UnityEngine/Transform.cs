@@ -125,7 +125,11 @@ namespace UnityEngine
 
         public Vector3 up { get { return rotation * Vector3.up; } }
 
-        public Vector3 right { get { return rotation * Vector3.right; } }
+        public Vector3 right
+        {
+            get { return rotation * Vector3.right; }
+            set { rotation = Quaternion.Euler(0f, 0f, Mathf.Atan2(value.y, value.x) * Mathf.Rad2Deg); }
+        }
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
 

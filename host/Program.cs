@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Starts the game as Unity would and turns typed lines into touches:
-/// click PATH, drag PATH DX (a swipe DX pixels across), type PATH TEXT, wait SECONDS,
+/// click PATH, press PATH / release PATH (a touch held down), drag PATH DX (a swipe DX pixels
+/// across), type PATH TEXT, wait SECONDS,
 /// back (the phone's back key), quit. PATH is below "UI Root".
 /// Options: --english, --billing-port N (the local billing stand-in's port; a free one by default).
 /// After each line it prints the shown windows whenever they change.
@@ -39,6 +40,11 @@ public static class Program
 					break;
 				case "wait":
 					Step((int)Math.Round(float.Parse(parts[1]) / GameScene.FrameTime), ref last);
+					break;
+				case "press" when target != null:
+				case "release" when target != null:
+					target.gameObject.SendMessage("OnPress", parts[0] == "press");
+					Step(1, ref last);
 					break;
 				case "drag" when target != null:
 					GameScene.Drag(target, parts.Length > 2 ? float.Parse(parts[2]) : 0f);

@@ -70,8 +70,6 @@ public class SystemBattleUIManager : BaseWindow
 	}
 	private void OnDisable()
 	{
-		// A press the hidden HUD never sees released does not keep the hero running.
-		this._IsLeftMovePress = this._IsRightMovePress = false;
 		this.RemoveListener();
 	}
 	private void AddListener()

@@ -853,11 +853,18 @@ public class UserInfoMgr : ISingleton<UserInfoMgr>
 	}
 
 	/// <summary>
-	/// The team shown on the trial levels 2001 to 2003: a copy of the team in use.
+	/// The team on the trial levels 2001 to 2003: the team in use with the hero on trial in its
+	/// type's place.
 	/// </summary>
 	public int[] GetTrailHeroArray()
 	{
-		return GetUsingHeroArray();
+		int[] team = GetUsingHeroArray();
+		SelectHeroConfig config = ISingleton<SelectHeroConfigMgr>.Instance().GetSelectHeroConfigByHeroID(nReturnFromTrailLevel);
+		if (config != null)
+		{
+			team[(int)config.eHeroType] = nReturnFromTrailLevel;
+		}
+		return team;
 	}
 
 	/// <summary>

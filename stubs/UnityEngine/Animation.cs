@@ -37,6 +37,7 @@ namespace UnityEngine
 
     public enum AnimatorControllerParameterType { Float = 1, Int = 3, Bool = 4, Trigger = 9 }
 
+    [System.Serializable]
     public class AnimatorControllerParameter
     {
         public string name;
@@ -50,11 +51,23 @@ namespace UnityEngine
         /// <summary>The controller's parameters; a view or the code declares them.</summary>
         public AnimatorControllerParameter[] parameters = new AnimatorControllerParameter[0];
 
+        /// <summary>No controller is loaded and no state plays.</summary>
+        public RuntimeAnimatorController runtimeAnimatorController { get { return null; } }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
+
         public void SetBool(string name, bool value) { values[name] = value; }
 
         public void SetFloat(string name, float value) { values[name] = value; }
 
         public void SetInteger(string name, int value) { values[name] = value; }
+    }
+
+    public class RuntimeAnimatorController : Object { }
+
+    public struct AnimatorStateInfo
+    {
+        public bool IsName(string name) { return false; }
     }
 
     public class AssetBundle : Object

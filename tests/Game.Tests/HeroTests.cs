@@ -1,44 +1,6 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>What a player does on the way to and in the book's pages, shared by the hero, shop and reward tests.</summary>
-static class Player
-{
-	/// <summary>A new player's start: skip the intro, close the login reward, press Start.</summary>
-	internal static void ToMainMenu()
-	{
-		TestWorld.StartGame();
-		Click("CutScenesPanel(Clone)/Widget/BtnSkip");
-		Click("LoginRewardPanel(Clone)/BtnClose");
-		Click("MainScenePanel(Clone)/Widget/BtnStart");
-		GameScene.Run(3f);
-	}
-
-	/// <summary>A touch, then a second for the windows it opens.</summary>
-	internal static void Click(string path)
-	{
-		TestWorld.Click(path);
-		GameScene.Run(1f);
-	}
-
-	/// <summary>A buy button, then OK on the confirmation.</summary>
-	internal static void Buy(string path)
-	{
-		Click(path);
-		Click("BuyConfirmPanel(Clone)/Widget/BtnOK");
-	}
-
-	internal static string Text(string path)
-	{
-		return GameScene.Find(path).GetComponent<UILabel>().text;
-	}
-
-	internal static bool Active(string path)
-	{
-		return GameScene.Find(path).gameObject.activeInHierarchy;
-	}
-}
-
 public class HeroTests
 {
 	const string Heroes = "SelectHeroPanel(Clone)/Widget/Right/SelectHeroScrollView/Grid/";

@@ -5,21 +5,10 @@ public class TitleTests
 {
 	private const string kLevelMap = "SelectLevelPanel(Clone)/Widget/";
 
-	// From the intro cut-scenes to the title, past the day's sign-in, and open the book.
-	private static void OpenLevelMap()
-	{
-		TestWorld.StartGame();
-		TestWorld.Click("CutScenesPanel(Clone)/Widget/BtnSkip");
-		GameScene.Run(1f);
-		TestWorld.Click("LoginRewardPanel(Clone)/BtnClose");
-		TestWorld.Click("MainScenePanel(Clone)/Widget/BtnStart");
-		GameScene.Run(3f);
-	}
-
 	[Fact]
 	public void TheBookOpensTheLevelMapAndTheMenuAndBackReturnsToTheTitle()
 	{
-		OpenLevelMap();
+		Player.ToMainMenu();
 		Assert.True(TestWorld.IsShown(UIWindowID.EN_UIWID_SELECTLEVEL_PANEL));
 		Assert.True(TestWorld.IsShown(UIWindowID.EN_UIWID_MAINMENU_PANEL));
 		Assert.False(TestWorld.IsShown(UIWindowID.EN_UIWID_MAINSCENE_PANEL));
@@ -34,7 +23,7 @@ public class TitleTests
 	[Fact]
 	public void StartingALevelSpendsOnePowerAndWithoutPowerOffersToBuySome()
 	{
-		OpenLevelMap();
+		Player.ToMainMenu();
 		UserInfoMgr user = ISingleton<UserInfoMgr>.Instance();
 		int nPower = user.Power;
 
@@ -44,7 +33,7 @@ public class TitleTests
 		Assert.Equal(1, user.CurrLevelID);
 		Assert.True(TestWorld.IsShown(UIWindowID.EN_UIWID_LOADING_PANEL));
 
-		OpenLevelMap();
+		Player.ToMainMenu();
 		ISingleton<UserInfoMgr>.Instance().Power = 0;
 		TestWorld.Click(kLevelMap + "SelectLevel/Level1");
 		Assert.True(TestWorld.IsShown(UIWindowID.EN_UIWID_BUYPOWER_PANEL));
@@ -54,7 +43,7 @@ public class TitleTests
 	[Fact]
 	public void ALockedChapterIsUnlockedWithDiamondsOrSendsToTheDiamondShop()
 	{
-		OpenLevelMap();
+		Player.ToMainMenu();
 		UserInfoMgr user = ISingleton<UserInfoMgr>.Instance();
 		for (int i = 1; i <= 16; i++)
 		{
@@ -79,7 +68,7 @@ public class TitleTests
 	[Fact]
 	public void TheBackKeyAsksBeforeQuitting()
 	{
-		OpenLevelMap();
+		Player.ToMainMenu();
 		SDKController.GetSingleton().OnGameQuit();
 		Assert.True(TestWorld.IsShown(UIWindowID.EN_UIWID_EXIT_PANEL));
 

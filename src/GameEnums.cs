@@ -122,3 +122,9 @@ public enum DialogStyle
 public enum DialogType
 {
 }
+
+/// <summary>The story animations StoryAnimPanel plays.</summary>
+public enum StoryAnimType
+{
+	StoryAnim1,
+}

@@ -4,8 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// A blast over its object's trigger box. WaitBoomTime seconds after it is made it hits what the
-/// box then holds: enemies are killed (EN_KILL_ENEMY). Then onDestroyAction runs, or without one
-/// the object is destroyed.
+/// box then holds: enemies are killed (EN_KILL_ENEMY), scene objects blown up (EN_BOOM_NATURE).
+/// Then onDestroyAction runs, or without one the object is destroyed.
 /// </summary>
 public class BombTrigger : MonoBehaviour
 {
@@ -38,6 +38,10 @@ public class BombTrigger : MonoBehaviour
 			if (collider != null && collider.CompareTag("Enemy"))
 			{
 				Messenger.Broadcast<EnemyObject, GameObject, OperationStateCode>(SystemEventType.EN_KILL_ENEMY, ISingleton<GameObjectManager>.Instance().GetEnemyObject(collider.gameObject), gameObject, OperationStateCode.ScAttackHit);
+			}
+			else if (collider != null && collider.CompareTag("Nature"))
+			{
+				Messenger.Broadcast<NatureObject, float, bool>(SystemEventType.EN_BOOM_NATURE, ISingleton<GameObjectManager>.Instance().GetNatureObject(collider.gameObject), WaitBoomTime, isContinue);
 			}
 		}
 		enabled = false;

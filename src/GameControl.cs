@@ -152,6 +152,18 @@ public class GameControl : ISingleton<GameControl>
 				ISingleton<GameObjectManager>.Instance().AddAction(enemy);
 			}
 		}
+		foreach (LevelItem item in map.NatureItemList)
+		{
+			NatureModel model = ISingleton<NatureConfig>.Instance().GetNatureByItemID(item.id);
+			if (model != null)
+			{
+				NatureData data = new NatureData();
+				data.Position = new Vector3(item.px, item.py, item.pz);
+				data.Rotation = new Quaternion(item.r_x, item.r_y, item.r_z, item.r_w);
+				data.Scale = new Vector3(item.s_x, item.s_y, item.s_z);
+				ISingleton<GameObjectManager>.Instance().AddAction(CreateNature(model, data));
+			}
+		}
 		DropOutConfig dropOut = ISingleton<DropOutConfigMgr>.Instance().GetDropOutConfig(SceneData.id);
 		if (dropOut != null)
 		{
@@ -236,6 +248,29 @@ public class GameControl : ISingleton<GameControl>
 			return new NinjaFrogObject(model, Vector3.zero);
 		default:
 			return new HeroObject(model, Vector3.zero);
+		}
+	}
+
+	private NatureObject CreateNature(NatureModel model, NatureData data)
+	{
+		switch (model.Type)
+		{
+		case NatureType.Tree:
+			return new TreeObject(model, data);
+		case NatureType.Spring:
+			return new SpringObject(model, data);
+		case NatureType.Stone:
+			return new StoneObject(model, data);
+		case NatureType.Trap:
+			return new TrapObject(model, data);
+		case NatureType.Obstacle:
+			return new ObstacleObject(model, data);
+		case NatureType.PingPong:
+			return new PingPongObject(model, data);
+		case NatureType.SingleLoop:
+			return new SingleLoopObject(model, data);
+		default:
+			return new LassoBoltObject(model, data);
 		}
 	}
 

@@ -77,6 +77,11 @@ public class GameObjectManager : ISingleton<GameObjectManager>
 		return GetBaseObject(go) as HeroObject;
 	}
 
+	public NatureObject GetNatureObject(GameObject go)
+	{
+		return GetBaseObject(go) as NatureObject;
+	}
+
 	public List<HeroObject> GetHeroObjectList()
 	{
 		List<HeroObject> list = new List<HeroObject>();

@@ -112,13 +112,17 @@ public class HeroObject : BaseObject, GameInterface
 	}
 
 	/// <summary>
-	/// Reaching the level's chest wins the level.
+	/// Reaching the level's chest wins the level; a scene object touched is told which hero touched it.
 	/// </summary>
 	public virtual void TriggerEnter2D(Collider2D collider)
 	{
 		if (collider.CompareTag("Chest"))
 		{
 			ISingleton<GameDataManager>.Instance().GameOver(true);
+		}
+		else if (collider.CompareTag("Nature"))
+		{
+			Messenger.Broadcast<NatureObject, HeroObject>(SystemEventType.EN_SEND_AI_COLLISIONEVENT_TO_NATUREOBJECT, ISingleton<GameObjectManager>.Instance().GetNatureObject(collider.gameObject), this);
 		}
 	}
 
@@ -169,8 +173,9 @@ public class PlayerPermissions
 
 /// <summary>
 /// The hero's steering: the horizontal move (facing follows its sign), the jump (JumpForce, plus
-/// SpringForce while on a spring) and the trigger messages of the hero's prefab, which it hands to
-/// its HeroObject. The hero can be hit unless the invincible prop runs (HeroSpecialSkillMgr).
+/// SpringForce while on a spring), the swing on a rope bolt's rope and the trigger messages of the
+/// hero's prefab, which it hands to its HeroObject. The hero can be hit unless the invincible prop
+/// runs (HeroSpecialSkillMgr).
 /// </summary>
 public class PlayerBehavior : MonoBehaviour
 {
@@ -179,8 +184,14 @@ public class PlayerBehavior : MonoBehaviour
 	public PlayerBehaviorState BehaviorState = new PlayerBehaviorState();
 	public PlayerPermissions Permissions = new PlayerPermissions();
 	public float SpringForce;
+	public float RopeLength = 350f;
 	public HeroObject Hero;
 	private float _fHorizontalMove;
+	// The bolt whose rope the hero swings on, and the rope's length; the bolt let go of last is not
+	// hooked again before the hero lands.
+	private Transform _trBolt;
+	private Transform _trLastBolt;
+	private float _fRope;
 
 	public void SetHorizontalMove(float fValue)
 	{
@@ -194,12 +205,17 @@ public class PlayerBehavior : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The press is told to the skills that steer in the air; only a grounded hero jumps.
+	/// The press is told to the skills that steer in the air; a hero on a rope lets go of it, keeping
+	/// the swing's rise or fall; only a grounded hero jumps.
 	/// </summary>
 	public void JumpStart()
 	{
 		Messenger.Broadcast(UIEventType.EN_UI_JUMP_START);
-		if (Hero.Controller.State.IsGrounded)
+		if (_trBolt != null)
+		{
+			ToGroundingResetCharaterData(true);
+		}
+		else if (Hero.Controller.State.IsGrounded)
 		{
 			Hero.Controller.SetVerticalForce(JumpForce + SpringForce);
 		}
@@ -212,12 +228,65 @@ public class PlayerBehavior : MonoBehaviour
 			return;
 		}
 		BehaviorState.IsCanHit = !HeroSpecialSkillMgr.GetSingleton().IsUsingProp(PropType.kInvincible);
+		if (Hero.Controller.State.IsGrounded)
+		{
+			ToGroundingResetCharaterData(true);
+			_trLastBolt = null;
+		}
+		else if (_trBolt != null)
+		{
+			// On the rope: kept at its length from the bolt, the hero moves along the circle, the
+			// speed there pulled by gravity.
+			Vector3 rope = transform.position - _trBolt.position;
+			rope = rope / rope.magnitude;
+			transform.position = _trBolt.position + rope * _fRope;
+			float fSpeed = Hero.Controller.Speed.y * rope.x - Hero.Controller.Speed.x * rope.y + Hero.Controller.Gravity * rope.x * Time.deltaTime;
+			Hero.Controller.SetForce(new Vector2(-rope.y, rope.x) * fSpeed);
+			return;
+		}
 		Hero.Controller.SetHorizontalForce(_fHorizontalMove * MoveSpeed);
 		if (_fHorizontalMove != 0f)
 		{
 			Vector3 scale = transform.localScale;
 			scale.x = Mathf.Abs(scale.x) * (_fHorizontalMove > 0f ? 1f : -1f);
 			transform.localScale = scale;
+		}
+	}
+
+	/// <summary>
+	/// Hooks the rope of bolt when the hero is in the air, below the bolt within RopeLength: the hero
+	/// swings on it, free of gravity, until it jumps again or lands.
+	/// </summary>
+	public void StartPendulumSport(GameObject bolt)
+	{
+		Vector3 rope = transform.position - bolt.transform.position;
+		if (_trBolt != null || bolt.transform == _trLastBolt || Hero.Controller.State.IsGrounded || rope.y >= 0f || rope.magnitude > RopeLength)
+		{
+			return;
+		}
+		_trBolt = bolt.transform;
+		_fRope = rope.magnitude;
+		BehaviorState.IsIgnoreGravity = true;
+		BehaviorState.IsCanPendulumShooting = true;
+		ISingleton<SoundManager>.Instance().PlayAudio(UIResourcePath.EFFECT_ROPE);
+	}
+
+	/// <summary>
+	/// Puts the hero back as on landing: off the rope, under gravity again, no shooting from the
+	/// rope, and its speed dropped unless bKeepSpeed.
+	/// </summary>
+	public void ToGroundingResetCharaterData(bool bKeepSpeed)
+	{
+		if (_trBolt != null)
+		{
+			_trLastBolt = _trBolt;
+			_trBolt = null;
+			BehaviorState.IsIgnoreGravity = false;
+		}
+		BehaviorState.IsCanPendulumShooting = false;
+		if (!bKeepSpeed)
+		{
+			Hero.Controller.ResetObjSpeed();
 		}
 	}
 

@@ -81,11 +81,15 @@ public class CandyAnnieProjectile : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Runs for every broadcast of this event; pc is the projectile that hit, and the bomb is built
+	/// Every live candy hears this event; only the candy whose projectile (pc) hit builds its bomb
 	/// from it.
 	/// </summary>
 	private void ColliderObject(ProjectileController pc)
 	{
+		if (pc != this.Controller_)
+		{
+			return;
+		}
 		ISingleton<SoundManager>.Instance().PlayAudio("effect_annie_attack_hit", false, true);
 		UnityEngine.Object.FindObjectOfType<GameObject>();
 		GameObject gameObject2 = new GameObject("Bomb");

@@ -105,10 +105,20 @@ public class HeroObject : BaseObject, GameInterface
 	}
 
 	/// <summary>
-	/// The hero's own attack; the skill components on the prefab answer EN_HERO_ATTACK.
+	/// The hero's own attack; the skill components on the prefab answer EN_HERO_ATTACK. A hero with
+	/// neither its own class nor a skill plays its attack sequence, whose end gives the attack back.
 	/// </summary>
 	public virtual void StartAttack(HeroStateType stateType)
 	{
+		if (Obj.transform.Find("Skill") != null)
+		{
+			return;
+		}
+		FSMLaunchingContext context = new FSMLaunchingContext();
+		context.interrupt = true;
+		context.sequencerName = SequencerHelper.GetHeroSequencerName(SequencerHeroType.Attack);
+		context.OnExitDone = () => Messenger.Broadcast(SystemEventType.EN_HERO_ATTACK_END);
+		UpdateFSM(FSMStateSet.Launching, context);
 	}
 
 	/// <summary>

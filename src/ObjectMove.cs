@@ -301,9 +301,7 @@ public class ObjectMove : MonoBehaviour
 
     public void OpenMoveObjAnimationEvent(Transform tf) 
     {
-        // This check passes every non-null transform, so every platform reacts to any door
-        // animation broadcast.
-        if (tf == null && tf != transform)
+        if (tf == null || tf != transform)
             return;
 
         if (IsCanMoving)

@@ -76,7 +76,7 @@ public class PeterPanProjectile : MonoBehaviour {
 		} else if (collider.gameObject.tag == "Nature") {
 
 			if (collider.gameObject) {
-				Messenger.Broadcast(SystemEventType.EN_SEND_AI_COLLISIONEVENT_TO_NATUREOBJECT, GameObjectManager.Instance().GetNatureObject(collider.gameObject));
+				Messenger.Broadcast(SystemEventType.EN_SEND_AI_COLLISIONEVENT_TO_NATUREOBJECT, GameObjectManager.Instance().GetNatureObject(collider.gameObject), GameDataManager.Instance().Hero);
 			}
 		}
 

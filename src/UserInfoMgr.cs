@@ -89,7 +89,11 @@ public class UserInfoMgr : ISingleton<UserInfoMgr>
 	public void SaveData()
 	{
 		PlayerPrefs.SetString("Version", _strVersion);
-		PlayerPrefs.SetString("LevelData", _jdLevelData.ToJson());
+		// JsonData.ToJson keeps the text of its first call, so a changed level record is written
+		// through a fresh writer.
+		JsonWriter writer = new JsonWriter();
+		_jdLevelData.ToJson(writer);
+		PlayerPrefs.SetString("LevelData", writer.ToString());
 		PlayerPrefs.SetString("ChapterState", JsonMapper.ToJson(_listChapterState));
 		PlayerPrefs.SetInt("Diamond", _nDiamond);
 		PlayerPrefs.SetInt("Power", _nPower);

@@ -4,6 +4,9 @@ using Xunit;
 public class BattleTests
 {
 	private const string kHud = "prefab_ui_battle_panel(Clone)/Widget/";
+	private const string kResult = "ResultPanel(Clone)/Widget/";
+	private const string kPause = "PausePanel(Clone)/Widget/";
+	private const string kHeroes = "SelectHeroPanel(Clone)/Widget/Right/SelectHeroScrollView/Grid/";
 
 	// From the level map into level 1's battle.
 	private static void PlayLevelOne()
@@ -14,6 +17,32 @@ public class BattleTests
 		Assert.True(TestWorld.IsShown(UIWindowID.EN_UIWID_BATTLE_PANEL));
 	}
 
+	// From the hero screen into the trial level of a hero the player does not own.
+	private static void PlayTrialLevel()
+	{
+		Player.ToMainMenu();
+		Player.Click("MainMenuPanel(Clone)/Widget/Bottom/togSelectHero");
+		Player.Click(kHeroes + "H_1006");
+		Player.Click(kHeroes + "H_1006/btnDemo");
+		GameScene.Run(3f);
+		Assert.True(TestWorld.IsShown(UIWindowID.EN_UIWID_BATTLE_PANEL));
+	}
+
+	// A touch held down on a HUD button (true) or let go, then a frame.
+	private static void Press(string button, bool bDown)
+	{
+		GameScene.Find(kHud + button).gameObject.SendMessage("OnPress", bDown);
+		GameScene.Run(GameScene.FrameTime);
+	}
+
+	// The trap of levels 1 and 2001 stands at x 550-650: the hero runs into it and stays.
+	private static void StandInTheTrap()
+	{
+		Press("BtnRight", true);
+		GameScene.Run(1.8f);
+		Press("BtnRight", false);
+	}
+
 	private static void RunUntil(UIWindowID id, float seconds)
 	{
 		for (float t = 0f; t < seconds && !TestWorld.IsShown(id); t += 0.5f)
@@ -22,21 +51,200 @@ public class BattleTests
 		}
 	}
 
+	private static HeroObject Hero
+	{
+		get { return ISingleton<GameDataManager>.Instance().Hero; }
+	}
+
+	// The lives lit on the HUD.
+	private static int Blood()
+	{
+		int n = 0;
+		for (int i = 1; i <= 3; i++)
+		{
+			n += Player.Active(kHud + "TopLeft/Blood" + i) ? 1 : 0;
+		}
+		return n;
+	}
+
+	[Fact]
+	public void LevelOneShowsTheHudAndTheHeroJumpsAndAttacks()
+	{
+		PlayLevelOne();
+		Assert.Equal("hero_1001", GameScene.Find(kHud + "TopLeft/HeroHead").GetComponent<UISprite>().spriteName);
+		Assert.Equal(3, Blood());
+		Assert.Equal("0", Player.Text(kHud + "TopLeft/Score"));
+		Assert.False(Player.Active(kHud + "TopRight/Timer"));
+
+		Press("BtnJump", true);
+		Press("BtnJump", false);
+		GameScene.Run(0.3f);
+		Assert.True(Hero.Obj.transform.position.y > 50f);
+		GameScene.Run(1.5f);
+		Assert.True(Hero.Controller.State.IsGrounded);
+
+		int nAttacks = 0;
+		Messenger.AddListener(new Callback(() => nAttacks++), SystemEventType.EN_HERO_ATTACK);
+		Press("BtnAttack", true);
+		Press("BtnAttack", false);
+		Assert.Equal(1, nAttacks);
+		Assert.True(Hero.Player.BehaviorState.Attacking);
+		GameScene.Run(0.5f);
+		Assert.True(Hero.Player.Permissions.AttackEnabled);
+	}
+
+	[Fact]
+	public void PauseStopsTheBattleAndContinuePlaysOn()
+	{
+		PlayLevelOne();
+		Press("BtnRight", true);
+		GameScene.Run(0.5f);
+		Press("TopRight/BtnPause", true);
+		Press("TopRight/BtnPause", false);
+		Assert.True(TestWorld.IsShown(UIWindowID.EN_UIWID_PAUSE_PANEL));
+		Assert.Equal("继 续", Player.Text(kPause + "BtnContinue/Label"));
+		float x = Hero.Obj.transform.position.x;
+		GameScene.Run(3f);
+		Assert.Equal(x, Hero.Obj.transform.position.x);
+
+		Player.Click(kPause + "BtnContinue");
+		Assert.False(TestWorld.IsShown(UIWindowID.EN_UIWID_PAUSE_PANEL));
+		Assert.True(Hero.Obj.transform.position.x > x + 250f);
+	}
+
+	[Fact]
+	public void FromThePauseWindowRestartPlaysTheLevelAnewAndExitLeavesForTheMap()
+	{
+		PlayLevelOne();
+		UserInfoMgr user = ISingleton<UserInfoMgr>.Instance();
+		int nPower = user.Power;
+		StandInTheTrap();
+		Assert.Equal(2, Blood());
+		Press("TopRight/BtnPause", true);
+		Player.Click(kPause + "BtnRestart");
+		GameScene.Run(3f);
+		Assert.True(TestWorld.IsShown(UIWindowID.EN_UIWID_BATTLE_PANEL));
+		Assert.False(TestWorld.IsShown(UIWindowID.EN_UIWID_PAUSE_PANEL));
+		Assert.Equal(3, Blood());
+		Assert.Equal(0f, Hero.Obj.transform.position.x);
+		Assert.Equal(nPower - 1, user.Power);
+
+		Press("BtnRight", true);
+		GameScene.Run(0.5f);
+		Press("TopRight/BtnPause", true);
+		Player.Click(kPause + "BtnExit");
+		Assert.True(TestWorld.IsShown(UIWindowID.EN_UIWID_SELECTLEVEL_PANEL));
+		Assert.False(TestWorld.IsShown(UIWindowID.EN_UIWID_BATTLE_PANEL));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Null(GameObject.Find("LevelRoot"));
+	}
+
+	[Fact]
+	public void LosingAllBloodShowsTheLoseScreenAndRestartPlaysAgain()
+	{
+		PlayLevelOne();
+		StandInTheTrap();
+		RunUntil(UIWindowID.EN_UIWID_RESULT_PANEL, 20f);
+		Assert.True(Player.Active(kResult + "Lose"));
+		Assert.False(Player.Active(kResult + "Win"));
+
+		Player.Click(kResult + "BtnRestart");
+		GameScene.Run(3f);
+		Assert.True(TestWorld.IsShown(UIWindowID.EN_UIWID_BATTLE_PANEL));
+		Assert.False(TestWorld.IsShown(UIWindowID.EN_UIWID_RESULT_PANEL));
+		Assert.Equal(3, Blood());
+		Press("BtnRight", true);
+		GameScene.Run(1f);
+		Assert.True(Hero.Obj.transform.position.x > 250f);
+	}
+
 	[Fact]
 	public void RunningToTheGoalWinsTheLevelAndOpensTheNextOne()
 	{
 		PlayLevelOne();
-		GameScene.Find(kHud + "BtnRight").gameObject.SendMessage("OnPress", true);
+		Press("BtnRight", true);
 		RunUntil(UIWindowID.EN_UIWID_RESULT_PANEL, 30f);
 
-		UserInfoMgr user = ISingleton<UserInfoMgr>.Instance();
 		Assert.True(TestWorld.IsShown(UIWindowID.EN_UIWID_RESULT_PANEL));
-		Assert.True(Player.Active("ResultPanel(Clone)/Widget/Win"));
-		Assert.True(user.GetLevelPassed(1));
-		Assert.True(user.GetLevelCanPlay(2));
+		Assert.True(Player.Active(kResult + "Win"));
+		GameScene.Run(2f);
+		Assert.Equal("1000", Player.Text(kResult + "Win/Score"));
+		Assert.Equal("1", Player.Text(kResult + "Win/Reward"));
+		Assert.False(Player.Active(kResult + "Win/BtnContinue"));
 
-		Player.Click("ResultPanel(Clone)/Widget/Win/BtnBack");
+		Player.Click(kResult + "Win/BtnBack");
 		GameScene.Run(3f);
 		Assert.True(TestWorld.IsShown(UIWindowID.EN_UIWID_SELECTLEVEL_PANEL));
+		Assert.True(GameScene.Find("SelectLevelPanel(Clone)/Widget/SelectLevel/Level2").GetComponent<UIButton>().isEnabled);
+	}
+
+	[Fact]
+	public void AWonLevelStaysWonAfterARestartOfTheProgram()
+	{
+		PlayLevelOne();
+		Press("BtnRight", true);
+		RunUntil(UIWindowID.EN_UIWID_RESULT_PANEL, 30f);
+		Application.Quit();
+
+		TestWorld.StartGame(LanguageType.Chinese, true);
+		Player.Click("CutScenesPanel(Clone)/Widget/BtnSkip");
+		Player.Click("MainScenePanel(Clone)/Widget/BtnStart");
+		GameScene.Run(3f);
+		Assert.True(GameScene.Find("SelectLevelPanel(Clone)/Widget/SelectLevel/Level2").GetComponent<UIButton>().isEnabled);
+	}
+
+	[Fact]
+	public void ATrialLevelFromTheHeroScreenIsLostWhenItsCountdownEnds()
+	{
+		PlayTrialLevel();
+		Assert.Equal(2001, ISingleton<UserInfoMgr>.Instance().CurrLevelID);
+		Assert.Equal("hero_1006", GameScene.Find(kHud + "TopLeft/HeroHead").GetComponent<UISprite>().spriteName);
+		Assert.True(Player.Active(kHud + "TopRight/Timer"));
+
+		RunUntil(UIWindowID.EN_UIWID_RESULT_PANEL, 65f);
+		Assert.True(TestWorld.IsShown(UIWindowID.EN_UIWID_RESULT_PANEL));
+		Assert.True(Player.Active(kResult + "Lose"));
+	}
+
+	[Fact]
+	public void TheTrapCostsOneBloodEveryFiveSecondsAndAReviveGivesThreeAndAWhileUnhurt()
+	{
+		PlayLevelOne();
+		StandInTheTrap();
+		Assert.Equal(2, Blood());
+		GameScene.Run(4.5f);
+		Assert.Equal(2, Blood());
+		GameScene.Run(1f);
+		Assert.Equal(1, Blood());
+		RunUntil(UIWindowID.EN_UIWID_RESULT_PANEL, 6f);
+		Assert.True(Player.Active(kResult + "Lose"));
+
+		Player.Click(kResult + "Lose/BtnResurgence");
+		Assert.True(TestWorld.IsShown(UIWindowID.EN_UIWID_BATTLE_PANEL));
+		Assert.False(TestWorld.IsShown(UIWindowID.EN_UIWID_RESULT_PANEL));
+		Assert.Equal(3, Blood());
+		GameScene.Run(3.5f);
+		Assert.Equal(3, Blood());
+		GameScene.Run(2f);
+		Assert.Equal(2, Blood());
+	}
+
+	[Fact]
+	public void TheCountdownStandsStillWhilePausedAndEndsTheLevelAtZero()
+	{
+		PlayTrialLevel();
+		GameScene.Run(8f);
+		string strTime = Player.Text(kHud + "TopRight/Timer");
+		Press("TopRight/BtnPause", true);
+		GameScene.Run(10f);
+		Assert.Equal(strTime, Player.Text(kHud + "TopRight/Timer"));
+
+		Player.Click(kPause + "BtnContinue");
+		int nLeft = int.Parse(Player.Text(kHud + "TopRight/Timer"));
+		Assert.True(nLeft < int.Parse(strTime));
+		GameScene.Run(nLeft - 1f);
+		Assert.False(TestWorld.IsShown(UIWindowID.EN_UIWID_RESULT_PANEL));
+		GameScene.Run(1.5f);
+		Assert.True(Player.Active(kResult + "Lose"));
 	}
 }

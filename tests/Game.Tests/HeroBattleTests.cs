@@ -1,0 +1,267 @@
+using System.Collections.Generic;
+using System.Linq;
+using GALNELOR;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The heroes with attacks of their own in level 1, whose map holds two enemies near the start, in
+/// this order: one on the ground at x 110-170, in the shots' way, and one in the air above the
+/// hero's head at x 50-110, y 110-210. The hero stands at x 0, facing right.
+/// </summary>
+public class HeroBattleTests
+{
+	private const string kHud = "prefab_ui_battle_panel(Clone)/Widget/";
+
+	private static HeroObject Hero
+	{
+		get { return ISingleton<GameDataManager>.Instance().Hero; }
+	}
+
+	// The hero owned and put in its type's place of the team, as the hero screen's Use does; level 1
+	// from the level map; the hero brought into play with the HUD's Change, as a player would.
+	private static List<EnemyObject> PlayLevelOneWith(int nHeroID)
+	{
+		Player.ToMainMenu();
+		UserInfoMgr user = ISingleton<UserInfoMgr>.Instance();
+		user.SetHeroOwnInfo(nHeroID, new HeroOwnInfo { nHeroID = nHeroID, bGet = true });
+		int nPlace = (int)ISingleton<SelectHeroConfigMgr>.Instance().GetSelectHeroConfigByHeroID(nHeroID).eHeroType;
+		int[] team = user.GetUsingHeroArray();
+		team[nPlace] = nHeroID;
+		user.SetUsingHeroArray(team);
+		Player.Click("SelectLevelPanel(Clone)/Widget/SelectLevel/Level1");
+		GameScene.Run(3f);
+		for (int i = 0; i < nPlace; i++)
+		{
+			Press("BtnChange");
+		}
+		GameScene.Run(0.5f);
+		Assert.Equal(nHeroID, Hero.Model.Id);
+		return ISingleton<GameObjectManager>.Instance().GetObjectList().OfType<EnemyObject>().ToList();
+	}
+
+	// A touch on a HUD button and its release, with no frame between.
+	private static void Press(string button)
+	{
+		Hold(button, true);
+		Hold(button, false);
+	}
+
+	private static void Hold(string button, bool bDown)
+	{
+		GameScene.Find(kHud + button).gameObject.SendMessage("OnPress", bDown);
+	}
+
+	// The names of the sequences played from now on.
+	private static List<string> RecordSequences()
+	{
+		List<string> names = new List<string>();
+		Messenger.AddListener<ISequencer>(seq => names.Add(((Sequencer)seq).sequencer.name), GALNELOR.SystemEventType.EN_SEQUENCER_EVENTS);
+		return names;
+	}
+
+	private static Transform Find(string name)
+	{
+		return Object.FindObjectsOfType<Transform>().FirstOrDefault(t => t.name == name);
+	}
+
+	[Fact]
+	public void LittleRedCapsStoneFallsOnBothEnemiesSetsAchievement42AndPlaysItsLandingEffect()
+	{
+		List<EnemyObject> enemies = PlayLevelOneWith(1003);
+		Press("BtnAttack");
+		GameScene.Run(0.15f);
+		Transform stone = Find("LittleRedCapProjectile(Clone)");
+		Assert.NotNull(stone);
+		Assert.All(enemies, e => Assert.True(e.IsDelete));
+		Assert.Equal(200, ISingleton<GameDataManager>.Instance().GetScore());
+		Assert.Equal(AchievementGetType.kCanGet, ISingleton<UserInfoMgr>.Instance().GetAchievementState(42));
+
+		GameScene.Run(0.5f);
+		Assert.Equal(0f, stone.position.y, 1);
+		Assert.True(stone.position.x > 80f);
+		Transform fx = Find("fx_lrc_summon_ground(Clone)");
+		Assert.NotNull(fx);
+		Assert.Equal(stone.position.x, fx.position.x, 1);
+		Assert.False(Hero.Player.Permissions.AttackEnabled);
+		GameScene.Run(2f);
+		Assert.True(Hero.Player.Permissions.AttackEnabled);
+		Assert.Equal("200", Player.Text(kHud + "TopLeft/Score"));
+	}
+
+	[Fact]
+	public void CandyAnniePlaysHerAttackAndEachCandyLandsInABombThatKillsWhatItHolds()
+	{
+		List<EnemyObject> enemies = PlayLevelOneWith(1004);
+		List<string> sequences = RecordSequences();
+		Press("BtnAttack");
+		Assert.Equal(FSMStateSet.Launching, Hero.CurrentFSMState);
+		Transform candy = Find("CandyAnnieProjectile(Clone)");
+		Assert.NotNull(candy);
+		GameScene.Run(2 * GameScene.FrameTime);
+		Assert.Equal(new[] { "fx_ch_an_Attack(Clone)" }, sequences);
+		Assert.True(candy.position.x > 60f && candy.position.y > 50f);
+
+		GameScene.Run(0.2f);
+		Assert.All(enemies, e => Assert.True(e.IsDelete));
+		Assert.Null(Find("CandyAnnieProjectile(Clone)"));
+		Assert.NotNull(Find("fx_candy_bomb(Clone)"));
+		Assert.Equal(200, ISingleton<GameDataManager>.Instance().GetScore());
+		GameScene.Run(2f);
+		Assert.Equal("200", Player.Text(kHud + "TopLeft/Score"));
+
+		// Two candies in the air at once: each lands in a bomb of its own.
+		Press("BtnAttack");
+		GameScene.Run(0.2f);
+		Press("BtnAttack");
+		Assert.Equal(2, Object.FindObjectsOfType<Transform>().Count(t => t.name == "CandyAnnieProjectile(Clone)"));
+		GameScene.Run(0.9f);
+		Assert.Equal(2, Object.FindObjectsOfType<Transform>().Count(t => t.name == "fx_candy_bomb(Clone)"));
+	}
+
+	[Fact]
+	public void PeterPanPlaysHisAttackAndHisShotKillsTheEnemyInItsWay()
+	{
+		List<EnemyObject> enemies = PlayLevelOneWith(1005);
+		List<string> sequences = RecordSequences();
+		Press("BtnAttack");
+		Assert.NotNull(Find("PeterPanProjectile(Clone)"));
+		GameScene.Run(0.2f);
+		Assert.Equal(new[] { "fx_ch_pt_Attack(Clone)" }, sequences);
+		Assert.True(enemies[0].IsDelete);
+		Assert.False(enemies[1].IsDelete);
+		Assert.Null(Find("PeterPanProjectile(Clone)"));
+		Assert.Equal(100, ISingleton<GameDataManager>.Instance().GetScore());
+		GameScene.Run(2f);
+		Assert.Equal("100", Player.Text(kHud + "TopLeft/Score"));
+	}
+
+	[Fact]
+	public void NinjaFrogsShotKillsTheEnemyAndTheNextFliesOnToTellTheTrapWhoseShotItWas()
+	{
+		List<EnemyObject> enemies = PlayLevelOneWith(1012);
+		List<string> sequences = RecordSequences();
+		Press("BtnAttack");
+		GameScene.Run(0.2f);
+		// 1012 has no HeroType, so its attack has no sequence name.
+		Assert.Empty(sequences);
+		Assert.True(enemies[0].IsDelete);
+		Assert.Equal(100, ISingleton<GameDataManager>.Instance().GetScore());
+
+		List<KeyValuePair<NatureObject, HeroObject>> told = new List<KeyValuePair<NatureObject, HeroObject>>();
+		Messenger.AddListener<NatureObject, HeroObject>((n, h) => told.Add(new KeyValuePair<NatureObject, HeroObject>(n, h)), SystemEventType.EN_SEND_AI_COLLISIONEVENT_TO_NATUREOBJECT);
+		Press("BtnAttack");
+		GameScene.Run(0.3f);
+		Transform shot = Find("NinjaFrogProjectile(Clone)");
+		Assert.True(shot.position.x > 200f);
+		GameScene.Run(0.5f);
+		Assert.Null(Find("NinjaFrogProjectile(Clone)"));
+		Assert.Single(told);
+		Assert.Equal("Nature_Trap(Clone)", told[0].Key.Obj.name);
+		Assert.Same(Hero, told[0].Value);
+		Assert.Equal(100, ISingleton<GameDataManager>.Instance().GetScore());
+	}
+
+	[Fact]
+	public void AladdinFliesHitsNothingGetsHisAttackBackAfterItsTimeAndARunningAttackSetsAchievement44()
+	{
+		List<EnemyObject> enemies = PlayLevelOneWith(1009);
+		List<string> sequences = RecordSequences();
+		Hold("BtnRight", true);
+		GameScene.Run(0.2f);
+		Press("BtnAttack");
+		Assert.Equal(FSMStateSet.AirLaunch, Hero.CurrentFSMState);
+		Assert.True(Hero.Player.BehaviorState.Attacking && Hero.Player.BehaviorState.IsIgnoreGravity);
+
+		// While the attack lasts, jump steers the flight upward.
+		GameScene.Run(0.1f);
+		Hold("BtnJump", true);
+		Assert.True(Hero.Player.BehaviorState.IsUpFlying);
+		Assert.Equal(200f, Hero.Controller.OtherSpeed.y);
+		GameScene.Run(0.1f);
+		Hold("BtnJump", false);
+		Assert.False(Hero.Player.BehaviorState.IsUpFlying);
+		Assert.Equal(0f, Hero.Controller.OtherSpeed.y);
+		Assert.True(Hero.Obj.transform.position.y > 50f);
+		Assert.Equal(new[] { "fx_ch_aladdin_Attack(Clone)" }, sequences);
+		Press("BtnAttack");
+		GameScene.Run(GameScene.FrameTime);
+		Assert.Single(sequences);
+		GameScene.Run(0.4f);
+		Assert.False(Hero.Player.BehaviorState.Attacking || Hero.Player.BehaviorState.IsIgnoreGravity);
+		Assert.False(Hero.Player.Permissions.AttackEnabled);
+		Assert.Equal(AchievementGetType.kNoGet, ISingleton<UserInfoMgr>.Instance().GetAchievementState(44));
+
+		GameScene.Run(1.9f);
+		Assert.True(Hero.Player.Permissions.AttackEnabled);
+		Assert.True(Hero.Obj.transform.position.x > 500f);
+		Assert.Equal(AchievementGetType.kCanGet, ISingleton<UserInfoMgr>.Instance().GetAchievementState(44));
+		Assert.All(enemies, e => Assert.False(e.IsDelete));
+		Assert.Equal(0, ISingleton<GameDataManager>.Instance().GetScore());
+	}
+
+	// The hero's state machine: the attack state follows what the hero does (standing, running, in
+	// the air); a second attack is refused while one runs; a launch ending gives the permission back.
+	[Fact]
+	public void TheAttackStateFollowsTheHeroAndALaunchEndingGivesTheAttackBack()
+	{
+		PlayLevelOneWith(1005);
+		List<string> sequences = RecordSequences();
+		int nAttacks = 0;
+		Messenger.AddListener(new Callback(() => nAttacks++), SystemEventType.EN_HERO_ATTACK);
+		Press("BtnAttack");
+		Press("BtnAttack");
+		Assert.Equal(1, nAttacks);
+		Assert.Equal(FSMStateSet.Launching, Hero.CurrentFSMState);
+		Assert.False(Hero.Player.Permissions.AttackEnabled);
+		GameScene.Run(0.1f);
+		Assert.Equal(FSMStateSet.Idle, Hero.CurrentFSMState);
+		Assert.True(Hero.Player.Permissions.AttackEnabled);
+
+		Hold("BtnRight", true);
+		GameScene.Run(0.2f);
+		Press("BtnAttack");
+		Assert.Equal(FSMStateSet.MoveLaunch, Hero.CurrentFSMState);
+		GameScene.Run(0.1f);
+		Assert.Equal(FSMStateSet.Move, Hero.CurrentFSMState);
+		Hold("BtnRight", false);
+
+		Press("BtnJump");
+		GameScene.Run(0.1f);
+		Press("BtnAttack");
+		Assert.Equal(FSMStateSet.AirLaunch, Hero.CurrentFSMState);
+		GameScene.Run(1f);
+		Assert.Equal(FSMStateSet.Idle, Hero.CurrentFSMState);
+		Assert.Equal(new[] { "fx_ch_pt_Attack(Clone)", "fx_ch_pt_MoveAttack(Clone)", "fx_ch_pt_AirAttack(Clone)" }, sequences);
+		Assert.Equal(3, nAttacks);
+	}
+
+	// The game-time scheduler counts seconds of Time.deltaTime, the frame scheduler frames; a stopped
+	// entry does not fire, or fires at once when forced; a repeating one fires each interval.
+	[Fact]
+	public void SchedulersFireAfterTheirTimeOrFramesUnlessStopped()
+	{
+		TestWorld.Reset();
+		List<string> fired = new List<string>();
+		GameTimerScheduler.Start(0.45f, () => fired.Add("timer"));
+		SchedulerID stopped = GameTimerScheduler.Start(0.3f, () => fired.Add("stopped"));
+		SchedulerID forced = GameTimerScheduler.Start(5f, () => fired.Add("forced"));
+		GameTimerScheduler.Start(0.25f, 0.25f, () => fired.Add("repeat"));
+		FrameScheduler.Start(3, () => fired.Add("frames"));
+		Assert.True(GameTimerScheduler.Stop(stopped));
+		Assert.True(stopped.IsExpired);
+		GameScene.Run(2 * GameScene.FrameTime);
+		Assert.Empty(fired);
+		GameScene.Run(GameScene.FrameTime);
+		Assert.Equal(new[] { "frames" }, fired);
+
+		Assert.True(GameTimerScheduler.Stop(forced, true));
+		Assert.False(GameTimerScheduler.Stop(forced, true));
+		GameScene.Run(0.2f);
+		Assert.Equal(new[] { "frames", "forced", "repeat" }, fired);
+		GameScene.Run(0.2f);
+		Assert.Equal(new[] { "frames", "forced", "repeat", "timer" }, fired);
+		GameScene.Run(0.5f);
+		Assert.Equal(new[] { "frames", "forced", "repeat", "timer", "repeat", "repeat" }, fired);
+	}
+}

@@ -107,10 +107,18 @@ public struct GoodsStruct
 public class GoodsModel
 {
 	public int Id;
+	public string PrefabName;
+	public int Type;
+	public int Score;
+	public bool IsPickup;
 
 	public GoodsModel(GoodsStruct data)
 	{
 		Id = data.id;
+		PrefabName = data.prefabName;
+		Type = data.type;
+		Score = data.score;
+		IsPickup = data.isPickup;
 	}
 }
 

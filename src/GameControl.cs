@@ -6,10 +6,10 @@ using UnityEngine;
 /// Loads and runs a level. At start it makes the battle's roots: LevelRoot (holding the scene,
 /// GoodsRoot, NatureRoot and the enemies), HeroRoot and the battle camera. A level loads behind
 /// the loading window toward the battle window: its scene (Prefabs/Scene{id}: ground, goal and
-/// props), its map (Data/Level{id}, as MapInfo writes it) with the enemies and scene objects, its
-/// drop-outs (DropOutConfig), and the team (UserInfoMgr) gives the heroes. While it is played the
-/// battle's objects are ticked every frame. ClearData tears it all down and tells
-/// EN_GAME_DESTROY_COMPLETE.
+/// props), its map (Data/Level{id}, as MapInfo writes it) with the enemies, goods (stars and the
+/// like, under GoodsRoot) and scene objects, its drop-outs (DropOutConfig), and the team
+/// (UserInfoMgr) gives the heroes. While it is played the battle's objects are ticked every frame.
+/// ClearData tears it all down and tells EN_GAME_DESTROY_COMPLETE.
 /// </summary>
 public class GameControl : ISingleton<GameControl>
 {
@@ -150,6 +150,16 @@ public class GameControl : ISingleton<GameControl>
 				EnemyObject enemy = new EnemyObject(model, new Vector3(item.px, item.py, item.pz) + delta,
 					new Quaternion(item.r_x, item.r_y, item.r_z, item.r_w), new Vector3(item.s_x, item.s_y, item.s_z));
 				ISingleton<GameObjectManager>.Instance().AddAction(enemy);
+			}
+		}
+		foreach (LevelItem item in map.GoodsItemList)
+		{
+			GoodsModel model = ISingleton<GoodsConfig>.Instance().GetGoodsByItemID(item.id);
+			if (model != null)
+			{
+				GoodsObject goods = new GoodsObject(model, new Vector3(item.px, item.py, item.pz) + delta,
+					new Quaternion(item.r_x, item.r_y, item.r_z, item.r_w), new Vector3(item.s_x, item.s_y, item.s_z));
+				ISingleton<GameObjectManager>.Instance().AddAction(goods);
 			}
 		}
 		foreach (LevelItem item in map.NatureItemList)

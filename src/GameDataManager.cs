@@ -153,6 +153,12 @@ public class GameDataManager : ISingleton<GameDataManager>
 		Messenger.Broadcast(UIEventType.EN_UI_REFRESHSCORE);
 	}
 
+	public void AddStar()
+	{
+		_nStar++;
+		Messenger.Broadcast(UIEventType.EM_UI_ADDSTAR);
+	}
+
 	/// <summary>
 	/// Keeps the album piece found in this level; ResultPanel unlocks it on a win.
 	/// </summary>

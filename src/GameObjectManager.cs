@@ -82,6 +82,11 @@ public class GameObjectManager : ISingleton<GameObjectManager>
 		return GetBaseObject(go) as NatureObject;
 	}
 
+	public GoodsObject GetGoodsObject(GameObject go)
+	{
+		return GetBaseObject(go) as GoodsObject;
+	}
+
 	public List<HeroObject> GetHeroObjectList()
 	{
 		List<HeroObject> list = new List<HeroObject>();

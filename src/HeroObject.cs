@@ -122,13 +122,18 @@ public class HeroObject : BaseObject, GameInterface
 	}
 
 	/// <summary>
-	/// Reaching the level's chest wins the level; a scene object touched is told which hero touched it.
+	/// Reaching the level's chest wins the level; goods touched are picked up; a scene object touched
+	/// is told which hero touched it.
 	/// </summary>
 	public virtual void TriggerEnter2D(Collider2D collider)
 	{
 		if (collider.CompareTag("Chest"))
 		{
 			ISingleton<GameDataManager>.Instance().GameOver(true);
+		}
+		else if (collider.CompareTag("Goods"))
+		{
+			ISingleton<GameObjectManager>.Instance().GetGoodsObject(collider.gameObject).PickUp();
 		}
 		else if (collider.CompareTag("Nature"))
 		{
@@ -336,6 +341,7 @@ public class PhysicsController : MonoBehaviour
 	public bool isCloseHorizontalMove;
 	private Vector2 _vSpeed;
 	private GameObject _standingOn;
+	private Vector3 _v3StandingOnPos;
 
 	public Vector2 Speed
 	{
@@ -392,6 +398,11 @@ public class PhysicsController : MonoBehaviour
 		{
 			return;
 		}
+		// What the hero stands on carries it as it moves.
+		if (_standingOn != null)
+		{
+			transform.position += _standingOn.transform.position - _v3StandingOnPos;
+		}
 		PlayerBehavior player = GetComponent<PlayerBehavior>();
 		if (!State.IsGrounded && (player == null || !player.BehaviorState.IsIgnoreGravity))
 		{
@@ -422,5 +433,9 @@ public class PhysicsController : MonoBehaviour
 		}
 		State.IsGrounded = _standingOn != null;
 		transform.position += new Vector3(0f, move.y, 0f);
+		if (_standingOn != null)
+		{
+			_v3StandingOnPos = _standingOn.transform.position;
+		}
 	}
 }

@@ -163,12 +163,21 @@ public class BattleTests
 	{
 		PlayLevelOne();
 		Press("BtnRight", true);
+		// The three stars of level 1 lie on the way to the goal.
+		for (float t = 0f; t < 30f && ISingleton<GameDataManager>.Instance().Star < 3; t += 0.1f)
+		{
+			GameScene.Run(0.1f);
+		}
+		Assert.True(Player.Active(kHud + "TopRight/Star/Star3"));
+		Assert.False(TestWorld.IsShown(UIWindowID.EN_UIWID_RESULT_PANEL));
 		RunUntil(UIWindowID.EN_UIWID_RESULT_PANEL, 30f);
 
 		Assert.True(TestWorld.IsShown(UIWindowID.EN_UIWID_RESULT_PANEL));
 		Assert.True(Player.Active(kResult + "Win"));
+		Assert.Equal(3, ISingleton<GameDataManager>.Instance().Star);
+		Assert.Equal(3, ISingleton<UserInfoMgr>.Instance().GetLevelStar(1));
 		GameScene.Run(2f);
-		Assert.Equal("1000", Player.Text(kResult + "Win/Score"));
+		Assert.Equal("1300", Player.Text(kResult + "Win/Score")); // three stars of 100 and the chest's 1000
 		Assert.Equal("1", Player.Text(kResult + "Win/Reward"));
 		Assert.False(Player.Active(kResult + "Win/BtnContinue"));
 

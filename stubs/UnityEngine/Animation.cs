@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
+    public enum WrapMode { Default = 0, Loop = 2 }
 
     public class AnimationState
     {
@@ -35,7 +35,7 @@ namespace UnityEngine
         public void Sample() { }
     }
 
-    public enum AnimatorControllerParameterType { Float = 1, Int = 3, Bool = 4, Trigger = 9 }
+    public enum AnimatorControllerParameterType { Float = 1, Int = 3, Bool = 4 }
 
     [System.Serializable]
     public class AnimatorControllerParameter

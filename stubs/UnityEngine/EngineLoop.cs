@@ -59,7 +59,7 @@ namespace UnityEngine
                 {
                     mb.started = true;
                     object r = Call(mb, "Start", null);
-                    if (r is IEnumerator e) StartCoroutine(mb, e, "Start");
+                    if (r is IEnumerator e) StartCoroutine(mb, e);
                 }
             }
             Physics2D.Step();
@@ -175,7 +175,7 @@ namespace UnityEngine
                 if (active) Wake(mb);
                 else
                 {
-                    StopCoroutines(mb, c => true);
+                    StopCoroutines(mb);
                     if (mb.enabled && mb.awoken) Call(mb, "OnDisable", null);
                 }
             }
@@ -195,7 +195,7 @@ namespace UnityEngine
         {
             if (c is MonoBehaviour mb)
             {
-                StopCoroutines(mb, x => true);
+                StopCoroutines(mb);
                 invokes.RemoveAll(i => i.target == mb);
                 if (mb.awoken) Call(mb, "OnDestroy", null);
             }
@@ -206,23 +206,23 @@ namespace UnityEngine
             destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (!owner.gameObject.activeInHierarchy)
             {
                 Debug.LogWarning("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine co = new Coroutine { owner = owner, methodName = name };
+            Coroutine co = new Coroutine { owner = owner };
             co.stack.Push(routine);
             coroutines.Add(co);
             Step(co);
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> match)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
-            foreach (Coroutine co in coroutines.Where(c => c.owner == owner && match(c)).ToList())
+            foreach (Coroutine co in coroutines.Where(c => c.owner == owner).ToList())
             {
                 co.done = true;
                 coroutines.Remove(co);
@@ -285,11 +285,6 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour target, string method)
         {
             invokes.RemoveAll(i => i.target == target && (method == null || i.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return invokes.Any(i => i.target == target && i.method == method);
         }
     }
 

@@ -81,8 +81,6 @@ namespace UnityEngine
         public int layer;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, false) { }
 
         internal GameObject(string name, bool asset)
@@ -139,10 +137,6 @@ namespace UnityEngine
         public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
 
         public T GetComponentInChildren<T>() { return transform.GetComponentInChildren<T>(); }
-
-        public T[] GetComponentsInChildren<T>() { return transform.GetComponentsInChildren<T>(); }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return transform.GetComponentsInChildren<T>(includeInactive); }
 
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 
@@ -207,10 +201,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
 
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
-
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-
         public T GetComponentInChildren<T>() { return transform.GetComponentsInChildren<T>(false).FirstOrDefault(); }
 
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
@@ -230,8 +220,6 @@ namespace UnityEngine
         }
 
         public void SendMessage(string methodName) { go.SendMessage(methodName); }
-
-        public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
 
         internal override void DestroyNow()
         {
@@ -265,7 +253,6 @@ namespace UnityEngine
     {
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal MonoBehaviour owner;
-        internal string methodName;
         internal object waitFor;
         internal bool done;
     }
@@ -274,23 +261,15 @@ namespace UnityEngine
     {
         internal bool awoken, started;
 
-        public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartCoroutine(this, routine, null); }
+        public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartCoroutine(this, routine); }
 
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 
         public Coroutine StartCoroutine(string methodName, object value)
         {
             IEnumerator routine = (IEnumerator)EngineLoop.Call(this, methodName, value == null ? null : new[] { value });
-            return routine == null ? null : EngineLoop.StartCoroutine(this, routine, methodName);
+            return routine == null ? null : EngineLoop.StartCoroutine(this, routine);
         }
-
-        public void StopCoroutine(string methodName) { EngineLoop.StopCoroutines(this, c => c.methodName == methodName); }
-
-        public void StopCoroutine(IEnumerator routine) { EngineLoop.StopCoroutines(this, c => c.stack.Contains(routine)); }
-
-        public void StopCoroutine(Coroutine routine) { EngineLoop.StopCoroutines(this, c => c == routine); }
-
-        public void StopAllCoroutines() { EngineLoop.StopCoroutines(this, c => true); }
 
         public void Invoke(string methodName, float time) { EngineLoop.AddInvoke(this, methodName, time, -1f); }
 
@@ -299,9 +278,5 @@ namespace UnityEngine
         public void CancelInvoke() { EngineLoop.CancelInvoke(this, null); }
 
         public void CancelInvoke(string methodName) { EngineLoop.CancelInvoke(this, methodName); }
-
-        public bool IsInvoking(string methodName) { return EngineLoop.IsInvoking(this, methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

@@ -34,7 +34,7 @@ namespace UnityEngine
 
     public enum RuntimePlatform { Android, IPhonePlayer }
 
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Warning, Log, Exception }
 
     public static class Application
     {
@@ -78,8 +78,6 @@ namespace UnityEngine
         public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
 
         public static void LogException(Exception exception) { Application.Log(exception, LogType.Exception); }
-
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
 
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     }
@@ -147,8 +145,6 @@ namespace UnityEngine
 
         internal static void Reload() { values = null; }
 
-        public static string GetString(string key) { return GetString(key, ""); }
-
         public static string GetString(string key, string defaultValue)
         {
             return Values.TryGetValue(key, out JsonElement v) && v.ValueKind == JsonValueKind.String ? v.GetString() : defaultValue;
@@ -162,8 +158,6 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Values[key] = JsonSerializer.SerializeToElement(value); }
-
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
 
         public static void DeleteKey(string key) { Values.Remove(key); }
 

@@ -13,7 +13,6 @@ namespace UnityEngine
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
-        public bool hasChanged;
 
         public Transform parent
         {
@@ -46,13 +45,9 @@ namespace UnityEngine
 
         static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
-        public Transform root { get { return _parent == null ? this : _parent.root; } }
-
         public int childCount { get { return children.Count; } }
 
         public Transform GetChild(int index) { return children[index]; }
-
-        public int GetSiblingIndex() { return _parent == null ? 0 : _parent.children.IndexOf(this); }
 
         public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 
@@ -140,8 +135,6 @@ namespace UnityEngine
             position += relativeTo == Space.Self ? rotation * translation : translation;
         }
 
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-
         public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
 
         public void Rotate(Vector3 eulers, Space relativeTo)
@@ -150,8 +143,6 @@ namespace UnityEngine
             if (relativeTo == Space.Self) localRotation = localRotation * q;
             else rotation = q * rotation;
         }
-
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
         public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
 

@@ -44,12 +44,10 @@ namespace UnityEngine
             mDone = true;
         }
 
-        public bool isDone { get { return mDone; } }
-
-        /// <summary>Null when the request succeeded; set once isDone.</summary>
+        /// <summary>Null when the request succeeded; set once done.</summary>
         public string error { get { return mDone ? mError : null; } }
 
-        /// <summary>The answer's body; empty until isDone.</summary>
+        /// <summary>The answer's body; empty until done.</summary>
         public string text { get { return mDone ? mText : ""; } }
 
         object IEnumerator.Current { get { return null; } }

@@ -21,12 +21,6 @@ namespace WellFired
         float runningTime;
         bool isPlaying;
 
-        public float Duration { get { return duration; } }
-
-        public float RunningTime { get { return runningTime; } }
-
-        public bool IsPlaying { get { return isPlaying; } }
-
         /// <summary>Starts, or goes on after Pause, from the current time.</summary>
         public void Play()
         {

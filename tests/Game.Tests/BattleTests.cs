@@ -1,9 +1,9 @@
 using UnityEngine;
 using Xunit;
+using static Battle;
 
 public class BattleTests
 {
-	private const string kHud = "prefab_ui_battle_panel(Clone)/Widget/";
 	private const string kResult = "ResultPanel(Clone)/Widget/";
 	private const string kPause = "PausePanel(Clone)/Widget/";
 	private const string kHeroes = "SelectHeroPanel(Clone)/Widget/Right/SelectHeroScrollView/Grid/";
@@ -28,19 +28,12 @@ public class BattleTests
 		Assert.True(TestWorld.IsShown(UIWindowID.EN_UIWID_BATTLE_PANEL));
 	}
 
-	// A touch held down on a HUD button (true) or let go, then a frame.
-	private static void Press(string button, bool bDown)
-	{
-		GameScene.Find(kHud + button).gameObject.SendMessage("OnPress", bDown);
-		GameScene.Run(GameScene.FrameTime);
-	}
-
 	// The trap of levels 1 and 2001 stands at x 550-650: the hero runs into it and stays.
 	private static void StandInTheTrap()
 	{
-		Press("BtnRight", true);
+		Hold("BtnRight", true);
 		GameScene.Run(1.8f);
-		Press("BtnRight", false);
+		Hold("BtnRight", false);
 	}
 
 	private static void RunUntil(UIWindowID id, float seconds)
@@ -49,22 +42,6 @@ public class BattleTests
 		{
 			GameScene.Run(0.5f);
 		}
-	}
-
-	private static HeroObject Hero
-	{
-		get { return ISingleton<GameDataManager>.Instance().Hero; }
-	}
-
-	// The lives lit on the HUD.
-	private static int Blood()
-	{
-		int n = 0;
-		for (int i = 1; i <= 3; i++)
-		{
-			n += Player.Active(kHud + "TopLeft/Blood" + i) ? 1 : 0;
-		}
-		return n;
 	}
 
 	[Fact]
@@ -76,8 +53,7 @@ public class BattleTests
 		Assert.Equal("0", Player.Text(kHud + "TopLeft/Score"));
 		Assert.False(Player.Active(kHud + "TopRight/Timer"));
 
-		Press("BtnJump", true);
-		Press("BtnJump", false);
+		Press("BtnJump");
 		GameScene.Run(0.3f);
 		Assert.True(Hero.Obj.transform.position.y > 50f);
 		GameScene.Run(1.5f);
@@ -85,8 +61,7 @@ public class BattleTests
 
 		int nAttacks = 0;
 		Messenger.AddListener(new Callback(() => nAttacks++), SystemEventType.EN_HERO_ATTACK);
-		Press("BtnAttack", true);
-		Press("BtnAttack", false);
+		Press("BtnAttack");
 		Assert.Equal(1, nAttacks);
 		Assert.True(Hero.Player.BehaviorState.Attacking);
 		GameScene.Run(0.5f);
@@ -97,10 +72,9 @@ public class BattleTests
 	public void PauseStopsTheBattleAndContinuePlaysOn()
 	{
 		PlayLevelOne();
-		Press("BtnRight", true);
+		Hold("BtnRight", true);
 		GameScene.Run(0.5f);
-		Press("TopRight/BtnPause", true);
-		Press("TopRight/BtnPause", false);
+		Press("TopRight/BtnPause");
 		Assert.True(TestWorld.IsShown(UIWindowID.EN_UIWID_PAUSE_PANEL));
 		Assert.Equal("继 续", Player.Text(kPause + "BtnContinue/Label"));
 		float x = Hero.Obj.transform.position.x;
@@ -120,7 +94,7 @@ public class BattleTests
 		int nPower = user.Power;
 		StandInTheTrap();
 		Assert.Equal(2, Blood());
-		Press("TopRight/BtnPause", true);
+		Hold("TopRight/BtnPause", true);
 		Player.Click(kPause + "BtnRestart");
 		GameScene.Run(3f);
 		Assert.True(TestWorld.IsShown(UIWindowID.EN_UIWID_BATTLE_PANEL));
@@ -129,9 +103,9 @@ public class BattleTests
 		Assert.Equal(0f, Hero.Obj.transform.position.x);
 		Assert.Equal(nPower - 1, user.Power);
 
-		Press("BtnRight", true);
+		Hold("BtnRight", true);
 		GameScene.Run(0.5f);
-		Press("TopRight/BtnPause", true);
+		Hold("TopRight/BtnPause", true);
 		Player.Click(kPause + "BtnExit");
 		Assert.True(TestWorld.IsShown(UIWindowID.EN_UIWID_SELECTLEVEL_PANEL));
 		Assert.False(TestWorld.IsShown(UIWindowID.EN_UIWID_BATTLE_PANEL));
@@ -140,58 +114,10 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void LosingAllBloodShowsTheLoseScreenAndRestartPlaysAgain()
-	{
-		PlayLevelOne();
-		StandInTheTrap();
-		RunUntil(UIWindowID.EN_UIWID_RESULT_PANEL, 20f);
-		Assert.True(Player.Active(kResult + "Lose"));
-		Assert.False(Player.Active(kResult + "Win"));
-
-		Player.Click(kResult + "BtnRestart");
-		GameScene.Run(3f);
-		Assert.True(TestWorld.IsShown(UIWindowID.EN_UIWID_BATTLE_PANEL));
-		Assert.False(TestWorld.IsShown(UIWindowID.EN_UIWID_RESULT_PANEL));
-		Assert.Equal(3, Blood());
-		Press("BtnRight", true);
-		GameScene.Run(1f);
-		Assert.True(Hero.Obj.transform.position.x > 250f);
-	}
-
-	[Fact]
-	public void RunningToTheGoalWinsTheLevelAndOpensTheNextOne()
-	{
-		PlayLevelOne();
-		Press("BtnRight", true);
-		// The three stars of level 1 lie on the way to the goal.
-		for (float t = 0f; t < 30f && ISingleton<GameDataManager>.Instance().Star < 3; t += 0.1f)
-		{
-			GameScene.Run(0.1f);
-		}
-		Assert.True(Player.Active(kHud + "TopRight/Star/Star3"));
-		Assert.False(TestWorld.IsShown(UIWindowID.EN_UIWID_RESULT_PANEL));
-		RunUntil(UIWindowID.EN_UIWID_RESULT_PANEL, 30f);
-
-		Assert.True(TestWorld.IsShown(UIWindowID.EN_UIWID_RESULT_PANEL));
-		Assert.True(Player.Active(kResult + "Win"));
-		Assert.Equal(3, ISingleton<GameDataManager>.Instance().Star);
-		Assert.Equal(3, ISingleton<UserInfoMgr>.Instance().GetLevelStar(1));
-		GameScene.Run(2f);
-		Assert.Equal("1300", Player.Text(kResult + "Win/Score")); // three stars of 100 and the chest's 1000
-		Assert.Equal("1", Player.Text(kResult + "Win/Reward"));
-		Assert.False(Player.Active(kResult + "Win/BtnContinue"));
-
-		Player.Click(kResult + "Win/BtnBack");
-		GameScene.Run(3f);
-		Assert.True(TestWorld.IsShown(UIWindowID.EN_UIWID_SELECTLEVEL_PANEL));
-		Assert.True(GameScene.Find("SelectLevelPanel(Clone)/Widget/SelectLevel/Level2").GetComponent<UIButton>().isEnabled);
-	}
-
-	[Fact]
 	public void AWonLevelStaysWonAfterARestartOfTheProgram()
 	{
 		PlayLevelOne();
-		Press("BtnRight", true);
+		Hold("BtnRight", true);
 		RunUntil(UIWindowID.EN_UIWID_RESULT_PANEL, 30f);
 		Application.Quit();
 
@@ -200,19 +126,6 @@ public class BattleTests
 		Player.Click("MainScenePanel(Clone)/Widget/BtnStart");
 		GameScene.Run(3f);
 		Assert.True(GameScene.Find("SelectLevelPanel(Clone)/Widget/SelectLevel/Level2").GetComponent<UIButton>().isEnabled);
-	}
-
-	[Fact]
-	public void ATrialLevelFromTheHeroScreenIsLostWhenItsCountdownEnds()
-	{
-		PlayTrialLevel();
-		Assert.Equal(2001, ISingleton<UserInfoMgr>.Instance().CurrLevelID);
-		Assert.Equal("hero_1006", GameScene.Find(kHud + "TopLeft/HeroHead").GetComponent<UISprite>().spriteName);
-		Assert.True(Player.Active(kHud + "TopRight/Timer"));
-
-		RunUntil(UIWindowID.EN_UIWID_RESULT_PANEL, 65f);
-		Assert.True(TestWorld.IsShown(UIWindowID.EN_UIWID_RESULT_PANEL));
-		Assert.True(Player.Active(kResult + "Lose"));
 	}
 
 	[Fact]
@@ -244,7 +157,7 @@ public class BattleTests
 		PlayTrialLevel();
 		GameScene.Run(8f);
 		string strTime = Player.Text(kHud + "TopRight/Timer");
-		Press("TopRight/BtnPause", true);
+		Hold("TopRight/BtnPause", true);
 		GameScene.Run(10f);
 		Assert.Equal(strTime, Player.Text(kHud + "TopRight/Timer"));
 

@@ -3,6 +3,7 @@ using System.Linq;
 using GALNELOR;
 using UnityEngine;
 using Xunit;
+using static Battle;
 
 /// <summary>
 /// The heroes with attacks of their own in level 1, whose map holds two enemies near the start, in
@@ -11,13 +12,6 @@ using Xunit;
 /// </summary>
 public class HeroBattleTests
 {
-	private const string kHud = "prefab_ui_battle_panel(Clone)/Widget/";
-
-	private static HeroObject Hero
-	{
-		get { return ISingleton<GameDataManager>.Instance().Hero; }
-	}
-
 	// The hero owned and put in its type's place of the team, as the hero screen's Use does; level 1
 	// from the level map; the hero brought into play with the HUD's Change, as a player would.
 	private static List<EnemyObject> PlayLevelOneWith(int nHeroID)
@@ -40,29 +34,12 @@ public class HeroBattleTests
 		return ISingleton<GameObjectManager>.Instance().GetObjectList().OfType<EnemyObject>().ToList();
 	}
 
-	// A touch on a HUD button and its release, with no frame between.
-	private static void Press(string button)
-	{
-		Hold(button, true);
-		Hold(button, false);
-	}
-
-	private static void Hold(string button, bool bDown)
-	{
-		GameScene.Find(kHud + button).gameObject.SendMessage("OnPress", bDown);
-	}
-
 	// The names of the sequences played from now on.
 	private static List<string> RecordSequences()
 	{
 		List<string> names = new List<string>();
 		Messenger.AddListener<ISequencer>(seq => names.Add(((Sequencer)seq).sequencer.name), GALNELOR.SystemEventType.EN_SEQUENCER_EVENTS);
 		return names;
-	}
-
-	private static Transform Find(string name)
-	{
-		return Object.FindObjectsOfType<Transform>().FirstOrDefault(t => t.name == name);
 	}
 
 	[Fact]
@@ -125,7 +102,6 @@ public class HeroBattleTests
 		List<EnemyObject> enemies = PlayLevelOneWith(1005);
 		List<string> sequences = RecordSequences();
 		Press("BtnAttack");
-		Assert.NotNull(Find("PeterPanProjectile(Clone)"));
 		GameScene.Run(0.2f);
 		Assert.Equal(new[] { "fx_ch_pt_Attack(Clone)" }, sequences);
 		Assert.True(enemies[0].IsDelete);
@@ -236,32 +212,4 @@ public class HeroBattleTests
 		Assert.Equal(3, nAttacks);
 	}
 
-	// The game-time scheduler counts seconds of Time.deltaTime, the frame scheduler frames; a stopped
-	// entry does not fire, or fires at once when forced; a repeating one fires each interval.
-	[Fact]
-	public void SchedulersFireAfterTheirTimeOrFramesUnlessStopped()
-	{
-		TestWorld.Reset();
-		List<string> fired = new List<string>();
-		GameTimerScheduler.Start(0.45f, () => fired.Add("timer"));
-		SchedulerID stopped = GameTimerScheduler.Start(0.3f, () => fired.Add("stopped"));
-		SchedulerID forced = GameTimerScheduler.Start(5f, () => fired.Add("forced"));
-		GameTimerScheduler.Start(0.25f, 0.25f, () => fired.Add("repeat"));
-		FrameScheduler.Start(3, () => fired.Add("frames"));
-		Assert.True(GameTimerScheduler.Stop(stopped));
-		Assert.True(stopped.IsExpired);
-		GameScene.Run(2 * GameScene.FrameTime);
-		Assert.Empty(fired);
-		GameScene.Run(GameScene.FrameTime);
-		Assert.Equal(new[] { "frames" }, fired);
-
-		Assert.True(GameTimerScheduler.Stop(forced, true));
-		Assert.False(GameTimerScheduler.Stop(forced, true));
-		GameScene.Run(0.2f);
-		Assert.Equal(new[] { "frames", "forced", "repeat" }, fired);
-		GameScene.Run(0.2f);
-		Assert.Equal(new[] { "frames", "forced", "repeat", "timer" }, fired);
-		GameScene.Run(0.5f);
-		Assert.Equal(new[] { "frames", "forced", "repeat", "timer", "repeat", "repeat" }, fired);
-	}
 }

@@ -5,6 +5,7 @@ using System.Reflection;
 using LitJson;
 using UnityEngine;
 using Xunit;
+using static Battle;
 
 /// <summary>
 /// Level 2 of chapter 1, played from the level map: its map (Data/Level2) puts one of each nature
@@ -16,13 +17,6 @@ using Xunit;
 /// </summary>
 public class NatureTests
 {
-	private const string kHud = "prefab_ui_battle_panel(Clone)/Widget/";
-
-	private static HeroObject Hero
-	{
-		get { return ISingleton<GameDataManager>.Instance().Hero; }
-	}
-
 	// Level 1 won (the player's progress), then the level map; nHeroID, when given, is owned and put
 	// in its place of the team.
 	private static int ToLevelMap(int nHeroID)
@@ -59,19 +53,6 @@ public class NatureTests
 		}
 	}
 
-	// A touch on a HUD button and its release, then a frame.
-	private static void Press(string button)
-	{
-		Hold(button, true);
-		Hold(button, false);
-	}
-
-	private static void Hold(string button, bool bDown)
-	{
-		GameScene.Find(kHud + button).gameObject.SendMessage("OnPress", bDown);
-		GameScene.Run(GameScene.FrameTime);
-	}
-
 	// Holds BtnRight until the hero passes x, pressing it again where a switch stopped the hero.
 	private static void WalkTo(float x)
 	{
@@ -91,16 +72,6 @@ public class NatureTests
 	private static NatureObject Nature<T>() where T : NatureObject
 	{
 		return ISingleton<GameObjectManager>.Instance().GetObjectList().OfType<T>().Single();
-	}
-
-	private static Transform Find(string name)
-	{
-		return Object.FindObjectsOfType<Transform>().FirstOrDefault(t => t.name == name);
-	}
-
-	private static int Blood()
-	{
-		return ISingleton<GameDataManager>.Instance().GetBlood();
 	}
 
 	[Fact]

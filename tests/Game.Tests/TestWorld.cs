@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -88,5 +89,46 @@ static class Player
 	internal static bool Active(string path)
 	{
 		return GameScene.Find(path).gameObject.activeInHierarchy;
+	}
+}
+
+/// <summary>What a player does in battle, shared by the battle, hero and nature tests.</summary>
+static class Battle
+{
+	internal const string kHud = "prefab_ui_battle_panel(Clone)/Widget/";
+
+	internal static HeroObject Hero
+	{
+		get { return ISingleton<GameDataManager>.Instance().Hero; }
+	}
+
+	// A touch held down on a HUD button (true) or let go, then a frame.
+	internal static void Hold(string button, bool bDown)
+	{
+		GameScene.Find(kHud + button).gameObject.SendMessage("OnPress", bDown);
+		GameScene.Run(GameScene.FrameTime);
+	}
+
+	// A touch on a HUD button and its release.
+	internal static void Press(string button)
+	{
+		Hold(button, true);
+		Hold(button, false);
+	}
+
+	internal static Transform Find(string name)
+	{
+		return UnityEngine.Object.FindObjectsOfType<Transform>().FirstOrDefault(t => t.name == name);
+	}
+
+	// The lives lit on the HUD.
+	internal static int Blood()
+	{
+		int n = 0;
+		for (int i = 1; i <= 3; i++)
+		{
+			n += Player.Active(kHud + "TopLeft/Blood" + i) ? 1 : 0;
+		}
+		return n;
 	}
 }

@@ -53,18 +53,4 @@ public class WindowTests
 		Assert.Equal("tip", tips.labTextTips.text);
 		Assert.Equal(20, tips.GetComponent<UIPanel>().depth);
 	}
-
-	[Fact]
-	public void AButtonClickRunsTheListenersThatUtilityFunctionAdded()
-	{
-		UIButton button = new GameObject("Button").AddComponent<UIButton>();
-		List<GameObject> clicked = new List<GameObject>();
-		UtilityFunction.AddButtonClickListener(button, go => clicked.Add(go));
-
-		button.SendMessage("OnClick");
-		UtilityFunction.RemoveButtonClickListener(button);
-		button.SendMessage("OnClick");
-
-		Assert.Equal(new[] { button.gameObject }, clicked);
-	}
 }

@@ -243,14 +243,14 @@ public class ResultPanel : BaseWindow {
 			return;
 		}
         Time.timeScale = 1;
-        // Prop id 3 is the item spent on revive; a count of zero opens the buy panel, but the
-        // revive below still runs.
+        // Prop id 3 is the item spent on revive; a count of zero opens the buy panel, and no revive.
         PropInfo pi = ISingleton<UserInfoMgr>.Instance().GetPropInfo(3);
 		if (pi.nNum > 0) {
 			pi.nNum--;
 			ISingleton<UserInfoMgr>.Instance().SetPropInfo(3, pi);
 		} else {
 			ISingleton<BuyDiamondPanelMgr>.Instance().ShowBuyDiamondPanel();
+			return;
 		}
 
         HeroSpecialSkillMgr.GetSingleton().OnCheckUsingProp(PropType.kInvincible);

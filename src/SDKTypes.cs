@@ -46,31 +46,30 @@ public static class FYDebug
 }
 
 /// <summary>
-/// The game's side of the video-ad SDK. No ad network answers here, so no ad is ever shown and
-/// EN_ON_AD_SHOW_COMPLETE, which grants an ad's reward, is never broadcast.
+/// The game's side of the video-ad SDK (Together.TGSDK). Its stand-in has no ad network, so no ad is
+/// ever shown and EN_ON_AD_SHOW_COMPLETE, which grants an ad's reward, is never broadcast.
 /// </summary>
 public class TGSDKManager : ISingleton<TGSDKManager>
 {
 	public void Initialize()
 	{
-		Debug.Log("TGSDK: no ad network");
+		Together.TGSDK.Initialize();
 	}
 
 	/// <summary>Tells the SDK that a scene offering an ad is shown.</summary>
 	public void ShowAdScene(string strSceneId)
 	{
-		Debug.Log("TGSDK: ad scene " + strSceneId);
+		Together.TGSDK.ShowAdScene(strSceneId);
 	}
 
-	/// <summary>Asks for an ad; none is ready, so nothing is shown.</summary>
 	public void ShowAd(string strSceneId)
 	{
-		Debug.Log("TGSDK: no ad ready for " + strSceneId);
+		Together.TGSDK.ShowAd(strSceneId);
 	}
 
 	public void ReportAdRejected(string strSceneId)
 	{
-		Debug.Log("TGSDK: ad rejected in " + strSceneId);
+		Together.TGSDK.ReportAdRejected(strSceneId);
 	}
 }
 

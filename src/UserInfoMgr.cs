@@ -9,10 +9,6 @@ using UnityEngine;
 /// </summary>
 public class UserInfoMgr : ISingleton<UserInfoMgr>
 {
-	// Power refills by one every kPowerInterval seconds while it is below kMaxPower. Rewards and
-	// purchases may take it above the maximum; it then does not refill until it drops below.
-	private const int kMaxPower = 10;
-	private const long kPowerInterval = 600;
 	// The login reward runs over 7 days, the month card over 30 daily rewards.
 	private const int kSignInDays = 7;
 	private const int kMonthCardDays = 30;
@@ -29,7 +25,6 @@ public class UserInfoMgr : ISingleton<UserInfoMgr>
 	private List<ChapterUnlockInfo> _listChapterState;
 	private int _nDiamond;
 	private int _nPower;
-	private long _lPowerTime;
 	private int _nKey;
 	private int _nStar;
 	private bool _bCanGetFreeKey;
@@ -97,7 +92,6 @@ public class UserInfoMgr : ISingleton<UserInfoMgr>
 		PlayerPrefs.SetString("ChapterState", JsonMapper.ToJson(_listChapterState));
 		PlayerPrefs.SetInt("Diamond", _nDiamond);
 		PlayerPrefs.SetInt("Power", _nPower);
-		PlayerPrefs.SetString("PowerTime", _lPowerTime.ToString());
 		PlayerPrefs.SetInt("Key", _nKey);
 		PlayerPrefs.SetInt("Star", _nStar);
 		PlayerPrefs.SetInt("CanGetFreeKey", _bCanGetFreeKey ? 1 : 0);
@@ -148,7 +142,6 @@ public class UserInfoMgr : ISingleton<UserInfoMgr>
 		_listChapterState = LoadJson("ChapterState", _listChapterState);
 		_nDiamond = PlayerPrefs.GetInt("Diamond", _nDiamond);
 		_nPower = PlayerPrefs.GetInt("Power", _nPower);
-		_lPowerTime = long.Parse(PlayerPrefs.GetString("PowerTime", _lPowerTime.ToString()));
 		_nKey = PlayerPrefs.GetInt("Key", _nKey);
 		_nStar = PlayerPrefs.GetInt("Star", _nStar);
 		_bCanGetFreeKey = PlayerPrefs.GetInt("CanGetFreeKey", _bCanGetFreeKey ? 1 : 0) == 1;
@@ -197,8 +190,7 @@ public class UserInfoMgr : ISingleton<UserInfoMgr>
 		_listChapterState = new List<ChapterUnlockInfo>();
 		SetChapterState(1, true);
 		_nDiamond = 0;
-		_nPower = kMaxPower;
-		_lPowerTime = GetNowSeconds();
+		_nPower = 10;
 		_nKey = 0;
 		_nStar = 0;
 		_bCanGetFreeKey = true;
@@ -230,11 +222,6 @@ public class UserInfoMgr : ISingleton<UserInfoMgr>
 		_dictNewbieGuideUIStep = new Dictionary<string, bool>();
 	}
 
-	private static long GetNowSeconds()
-	{
-		return DateTimeOffset.Now.ToUnixTimeSeconds();
-	}
-
 	private static string GetToday()
 	{
 		return DateTime.Now.ToString("yyyyMMdd");
@@ -259,51 +246,10 @@ public class UserInfoMgr : ISingleton<UserInfoMgr>
 		set { _nDiamond = value; }
 	}
 
-	/// <summary>
-	/// Power with the refill earned since it was last read added in.
-	/// </summary>
 	public int Power
 	{
-		get
-		{
-			RefreshPower();
-			return _nPower;
-		}
-		set
-		{
-			RefreshPower();
-			_nPower = value;
-		}
-	}
-
-	/// <summary>
-	/// Adds one power per full interval since _lPowerTime, up to the maximum. While power is at or
-	/// above the maximum the clock follows now, so the first point after spending comes one
-	/// interval later.
-	/// </summary>
-	private void RefreshPower()
-	{
-		long lNow = GetNowSeconds();
-		if (_nPower >= kMaxPower)
-		{
-			_lPowerTime = lNow;
-			return;
-		}
-		long lCount = (lNow - _lPowerTime) / kPowerInterval;
-		if (lCount <= 0)
-		{
-			return;
-		}
-		if (_nPower + lCount >= kMaxPower)
-		{
-			_nPower = kMaxPower;
-			_lPowerTime = lNow;
-		}
-		else
-		{
-			_nPower += (int)lCount;
-			_lPowerTime += lCount * kPowerInterval;
-		}
+		get { return _nPower; }
+		set { _nPower = value; }
 	}
 
 	/// <summary>

@@ -45,7 +45,6 @@ public class UISprite : UIWidget
 
 public class UITexture : UIWidget
 {
-    // A Texture; typed as Object until the engine stand-in has Texture.
     public Texture mainTexture;
 }
 
@@ -67,7 +66,6 @@ public class UIPanel : MonoBehaviour
 
 public class UIViewport : MonoBehaviour
 {
-    // A Camera; typed as Component until the engine stand-in has Camera.
     public Component sourceCamera;
     public float fullSize = 1f;
 }

@@ -1,4 +1,4 @@
-// Stand-in for the namespaces of two native SDK wrappers that GameMain and GameInit import and do not call (ArkCrossEngine, DY_UNITYSDK_WRAPPER).
+// Stand-in for the namespaces of three native SDK wrappers that GameMain, GameInit, BuyKeyPanel and BuyPowerPanel import and do not call (ArkCrossEngine, DY_UNITYSDK_WRAPPER, UW).
 namespace ArkCrossEngine
 {
     public class ArkCrossEngineSdk { }
@@ -7,4 +7,9 @@ namespace ArkCrossEngine
 namespace DY_UNITYSDK_WRAPPER
 {
     public class DYUnitySdk { }
+}
+
+namespace UW
+{
+    internal static class NamespaceAnchor { }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum WrapMode { Default = 0, Loop = 2 }
+    public enum WrapMode { Loop = 2 }
 
     public class AnimationState
     {
@@ -46,8 +46,6 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, object> values = new Dictionary<string, object>();
-
         /// <summary>The controller's parameters; a view or the code declares them.</summary>
         public AnimatorControllerParameter[] parameters = new AnimatorControllerParameter[0];
 
@@ -56,11 +54,11 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
 
-        public void SetBool(string name, bool value) { values[name] = value; }
+        public void SetBool(string name, bool value) { }
 
-        public void SetFloat(string name, float value) { values[name] = value; }
+        public void SetFloat(string name, float value) { }
 
-        public void SetInteger(string name, int value) { values[name] = value; }
+        public void SetInteger(string name, int value) { }
     }
 
     public class RuntimeAnimatorController : Object { }

@@ -1,5 +1,4 @@
 // Stand-in for Unity's renderers, materials, textures and particle systems: they hold their state; nothing is drawn.
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -7,12 +6,11 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
         public int renderQueue;
         public Vector2 mainTextureOffset;
         public Vector2 mainTextureScale = Vector2.one;
 
-        public void SetColor(string name, Color color) { colors[name] = color; }
+        public void SetColor(string name, Color color) { }
     }
 
     public class Renderer : Component

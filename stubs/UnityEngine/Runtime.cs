@@ -55,7 +55,7 @@ namespace UnityEngine
         internal static void Log(object message, LogType type)
         {
             string text = message == null ? "Null" : message.ToString();
-            if (type != LogType.Log || Debug.Verbose) Console.Error.WriteLine("[" + type + "] " + text);
+            if (type != LogType.Log) Console.Error.WriteLine("[" + type + "] " + text);
             logMessageReceived?.Invoke(text, "", type);
         }
 
@@ -64,9 +64,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        /// <summary>Stand-in only: also print plain logs to stderr.</summary>
-        public static bool Verbose;
-
         public static void Log(object message) { Application.Log(message, LogType.Log); }
 
         public static void LogWarning(object message) { Application.Log(message, LogType.Warning); }

@@ -1,22 +1,9 @@
 // Stand-in for uSequencer's shared library interfaces (WellFired.Shared) that src/WellFired/Shared implements.
-using System;
-
 namespace WellFired.Shared
 {
-    public interface IIOHelper
-    {
-        bool FileExists(string file);
-    }
+    public interface IIOHelper { }
 
-    public interface IOpen
-    {
-        void OpenFolderToDisplayFile(string filePath);
-    }
+    public interface IOpen { }
 
-    public interface IUnityEditorHelper
-    {
-        void AddUpdateListener(Action listener);
-
-        void RemoveUpdateListener(Action listener);
-    }
+    public interface IUnityEditorHelper { }
 }

@@ -129,7 +129,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void TheTrapCostsOneBloodEveryFiveSecondsAndAReviveGivesThreeAndAWhileUnhurt()
+	public void TheTrapCostsOneBloodEveryFiveSecondsAndARevivePropGivesThreeAndAWhileUnhurt()
 	{
 		PlayLevelOne();
 		StandInTheTrap();
@@ -141,7 +141,16 @@ public class BattleTests
 		RunUntil(UIWindowID.EN_UIWID_RESULT_PANEL, 6f);
 		Assert.True(Player.Active(kResult + "Lose"));
 
+		// With no revive prop the buy window opens over the lose screen, and there is no revive.
 		Player.Click(kResult + "Lose/BtnResurgence");
+		Assert.True(TestWorld.IsShown(UIWindowID.EN_UIWID_BUYDIAMOND_PANEL));
+		Assert.True(Player.Active(kResult + "Lose"));
+		Assert.False(TestWorld.IsShown(UIWindowID.EN_UIWID_BATTLE_PANEL));
+
+		UserInfoMgr user = ISingleton<UserInfoMgr>.Instance();
+		user.SetPropInfo(3, new PropInfo { nPropID = 3, nNum = 1 });
+		Player.Click(kResult + "Lose/BtnResurgence");
+		Assert.Equal(0, user.GetPropInfo(3).nNum);
 		Assert.True(TestWorld.IsShown(UIWindowID.EN_UIWID_BATTLE_PANEL));
 		Assert.False(TestWorld.IsShown(UIWindowID.EN_UIWID_RESULT_PANEL));
 		Assert.Equal(3, Blood());

@@ -186,9 +186,9 @@ public class LocalizationMgr : ISingleton<LocalizationMgr>
 			_localizationDict.Add("SelectHeroPanel_ButtonDemo", "试玩");
 
 			_localizationDict.Add(" ShopPanel_HeroPanel_text2", "免费使用");
-			// This value is one string of comma-separated item names. It holds six names in both
+			// This value is one string of comma-separated item names. It holds five names in both
 			// languages, and the English list follows the same order as the Chinese one.
-			_localizationDict.Add("ShopPanel_Diamond","小袋钻石,中袋钻石,大袋钻石,小箱钻石,中箱钻石,大箱钻石");
+			_localizationDict.Add("ShopPanel_Diamond","小袋钻石,中袋钻石,大袋钻石,中箱钻石,大箱钻石");
 
 			_localizationDict.Add("ShopPanel_title", "商城");
 			_localizationDict.Add("ShopPanel_LeftToggle1", "角色");
@@ -375,16 +375,19 @@ public class LocalizationMgr : ISingleton<LocalizationMgr>
 			_localizationDict.Add("SelectHeroPanel_ModelFragment", "Pieces:");
 			_localizationDict.Add("SelectHeroPanel_ButtonDemo", "Trial");
 			
-			// The same six items as the Chinese list, comma-separated and in the same order.
-			_localizationDict.Add("ShopPanel_Diamond","Small bag,medium bag,large bag,small box,medium box,large box");
+			// The same five items as the Chinese list, comma-separated and in the same order.
+			_localizationDict.Add("ShopPanel_Diamond","Small bag,medium bag,large bag,medium box,large box");
 			
 			_localizationDict.Add("ShopPanel_title", "Shop");
 			_localizationDict.Add("ShopPanel_LeftToggle1", "Role");
 			_localizationDict.Add("ShopPanel_LeftToggle2", "Prop");
 			_localizationDict.Add("ShopPanel_LeftToggle3", "Diamond");
+			_localizationDict.Add("ShopPanel_LeftToggle4", "Phone bill");
 			_localizationDict.Add("ShopPanel_HeroPanel_text1", "Received");
 			// Given 100 and 20, this gives "buy 100 diamonds，more 20 diamonds".
 			_localizationDict.Add("ShopPanel_Diamond_Desc", "buy {0} diamonds，more {1} diamonds");
+			_localizationDict.Add("ShopPanel_Prop","Shield,Magnet,Resurrect,Invincible");
+			_localizationDict.Add("ShopPanel_TellFare","5RMB phone bill,10RMB phone bill,30RMB phone bill,50RMB phone bill,10M traffic,100M traffic,300M traffic,500M traffic");
 			
 			_localizationDict.Add("AchievementPanel_Sign1", "Receive");
 			_localizationDict.Add("AchievementPanel_Sign2", "Received");

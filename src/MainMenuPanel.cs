@@ -16,6 +16,21 @@ public class MainMenuPanel : BaseWindow
 
 	private bool _bInitListener = false;
 
+	void Awake()
+	{
+		foreach (UIToggle tog in new UIToggle[] { togSelectHero, togSelectLevel, togShop, togAchievement, togAlbum })
+			EventDelegate.Add(tog.onChange, ShowTabLabels);
+	}
+
+	// Each tab's label sprite names its page and whether the tab is on, in the game's language.
+	private void ShowTabLabels()
+	{
+		UIToggle[] tabs = { togSelectHero, togSelectLevel, togShop, togAchievement, togAlbum };
+		string[] strTabs = { "SelectHero", "Adventure", "Shop", "Achieve", "Atlas" };
+		for (int i = 0; i < tabs.Length; i++)
+			tabs[i].GetComponentInChildren<UISprite>().spriteName = ISingleton<LocalizationMgr>.Instance().GetString("MainMenuPanel_lab" + strTabs[i] + (tabs[i].value ? "Select" : "Normal"));
+	}
+
 	void OnEnable()
 	{
 		// The menu always opens on the level map, which its callers show with it. Pages open on a

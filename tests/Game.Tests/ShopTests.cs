@@ -10,17 +10,23 @@ public class ShopTests
 		Player.Click("MainMenuPanel(Clone)/Widget/Bottom/togShop");
 		Player.Click("ShopPanel(Clone)/Widget/Left/ToggleDiamond");
 		AndroidJavaObject.Calls.Clear();
-		Player.Buy("ShopPanel(Clone)/Widget/Right/Diamond/ScrollView/Grid/BuyDiamondItem(Clone)[1]/BtnBuy");
+		const string Packs = "ShopPanel(Clone)/Widget/Right/Diamond/ScrollView/Grid/BuyDiamondItem(Clone)";
+		Assert.Null(GameScene.Find(Packs + "[5]"));
+		Assert.Equal("大箱钻石", Player.Text(Packs + "[4]/Title"));
+		Player.Buy(Packs + "[4]/BtnBuy");
 		UserInfoMgr user = ISingleton<UserInfoMgr>.Instance();
-		Assert.Equal(new[] { "OnWoPaiPay 2 中袋钻石 1200 兑换60颗钻石，赠送6颗！" }, AndroidJavaObject.Calls);
+		Assert.Equal(new[] { "OnWoPaiPay 5 大箱钻石 3000 兑换300颗钻石，赠送300颗！" }, AndroidJavaObject.Calls);
 		Assert.False(TestWorld.IsShown(UIWindowID.EN_UIWID_GET_PANEL));
 		Assert.Equal(150, user.Diamond);
 
-		SDKController.GetSingleton().OnWoPaiPaySuccessed("2");
+		SDKController.GetSingleton().OnWoPaiPaySuccessed("5");
 		GameScene.Run(1f);
-		Assert.Equal("[b]+130[-]", Player.Text("GetPanel(Clone)/Widget/Table/Diamond(Clone)/Num"));
-		Assert.Equal(280, user.Diamond);
-		Assert.Equal(12, user.nRechargeTotal);
+		Assert.Equal("[b]+600[-]", Player.Text("GetPanel(Clone)/Widget/Table/Diamond(Clone)/Num"));
+		Assert.Equal(750, user.Diamond);
+		Assert.Equal(30, user.nRechargeTotal);
+		EngineLoop.SendToAll("OnApplicationPause", true);
+		TestWorld.StartGame(LanguageType.Chinese, true);
+		Assert.Equal(750, ISingleton<UserInfoMgr>.Instance().Diamond);
 	}
 
 	[Fact]

@@ -91,8 +91,8 @@ public class AchievementPanel : BaseWindow
 
     public void GetData()
     {
-        // Every configured achievement becomes one row, sorted so lower states come first and ties
-        // go by ascending ID.
+        // Every configured achievement becomes one row, sorted by state (claimable, locked, claimed)
+        // and then by ascending ID.
         _listAchievementItemInfo = new List<AchievementItemInfo>();
         var items = ISingleton<AchievementConfigMgr>.Instance().GetAchievementConfig();
 

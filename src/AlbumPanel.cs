@@ -42,6 +42,7 @@ public class AlbumPanel : BaseWindow
     void OnEnable()
     {
         AddListener();
+        InitUI();
     }
 
     /// <summary>
@@ -66,9 +67,6 @@ public class AlbumPanel : BaseWindow
         {
             ISingleton<TGSDKManager>.Instance().ShowAdScene(AlbumAdSceneId);
         }
-
-
-        InitUI();
     }
 
     void OnDisable()

@@ -66,6 +66,8 @@ public class MainScenePanel : BaseWindow
 			UserInfoMgr.Instance().Power += 10;
 			UserInfoMgr.Instance().CanRewardPower = false;
 		}
+		// A bought month card offers its diamonds here too, once a day.
+		MonthRewardPanelMgr.Instance().ShowMonthRewardPanel();
 	}
 
 	void OnEnable()

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Offers the monthly reward panel only when package 6 has been collected and the monthly diamonds
-/// have not yet been claimed.
+/// have not yet been claimed today.
 /// </summary>
 public class MonthRewardPanelMgr : ISingleton<MonthRewardPanelMgr>
 {

@@ -130,10 +130,6 @@ public class ResultPanel : BaseWindow {
         sprNewRecord.spriteName = LocalizationMgr.Instance().GetString("ResultPanel_NewRecord");
     }
     private void InitData() {
-		twStar_1.gameObject.SetActive(false);
-		twStar_2.gameObject.SetActive(false);
-		twStar_3.gameObject.SetActive(false);
-
 		_edTWStarFinish_1 = new EventDelegate(OnTWStarFinish_1);
 		_edTWStarFinish_2 = new EventDelegate(OnTWStarFinish_2);
 		_edTWStarFinish_3 = new EventDelegate(OnTWStarFinish_3);
@@ -449,6 +445,9 @@ public class ResultPanel : BaseWindow {
 	}
 
 	private void PlayStar() {
+		twStar_1.gameObject.SetActive(false);
+		twStar_2.gameObject.SetActive(false);
+		twStar_3.gameObject.SetActive(false);
 		// With zero stars no tween starts, so the chain in OnTWStarFinish_1 and OnTWStarFinish_2
 		// never runs.
 		if (ISingleton<ResultPanelMgr>.Instance().Star <= 0) return;

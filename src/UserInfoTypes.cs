@@ -36,8 +36,8 @@ public enum PropType
 /// </summary>
 public enum AchievementGetType
 {
-	kNoGet,
 	kCanGet,
+	kNoGet,
 	kAlreadyGet,
 }
 

@@ -12,9 +12,7 @@ public class RewardTests
 		UserInfoMgr user = ISingleton<UserInfoMgr>.Instance();
 		user.SetAchievementState(1, AchievementGetType.kCanGet); // as a win on level 5 records
 		Player.Click("MainMenuPanel(Clone)/Widget/Bottom/togAchievement");
-		string row = "AchievementPanel(Clone)/Widget/Grid/AchievementItem(Clone)[14]";
-		Assert.False(Player.Active(row));
-		Player.Click("AchievementPanel(Clone)/Widget/BtnNext");
+		string row = "AchievementPanel(Clone)/Widget/Grid/AchievementItem(Clone)[0]";
 		Assert.Equal("[b]1[-]", Player.Text(row + "/ID"));
 		Player.Click(row + "/BtnGet");
 		Assert.Equal("[b]+20[-]", Player.Text("GetPanel(Clone)/Widget/Table/Diamond(Clone)/Num"));
@@ -26,7 +24,9 @@ public class RewardTests
 		user.SetAchievementState(1, AchievementGetType.kCanGet);
 		Player.Click("MainMenuPanel(Clone)/Widget/Bottom/togAlbum");
 		Player.Click("MainMenuPanel(Clone)/Widget/Bottom/togAchievement");
-		Assert.True(Player.Active(row));
+		Player.Click("AchievementPanel(Clone)/Widget/BtnNext");
+		row = "AchievementPanel(Clone)/Widget/Grid/AchievementItem(Clone)[14]";
+		Assert.Equal("[b]1[-]", Player.Text(row + "/ID"));
 		Player.Click(row + "/BtnGet");
 		Assert.Equal(170, user.Diamond);
 	}

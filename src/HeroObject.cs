@@ -415,6 +415,19 @@ public class PhysicsController : MonoBehaviour
 		}
 		BoxCollider2D box = GetComponent<BoxCollider2D>();
 		Vector3 feet = box != null ? new Vector3(box.bounds.center.x, box.bounds.min.y, 0f) : transform.position;
+		if (box != null && move.x != 0f)
+		{
+			// A solid collider ahead at the box's mid height stops the object at its side.
+			float fHalf = box.bounds.size.x * 0.5f;
+			foreach (RaycastHit2D hit in Physics2D.RaycastAll(box.bounds.center, new Vector2(move.x, 0f), fHalf + Mathf.Abs(move.x), PlatformMask))
+			{
+				if (!hit.collider.isTrigger && hit.collider != box && hit.distance > 0f)
+				{
+					move.x = (move.x > 0f ? 1f : -1f) * Mathf.Max(0f, hit.distance - fHalf);
+					break;
+				}
+			}
+		}
 		transform.position += new Vector3(move.x, 0f, 0f);
 		feet.x += move.x;
 		_standingOn = null;

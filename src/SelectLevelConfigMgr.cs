@@ -40,12 +40,16 @@ public class SelectLevelConfigMgr : ISingleton<SelectLevelConfigMgr>
     //根据章节ID存储的SelectLevelConfig
     private Dictionary<int, List<SelectLevelConfig>> _selectLevelConfigByCIDDict;
 
+    //关卡通往的支线关卡: key 为路径序号 "1", "2", ...
+    private Dictionary<int, Dictionary<string, int>> _feederLevelDict;
+
     public string _strAssetPath = "SelectLevelConfig";
 
     public SelectLevelConfigMgr()
     {
         _table = new Dictionary<int, SelectLevelConfig>();
         _selectLevelConfigByCIDDict = new Dictionary<int, List<SelectLevelConfig>>();
+        _feederLevelDict = new Dictionary<int, Dictionary<string, int>>();
     }
 
     public void LoadResource()
@@ -60,6 +64,7 @@ public class SelectLevelConfigMgr : ISingleton<SelectLevelConfigMgr>
 
         _table.Clear();
         _selectLevelConfigByCIDDict.Clear();
+        _feederLevelDict.Clear();
         TextAsset textasset = (TextAsset)asset;
         MemoryStream ms = new MemoryStream(textasset.bytes);
         StreamReader sr = new StreamReader(ms, Encoding.UTF8);
@@ -73,7 +78,8 @@ public class SelectLevelConfigMgr : ISingleton<SelectLevelConfigMgr>
 
             int nIdx = 0;
             // Same columns as SelectLevelPanelDeveloper reads: id, chapter, number, type, x, y,
-            // stars.
+            // stars; then the side levels the level opens once passed, as ids split by '|' (empty
+            // for none).
             string[] strArray = strLine.Split(',');
             SelectLevelConfig config = new SelectLevelConfig();
             config.nID = int.Parse(UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++]));
@@ -83,6 +89,16 @@ public class SelectLevelConfigMgr : ISingleton<SelectLevelConfigMgr>
             config.nPosX = int.Parse(UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++]));
             config.nPosY = int.Parse(UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++]));
             config.nStarNum = int.Parse(UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++]));
+            string[] strFeederArray = strArray[nIdx++].Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
+            if (strFeederArray.Length > 0)
+            {
+                Dictionary<string, int> dictFeeder = new Dictionary<string, int>();
+                for (int i = 0; i < strFeederArray.Length; i++)
+                {
+                    dictFeeder.Add((i + 1).ToString(), int.Parse(strFeederArray[i]));
+                }
+                _feederLevelDict.Add(config.nID, dictFeeder);
+            }
             // A repeated level id throws, which stops the load before the broadcast.
             _table.Add(config.nID, config);
 
@@ -110,12 +126,15 @@ public class SelectLevelConfigMgr : ISingleton<SelectLevelConfigMgr>
     }
 
     /// <summary>
-    /// The side levels a level leads to, in path order (path index 1, 2, ...). The table has no
-    /// column linking a level to side levels, so no level has any and this is always null, which
-    /// both callers accept.
+    /// The side levels a level leads to, keyed by their path index ("1", "2", ...) in path order;
+    /// null for a level with none.
     /// </summary>
     public Dictionary<string, int> GetFeederLevelDict(int nLevelID)
     {
+        if (_feederLevelDict.ContainsKey(nLevelID))
+        {
+            return _feederLevelDict[nLevelID];
+        }
         return null;
     }
 

@@ -53,7 +53,8 @@ public class NatureTests
 		}
 	}
 
-	// Holds BtnRight until the hero passes x, pressing it again where a switch stopped the hero.
+	// Holds BtnRight until the hero passes x, pressing it again where a switch stopped the hero and
+	// jumping where the obstacle stopped him.
 	private static void WalkTo(float x)
 	{
 		for (float t = 0f; Hero.Obj.transform.position.x < x; t += GameScene.FrameTime)
@@ -64,7 +65,12 @@ public class NatureTests
 				Hold("BtnRight", false);
 				Hold("BtnRight", true);
 			}
+			float fLastX = Hero.Obj.transform.position.x;
 			GameScene.Run(GameScene.FrameTime);
+			if (Hero.Controller.Speed.x > 0f && Hero.Controller.State.IsGrounded && Hero.Obj.transform.position.x == fLastX)
+			{
+				Press("BtnJump");
+			}
 		}
 		Hold("BtnRight", false);
 	}
@@ -99,8 +105,8 @@ public class NatureTests
 		Assert.Equal(270f, tree.Obj.transform.eulerAngles.z, 1);
 	}
 
-	// A hero without the Destruction speciality runs through the obstacle and the crate; Candy Annie's
-	// candies blow up both: the crate shows the blocks it hid, one after the other.
+	// A hero without the Destruction speciality jumps over the obstacle and runs through the crate;
+	// Candy Annie's candies blow up both: the crate shows the blocks it hid, one after the other.
 	[Fact]
 	public void CandyBombsBreakTheObstacleAndTheCrateWhichRevealsItsBlocks()
 	{
@@ -109,6 +115,7 @@ public class NatureTests
 		Transform block2 = Find("Blocks").Find("Block2");
 		Assert.False(block1.gameObject.activeSelf);
 		WalkTo(1700f);
+		GameScene.Run(0.5f);
 		Assert.True(Nature<ObstacleObject>().Obj.activeSelf);
 		Assert.True(Find("Crate").gameObject.activeSelf);
 
@@ -230,6 +237,9 @@ public class NatureTests
 	public void TheAlbumPiecePickedUpIsUnlockedByTheWin()
 	{
 		PlayLevelTwo();
+		WalkTo(3500f);
+		Hold("BtnRight", true);
+		GameScene.Run(1.5f);
 		WalkTo(4500f);
 		int nAlbumID, nIndex;
 		ISingleton<GameDataManager>.Instance().GetAlbum(out nAlbumID, out nIndex);

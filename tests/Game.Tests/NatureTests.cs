@@ -13,7 +13,7 @@ using static Battle;
 /// trap 2700, ping-pong platform 3900 and single-loop platform 4200 at y 88), its drop-out
 /// (DropOutConfig) hangs over the start, and its scene (Prefabs/Scene2) holds the props: a crate at
 /// 1800 hiding two blocks, a switch at 3000 for the platform at 3300, a hold switch at 3600 for the
-/// gate at 3700, the album piece at 4500 and the chest at 4800.
+/// gate at 3800, the album piece at 4500 and the chest at 4800.
 /// </summary>
 public class NatureTests
 {
@@ -239,7 +239,7 @@ public class NatureTests
 		PlayLevelTwo();
 		WalkTo(3500f);
 		Hold("BtnRight", true);
-		GameScene.Run(1.5f);
+		GameScene.Run(2f);
 		WalkTo(4500f);
 		int nAlbumID, nIndex;
 		ISingleton<GameDataManager>.Instance().GetAlbum(out nAlbumID, out nIndex);

@@ -11,11 +11,15 @@ public class ScreenTests
 	private const string kPiece = "AlbumPanel(Clone)/Widget/Grid/AlbumItem9(Clone)/Piece1";
 
 	// A level from the level map, played to its end: BtnRight held, pressed again where a switch
-	// stopped the hero.
+	// stopped the hero. On level 2 the hero starts past its gate, before the album piece.
 	private static void Win(int nLevel)
 	{
 		Player.Click("SelectLevelPanel(Clone)/Widget/SelectLevel/Level" + nLevel);
 		GameScene.Run(3f);
+		if (nLevel == 2)
+		{
+			Hero.Obj.transform.position = new Vector3(3900f, 0f, 0f);
+		}
 		for (float t = 0f; t < 40f && !TestWorld.IsShown(UIWindowID.EN_UIWID_RESULT_PANEL); t += 0.5f)
 		{
 			for (int i = 0; i < 2 && TestWorld.IsShown(UIWindowID.EN_UIWID_BATTLE_PANEL); i++)

@@ -71,7 +71,8 @@ public class GameDataManager : ISingleton<GameDataManager>
 	}
 
 	/// <summary>
-	/// The next hero of the team takes the place, facing and speed of the one in play.
+	/// The next hero of the team takes the place, facing, speed and move of the one in play. The
+	/// one leaving gets its attack back, as its skill, stopped with its object, no longer can.
 	/// </summary>
 	public void ChangeMyHero()
 	{
@@ -90,8 +91,12 @@ public class GameDataManager : ISingleton<GameDataManager>
 		Hero.Obj.transform.position = old.Obj.transform.position;
 		Hero.Obj.transform.localScale = old.Obj.transform.localScale;
 		old.Obj.SetActive(false);
+		old.Player.Permissions.AttackEnabled = true;
+		old.Player.BehaviorState.Attacking = false;
+		old.Player.BehaviorState.AttackFinished = true;
 		Hero.Obj.SetActive(true);
 		Hero.Controller.SetForce(old.Controller.Speed);
+		Hero.Player.SetHorizontalMove(old.Player.HorizontalMove);
 		CameraControl.SetCameraPos(Hero.Obj.transform, true);
 		Messenger.Broadcast(UIEventType.EN_UI_CHANGE_HERO);
 	}
@@ -124,8 +129,16 @@ public class GameDataManager : ISingleton<GameDataManager>
 		Messenger.Broadcast(SystemEventType.EN_HERO_ATTACK);
 	}
 
+	/// <summary>
+	/// A launch ended: a hero attacking with its sequence has its attack back; one with a skill (the
+	/// Skill child of its prefab) gets it from the skill, SkillDuration after the attack.
+	/// </summary>
 	private void OnHeroAttackEnd()
 	{
+		if (Hero.Obj.transform.Find("Skill") != null)
+		{
+			return;
+		}
 		Hero.Player.BehaviorState.Attacking = false;
 		Hero.Player.BehaviorState.AttackFinished = true;
 		Hero.Player.Permissions.AttackEnabled = true;

@@ -8,6 +8,10 @@ public class GoodsObject : BaseObject, GameInterface
 {
 	// The GoodsConfig type of a star; other goods only score.
 	private const int kStar = 1;
+	// While the magnet prop runs, goods that can be picked up within kMagnetRange of the hero fly to
+	// it at kMagnetSpeed, and the hero touching them picks them up.
+	private const float kMagnetRange = 400f;
+	private const float kMagnetSpeed = 800f;
 	public GoodsModel Model;
 
 	public GoodsObject(GoodsModel model, Vector3 position, Quaternion rotation, Vector3 scale)
@@ -26,6 +30,20 @@ public class GoodsObject : BaseObject, GameInterface
 		Obj.transform.parent = ISingleton<GameControl>.Instance().GoodsRoot;
 		Obj.transform.localPosition = initPosition;
 		Obj.SetActive(true);
+	}
+
+	public override void Update()
+	{
+		if (!Model.IsPickup || !HeroSpecialSkillMgr.GetSingleton().IsUsingProp(PropType.kMagnet))
+		{
+			return;
+		}
+		Vector3 v3Way = ISingleton<GameDataManager>.Instance().Hero.Obj.transform.position - Obj.transform.position;
+		float fStep = kMagnetSpeed * Time.deltaTime;
+		if (v3Way.magnitude <= kMagnetRange)
+		{
+			Obj.transform.position += v3Way.magnitude <= fStep ? v3Way : v3Way / v3Way.magnitude * fStep;
+		}
 	}
 
 	/// <summary>

@@ -30,6 +30,7 @@ public class HeroObject : BaseObject, GameInterface
 		_fsm.Set(FSMStateSet.MoveLaunch, new FSMMoveLaunch(_fsm));
 		_fsm.Set(FSMStateSet.AirLaunch, new FSMAirLaunch(_fsm));
 		_fsm.Set(FSMStateSet.Swing, new FSMSwing(_fsm));
+		_fsm.Set(FSMStateSet.Flying, new FSMFlying(_fsm));
 		InitObj();
 	}
 
@@ -211,6 +212,11 @@ public class PlayerBehavior : MonoBehaviour
 	public void SetHorizontalMove(float fValue)
 	{
 		_fHorizontalMove = fValue;
+	}
+
+	public float HorizontalMove
+	{
+		get { return _fHorizontalMove; }
 	}
 
 	public void ResetSpeedHero()

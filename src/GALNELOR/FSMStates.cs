@@ -267,4 +267,24 @@ namespace GALNELOR
             };
         }
     }
+
+    // 飞行
+    internal class FSMFlying : FSMPhaseState
+    {
+        public FSMFlying(IFSM fsm) : base(fsm, true) { }
+
+        protected override FSMSwingContext? Read(IFSMContext context)
+        {
+            if (!(context is FSMFlyingContext))
+                return null;
+            var c = (FSMFlyingContext)context;
+            return new FSMSwingContext
+            {
+                actionName = c.actionName, sequencerName = c.sequencerName, predicate = c.predicate,
+                startActionName = c.startActionName, startSequencerName = c.startSequencerName,
+                endActionName = c.endActionName, endSequencerName = c.endSequencerName,
+                OnEnterDone = c.OnEnterDone, OnProcess = c.OnProcess, OnExitDone = c.OnExitDone
+            };
+        }
+    }
 }

@@ -16,12 +16,17 @@ namespace GALNELOR
 
         /// <summary>
         /// Plays a copy of the sequence asset of that name (a missing asset plays as an empty
-        /// sequence). onLoaded gets the Sequencer before it plays; onCompleted when it reaches
+        /// sequence) where its owner stands, facing as it faces. onLoaded gets the Sequencer before it plays; onCompleted when it reaches
         /// its end or is stopped with forceComplete.
         /// </summary>
         public void Play(string sequencerName, Action<Sequencer> onLoaded, Action<Sequencer> onCompleted)
         {
             var obj = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(kPath + sequencerName));
+            if (GetOwner() != null && GetOwner().Obj != null)
+            {
+                obj.transform.position = GetOwner().Obj.transform.position;
+                obj.transform.localScale = GetOwner().Obj.transform.localScale;
+            }
             var usSequencer = obj.GetComponent<USSequencer>();
             if (usSequencer == null)
             {

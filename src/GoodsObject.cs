@@ -10,7 +10,7 @@ public class GoodsObject : BaseObject, GameInterface
 	private const int kStar = 1;
 	// While the magnet prop runs, goods that can be picked up within kMagnetRange of the hero fly to
 	// it at kMagnetSpeed, and the hero touching them picks them up.
-	private const float kMagnetRange = 400f;
+	private const float kMagnetRange = 600f;
 	private const float kMagnetSpeed = 800f;
 	public GoodsModel Model;
 

@@ -87,7 +87,9 @@ public class HeroBattleTests
 		GameScene.Run(2f);
 		Assert.Equal("200", Player.Text(kHud + "TopLeft/Score"));
 
-		// Two candies in the air at once: each lands in a bomb of its own.
+		// Two candies in the air at once, with a skill that cools down in 0.1 s: each lands in a bomb
+		// of its own.
+		Hero.Obj.GetComponentInChildren<CandyAnnieSkill>().SkillDuration = 0.1f;
 		Press("BtnAttack");
 		GameScene.Run(0.2f);
 		Press("BtnAttack");
@@ -126,6 +128,7 @@ public class HeroBattleTests
 
 		List<KeyValuePair<NatureObject, HeroObject>> told = new List<KeyValuePair<NatureObject, HeroObject>>();
 		Messenger.AddListener<NatureObject, HeroObject>((n, h) => told.Add(new KeyValuePair<NatureObject, HeroObject>(n, h)), SystemEventType.EN_SEND_AI_COLLISIONEVENT_TO_NATUREOBJECT);
+		GameScene.Run(2f);
 		Press("BtnAttack");
 		GameScene.Run(0.3f);
 		Transform shot = Find("NinjaFrogProjectile(Clone)");
@@ -139,7 +142,7 @@ public class HeroBattleTests
 	}
 
 	[Fact]
-	public void AladdinFliesHitsNothingGetsHisAttackBackAfterItsTimeAndARunningAttackSetsAchievement44()
+	public void AladdinFliesHitsTheEnemyInFrontGetsHisAttackBackAfterItsTimeAndARunningAttackSetsAchievement44()
 	{
 		List<EnemyObject> enemies = PlayLevelOneWith(1009);
 		List<string> sequences = RecordSequences();
@@ -172,14 +175,16 @@ public class HeroBattleTests
 		Assert.True(Hero.Player.Permissions.AttackEnabled);
 		Assert.True(Hero.Obj.transform.position.x > 500f);
 		Assert.Equal(AchievementGetType.kCanGet, ISingleton<UserInfoMgr>.Instance().GetAchievementState(44));
-		Assert.All(enemies, e => Assert.False(e.IsDelete));
-		Assert.Equal(0, ISingleton<GameDataManager>.Instance().GetScore());
+		Assert.True(enemies[0].IsDelete);
+		Assert.False(enemies[1].IsDelete);
+		Assert.Equal(100, ISingleton<GameDataManager>.Instance().GetScore());
 	}
 
 	// The hero's state machine: the attack state follows what the hero does (standing, running, in
-	// the air); a second attack is refused while one runs; a launch ending gives the permission back.
+	// the air); a second attack is refused while one runs; the skill, not the launch's end, gives the
+	// permission back after its SkillDuration.
 	[Fact]
-	public void TheAttackStateFollowsTheHeroAndALaunchEndingGivesTheAttackBack()
+	public void TheAttackStateFollowsTheHeroAndTheSkillGivesTheAttackBackAfterItsTime()
 	{
 		PlayLevelOneWith(1005);
 		List<string> sequences = RecordSequences();
@@ -190,8 +195,10 @@ public class HeroBattleTests
 		Assert.Equal(1, nAttacks);
 		Assert.Equal(FSMStateSet.Launching, Hero.CurrentFSMState);
 		Assert.False(Hero.Player.Permissions.AttackEnabled);
-		GameScene.Run(0.1f);
+		GameScene.Run(0.4f);
 		Assert.Equal(FSMStateSet.Idle, Hero.CurrentFSMState);
+		Assert.False(Hero.Player.Permissions.AttackEnabled);
+		GameScene.Run(1.7f);
 		Assert.True(Hero.Player.Permissions.AttackEnabled);
 
 		Hold("BtnRight", true);
@@ -201,6 +208,7 @@ public class HeroBattleTests
 		GameScene.Run(0.1f);
 		Assert.Equal(FSMStateSet.Move, Hero.CurrentFSMState);
 		Hold("BtnRight", false);
+		GameScene.Run(2f);
 
 		Press("BtnJump");
 		GameScene.Run(0.1f);

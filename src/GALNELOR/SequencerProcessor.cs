@@ -16,8 +16,8 @@ namespace GALNELOR
 
         /// <summary>
         /// Plays a copy of the sequence asset of that name (a missing asset plays as an empty
-        /// sequence) where its owner stands, facing as it faces. onLoaded gets the Sequencer before it plays; onCompleted when it reaches
-        /// its end or is stopped with forceComplete.
+        /// sequence) where its owner stands, facing as it faces. onLoaded gets the Sequencer before
+        /// it plays; onCompleted when it reaches its end or is stopped with forceComplete.
         /// </summary>
         public void Play(string sequencerName, Action<Sequencer> onLoaded, Action<Sequencer> onCompleted)
         {

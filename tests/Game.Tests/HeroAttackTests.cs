@@ -12,27 +12,6 @@ using static Battle;
 /// </summary>
 public class HeroAttackTests
 {
-	// Level 1 with nHeroID owned and in its type's place, brought into play with the HUD's Change.
-	private static List<EnemyObject> PlayLevelOneWith(int nHeroID)
-	{
-		Player.ToMainMenu();
-		UserInfoMgr user = ISingleton<UserInfoMgr>.Instance();
-		user.SetHeroOwnInfo(nHeroID, new HeroOwnInfo { nHeroID = nHeroID, bGet = true });
-		int nPlace = (int)ISingleton<SelectHeroConfigMgr>.Instance().GetSelectHeroConfigByHeroID(nHeroID).eHeroType;
-		int[] team = user.GetUsingHeroArray();
-		team[nPlace] = nHeroID;
-		user.SetUsingHeroArray(team);
-		Player.Click("SelectLevelPanel(Clone)/Widget/SelectLevel/Level1");
-		GameScene.Run(3f);
-		for (int i = 0; i < nPlace; i++)
-		{
-			Press("BtnChange");
-		}
-		GameScene.Run(0.5f);
-		Assert.Equal(nHeroID, Hero.Model.Id);
-		return ISingleton<GameObjectManager>.Instance().GetObjectList().OfType<EnemyObject>().ToList();
-	}
-
 	private static int Score()
 	{
 		return ISingleton<GameDataManager>.Instance().GetScore();
@@ -49,7 +28,7 @@ public class HeroAttackTests
 	[InlineData(1011)]
 	public void AHeroWithoutASkillKillsTheEnemyInReachWithItsAttackSequence(int nHeroID)
 	{
-		List<EnemyObject> enemies = PlayLevelOneWith(nHeroID);
+		List<EnemyObject> enemies = HeroBattleTests.PlayLevelOneWith(nHeroID);
 		Press("BtnAttack");
 		GameScene.Run(0.1f);
 		Assert.True(enemies[0].IsDelete);
@@ -63,7 +42,7 @@ public class HeroAttackTests
 	[Fact]
 	public void PeterPanFliesWhileJumpIsHeldAndFallsWhenItIsLetGo()
 	{
-		PlayLevelOneWith(1005);
+		HeroBattleTests.PlayLevelOneWith(1005);
 		Hold("BtnJump", true);
 		GameScene.Run(1.5f);
 		Assert.Equal(FSMStateSet.Flying, Hero.CurrentFSMState);
@@ -79,7 +58,7 @@ public class HeroAttackTests
 	[Fact]
 	public void AHeroChangedOutDuringItsSkillsCooldownAttacksWhenItIsBack()
 	{
-		List<EnemyObject> enemies = PlayLevelOneWith(1003);
+		List<EnemyObject> enemies = HeroBattleTests.PlayLevelOneWith(1003);
 		Press("BtnLeft");
 		Press("BtnAttack");
 		GameScene.Run(0.5f);
@@ -98,7 +77,7 @@ public class HeroAttackTests
 	[Fact]
 	public void AHeroChangedInWhileADirectionIsHeldRunsOn()
 	{
-		PlayLevelOneWith(1001);
+		HeroBattleTests.PlayLevelOneWith(1001);
 		Hold("BtnRight", true);
 		GameScene.Run(0.2f);
 		Press("BtnChange");

@@ -14,7 +14,7 @@ public class HeroBattleTests
 {
 	// The hero owned and put in its type's place of the team, as the hero screen's Use does; level 1
 	// from the level map; the hero brought into play with the HUD's Change, as a player would.
-	private static List<EnemyObject> PlayLevelOneWith(int nHeroID)
+	internal static List<EnemyObject> PlayLevelOneWith(int nHeroID)
 	{
 		Player.ToMainMenu();
 		UserInfoMgr user = ISingleton<UserInfoMgr>.Instance();

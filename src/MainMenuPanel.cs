@@ -80,8 +80,10 @@ public class MainMenuPanel : BaseWindow
 		else
 			windowMgr.ShowWindow(UIWindowID.EN_UIWID_ALBUM_PANEL);
 
-		// A guide step pointing at a tab moves on once the tab's page is shown.
-		if (windowMgr.IsActiveWindow(UIWindowID.EN_UIWID_NEWBIEGUIDEUI_PANEL))
+		// A guide step pointing at a tab moves on once the tab's page is shown. The step has moved
+		// that tab into its own container, NewbieGuideUI<step + 1>; any other tab leaves it as it is.
+		if (windowMgr.IsActiveWindow(UIWindowID.EN_UIWID_NEWBIEGUIDEUI_PANEL)
+			&& go.transform.parent.name == "NewbieGuideUI" + (ISingleton<NewbieGuideUIPanelMgr>.Instance().Index + 1))
 		{
 			Messenger.Broadcast<int>(UIEventType.EN_UI_NEWBIEGUIDEUI_NEXT, ISingleton<NewbieGuideUIPanelMgr>.Instance().Index + 1);
 		}

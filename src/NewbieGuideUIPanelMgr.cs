@@ -34,6 +34,10 @@ public class NewbieGuideUIPanelMgr : ISingleton<NewbieGuideUIPanelMgr>
 			return;
 		}
 		Index = _nPartStartArray[nPart];
-		windowMgr.AddShowWindow(UIWindowID.EN_UIWID_NEWBIEGUIDEUI_PANEL);
+		// The steps take the hero roster's tabs and cards into the guide's window, which goes when a
+		// level starts: each part opens a new roster, on its first tab, rather than the one left.
+		windowMgr.CloseWindow(UIWindowID.EN_UIWID_SELECTHERO_PANEL, true, false);
+		// Over the book's pages and menu, whatever the number of windows shown with them.
+		windowMgr.AddShowWindow(UIWindowID.EN_UIWID_NEWBIEGUIDEUI_PANEL, 100);
 	}
 }

@@ -36,6 +36,7 @@ public class UIToggle : MonoBehaviour
     public int group;
     public List<EventDelegate> onChange = new List<EventDelegate>();
     [SerializeField] bool mIsActive;
+    bool mStarted;
 
     public bool value
     {
@@ -51,8 +52,14 @@ public class UIToggle : MonoBehaviour
 
     void OnDisable() { list.Remove(this); }
 
-    // NGUI reports each toggle's starting state once, when it starts.
-    void Start() { EventDelegate.Execute(onChange); }
+    // A value set before the toggle starts is only recorded; NGUI sets it when the toggle starts,
+    // turning the rest of its group off, and reports it then.
+    void Start()
+    {
+        mStarted = true;
+        mIsActive = !mIsActive;
+        Set(!mIsActive);
+    }
 
     void OnClick()
     {
@@ -72,7 +79,7 @@ public class UIToggle : MonoBehaviour
             }
         }
         mIsActive = state;
-        EventDelegate.Execute(onChange);
+        if (mStarted) EventDelegate.Execute(onChange);
     }
 }
 

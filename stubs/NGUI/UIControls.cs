@@ -52,13 +52,14 @@ public class UIToggle : MonoBehaviour
 
     void OnDisable() { list.Remove(this); }
 
-    // A value set before the toggle starts is only recorded; NGUI sets it when the toggle starts,
+    // A value set before the toggle starts is only recorded: NGUI sets it when the toggle starts,
     // turning the rest of its group off, and reports it then.
     void Start()
     {
+        bool state = mIsActive;
+        mIsActive = !state;
         mStarted = true;
-        mIsActive = !mIsActive;
-        Set(!mIsActive);
+        Set(state);
     }
 
     void OnClick()

@@ -44,6 +44,7 @@ public class GuideTests
 	public void TheGuideRunsFromItsFirstStepToItsEndAndIsNotShownAgain()
 	{
 		Player.ToMainMenu();
+		// Another tab and a locked level leave the step as it is.
 		Player.Click(kTabs + "togShop");
 		Player.Click(kTabs + "togSelectLevel");
 		Player.Click("SelectLevelPanel(Clone)/Widget/SelectLevel/Level3");
@@ -51,6 +52,7 @@ public class GuideTests
 		Tap(1, "/Level1");
 		Win();
 
+		// The guide sits over the book after a battle too.
 		int nDepth = GameScene.Find("NewbieGuideUIPanel(Clone)").GetComponent<UIPanel>().depth;
 		Assert.True(nDepth > GameScene.Find("MainMenuPanel(Clone)").GetComponent<UIPanel>().depth);
 		Player.Click(kTabs + "togAlbum");

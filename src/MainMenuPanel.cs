@@ -84,6 +84,12 @@ public class MainMenuPanel : BaseWindow
 	private void OnClickTab(GameObject go)
 	{
 		UIWindowManager windowMgr = ISingleton<UIWindowManager>.Instance();
+		// A guide step moves the tab it points at into its own container, NewbieGuideUI<step + 1>.
+		bool bGuided = windowMgr.IsActiveWindow(UIWindowID.EN_UIWID_NEWBIEGUIDEUI_PANEL);
+		bool bGuideTarget = go.transform.parent.name == "NewbieGuideUI" + (ISingleton<NewbieGuideUIPanelMgr>.Instance().Index + 1);
+		// While a step points at the hero roster, another tab would take its target away: it stays shut.
+		if (bGuided && !bGuideTarget && windowMgr.IsActiveWindow(UIWindowID.EN_UIWID_SELECTHERO_PANEL))
+			return;
 		if (go == togSelectHero.gameObject)
 			windowMgr.ShowWindow(UIWindowID.EN_UIWID_SELECTHERO_PANEL);
 		else if (go == togSelectLevel.gameObject)
@@ -95,10 +101,8 @@ public class MainMenuPanel : BaseWindow
 		else
 			windowMgr.ShowWindow(UIWindowID.EN_UIWID_ALBUM_PANEL);
 
-		// A guide step pointing at a tab moves on once the tab's page is shown. The step has moved
-		// that tab into its own container, NewbieGuideUI<step + 1>; any other tab leaves it as it is.
-		if (windowMgr.IsActiveWindow(UIWindowID.EN_UIWID_NEWBIEGUIDEUI_PANEL)
-			&& go.transform.parent.name == "NewbieGuideUI" + (ISingleton<NewbieGuideUIPanelMgr>.Instance().Index + 1))
+		// A guide step pointing at a tab moves on once the tab's page is shown; any other tab leaves it as it is.
+		if (bGuided && bGuideTarget)
 		{
 			Messenger.Broadcast<int>(UIEventType.EN_UI_NEWBIEGUIDEUI_NEXT, ISingleton<NewbieGuideUIPanelMgr>.Instance().Index + 1);
 		}

@@ -24,10 +24,16 @@ public class GuideTests
 		Player.Click(kGuide + (nStep + 1) + target);
 	}
 
-	// Runs right, pressing again where a switch stopped the hero, until the level is won; then back to the map.
-	private static void Win()
+	// Runs right, pressing again where a switch stopped the hero, until the level is won; then back
+	// to the map. Level 2's gate and obstacle are NatureTests' and LevelMapTests': there the hero
+	// starts past the gate.
+	private static void Win(bool bPastTheGate = false)
 	{
 		GameScene.Run(3f);
+		if (bPastTheGate)
+		{
+			Battle.Hero.Obj.transform.position = new Vector3(3900f, 0f, 0f);
+		}
 		for (float t = 0f; !TestWorld.IsShown(UIWindowID.EN_UIWID_RESULT_PANEL); t += 1f)
 		{
 			Assert.True(t < 40f, "the level was not won");
@@ -55,13 +61,13 @@ public class GuideTests
 		// The guide sits over the book after a battle too.
 		int nDepth = GameScene.Find("NewbieGuideUIPanel(Clone)").GetComponent<UIPanel>().depth;
 		Assert.True(nDepth > GameScene.Find("MainMenuPanel(Clone)").GetComponent<UIPanel>().depth);
-		Player.Click(kTabs + "togAlbum");
 		Tap(2, "/togSelectHero");
+		Player.Click(kTabs + "togAlbum");
 		Tap(3, "/ToggleRemote");
 		Tap(5, "/H_1002/btnUse");
 		Tap(6, "/togSelectLevel");
 		Tap(7, "/Level2");
-		Win();
+		Win(true);
 
 		Tap(8, "/togSelectHero");
 		Tap(9, "/ToggleSpell");
@@ -74,8 +80,8 @@ public class GuideTests
 		Tap(15, "/Level4");
 		Win();
 
-		Player.Click(kTabs + "togShop");
 		Tap(16, "/togSelectHero");
+		Player.Click(kTabs + "togShop");
 		Tap(17, "/H_1007");
 		Shows(18);
 		Assert.False(ISingleton<UserInfoMgr>.Instance().GetNewbieGuideUIStepNeedShow(6));

@@ -28,7 +28,12 @@ public class MainMenuPanel : BaseWindow
 		UIToggle[] tabs = { togSelectHero, togSelectLevel, togShop, togAchievement, togAlbum };
 		string[] strTabs = { "SelectHero", "Adventure", "Shop", "Achieve", "Atlas" };
 		for (int i = 0; i < tabs.Length; i++)
-			tabs[i].GetComponentInChildren<UISprite>().spriteName = ISingleton<LocalizationMgr>.Instance().GetString("MainMenuPanel_lab" + strTabs[i] + (tabs[i].value ? "Select" : "Normal"));
+		{
+			// The newbie guide takes a tab into its own window for a while, hidden or gone with it.
+			UISprite sprLabel = tabs[i] != null ? tabs[i].GetComponentInChildren<UISprite>() : null;
+			if (sprLabel != null)
+				sprLabel.spriteName = ISingleton<LocalizationMgr>.Instance().GetString("MainMenuPanel_lab" + strTabs[i] + (tabs[i].value ? "Select" : "Normal"));
+		}
 	}
 
 	void OnEnable()

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// The battle's pause window (the HUD's pause button): the battle stands still while it is open.
 /// Continue plays on; restart plays the level again for one power, as the result window's restart;
-/// exit leaves the level for the level map, as the result window's exit.
+/// exit leaves the level, and drops its battle window, for the level map, as the result window's exit.
 /// </summary>
 public class PausePanel : BaseWindow
 {
@@ -100,6 +100,7 @@ public class PausePanel : BaseWindow
 		gameObject.SetActive(false);
 		ISingleton<GameControl>.Instance().ClearData();
 		ISingleton<GameControl>.Destroy();
+		ISingleton<UIWindowManager>.Instance().CloseWindow(UIWindowID.EN_UIWID_BATTLE_PANEL, true);
 		ISingleton<MainMenuPanelMgr>.Instance().ShowMainMenuPanel();
 		ISingleton<SelectLevelPanelMgr>.Instance().ShowSelectLevelPanelNoChapter();
 	}

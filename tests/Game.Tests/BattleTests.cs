@@ -103,14 +103,18 @@ public class BattleTests
 		Assert.Equal(0f, Hero.Obj.transform.position.x);
 		Assert.Equal(nPower - 1, user.Power);
 
-		Hold("BtnRight", true);
-		GameScene.Run(0.5f);
+		StandInTheTrap();
 		Hold("TopRight/BtnPause", true);
 		Player.Click(kPause + "BtnExit");
 		Assert.True(TestWorld.IsShown(UIWindowID.EN_UIWID_SELECTLEVEL_PANEL));
 		Assert.False(TestWorld.IsShown(UIWindowID.EN_UIWID_BATTLE_PANEL));
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Null(GameObject.Find("LevelRoot"));
+
+		// The next level gets a new HUD, not the one left with two blood.
+		Player.Click("SelectLevelPanel(Clone)/Widget/SelectLevel/Level1");
+		GameScene.Run(3f);
+		Assert.Equal(3, Blood());
 	}
 
 	[Fact]

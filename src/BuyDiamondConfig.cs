@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using LitJson;
 using System.IO;
@@ -66,7 +67,7 @@ public class BuyDiamondConfigMgr : ISingleton<BuyDiamondConfigMgr>
             config.strImage = UtilityFunction.StringIsNullOrEmpty(values[valueIndex++]);
             // Parsed with the device culture, so a locale that uses comma decimals reads "0.5"
             // differently or throws.
-            config.fGivePercent = float.Parse(UtilityFunction.StringIsNullOrEmpty(values[valueIndex++]));
+            config.fGivePercent = float.Parse(UtilityFunction.StringIsNullOrEmpty(values[valueIndex++]), CultureInfo.InvariantCulture);
             
             // A duplicate ID throws, leaving the table partly filled and no broadcast sent.
             _table.Add(config.nID, config);
@@ -107,7 +108,7 @@ public class BuyDiamondConfigMgr : ISingleton<BuyDiamondConfigMgr>
             config.nGive = int.Parse(UtilityFunction.StringIsNullOrEmpty(values[valueIndex++]));
             config.nCost = int.Parse(UtilityFunction.StringIsNullOrEmpty(values[valueIndex++]));
             config.strImage = UtilityFunction.StringIsNullOrEmpty(values[valueIndex++]);
-            config.fGivePercent = float.Parse(UtilityFunction.StringIsNullOrEmpty(values[valueIndex++]));
+            config.fGivePercent = float.Parse(UtilityFunction.StringIsNullOrEmpty(values[valueIndex++]), CultureInfo.InvariantCulture);
 
             _table.Add(config.nID, config);
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using UnityEngine;
@@ -61,9 +62,8 @@ public class ChestConfigMgr : ISingleton<ChestConfigMgr>
             config.strChestName = UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++]);
             config.eChestType = (ChestType)(int.Parse(UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++])));
             config.nFragmentLevel = int.Parse(UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++]));
-            // float.Parse follows the current culture, so a decimal comma locale can misread
-            // values such as "0.5".
-            config.fProbability = float.Parse(UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++]));
+            // Read invariantly, so "0.5" is a half whatever the device locale.
+            config.fProbability = float.Parse(UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++]), CultureInfo.InvariantCulture);
             // Repeated types append to the existing list rather than throwing, unlike the tables
             // keyed by id.
             if(_table.ContainsKey(config.eChestType))
@@ -105,7 +105,7 @@ public class ChestConfigMgr : ISingleton<ChestConfigMgr>
             config.strChestName = UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++]);
             config.eChestType = (ChestType)(int.Parse(UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++])));
             config.nFragmentLevel = int.Parse(UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++]));
-            config.fProbability = float.Parse(UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++]));
+            config.fProbability = float.Parse(UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++]), CultureInfo.InvariantCulture);
             if (_table.ContainsKey(config.eChestType))
             {
                 _table[config.eChestType].Add(config);

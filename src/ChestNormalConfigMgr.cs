@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using UnityEngine;
@@ -59,8 +60,8 @@ public class ChestNormalConfigMgr : ISingleton<ChestNormalConfigMgr>
             config.nID = int.Parse(UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++]));
             config.nScore = int.Parse(UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++]));
             config.nFragmentLevel = int.Parse(UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++]));
-            config.fFragmentProbability = float.Parse(UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++]));
-            config.fKeyProbability = float.Parse(UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++]));
+            config.fFragmentProbability = float.Parse(UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++]), CultureInfo.InvariantCulture);
+            config.fKeyProbability = float.Parse(UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++]), CultureInfo.InvariantCulture);
             // Add throws on a repeated id, which stops the load before the broadcast.
             _table.Add(config.nID, config);
         }
@@ -91,8 +92,8 @@ public class ChestNormalConfigMgr : ISingleton<ChestNormalConfigMgr>
             config.nID = int.Parse(UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++]));
             config.nScore = int.Parse(UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++]));
             config.nFragmentLevel = int.Parse(UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++]));
-            config.fFragmentProbability = float.Parse(UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++]));
-            config.fKeyProbability = float.Parse(UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++]));
+            config.fFragmentProbability = float.Parse(UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++]), CultureInfo.InvariantCulture);
+            config.fKeyProbability = float.Parse(UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++]), CultureInfo.InvariantCulture);
             _table.Add(config.nID, config);
         }
         asset.Unload(true);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using UnityEngine;
@@ -57,14 +58,14 @@ public class EffectConfig : ISingleton<EffectConfig>
             {
                 config.MountPosition = new Vector3
                 {
-                    x = float.Parse(pos[0]),
-                    y = float.Parse(pos[1]),
-                    z = float.Parse(pos[2])
+                    x = float.Parse(pos[0], CultureInfo.InvariantCulture),
+                    y = float.Parse(pos[1], CultureInfo.InvariantCulture),
+                    z = float.Parse(pos[2], CultureInfo.InvariantCulture)
                 };                
             }
             else
                 config.MountPosition = Vector3.zero;
-            config.EndTime = float.Parse(UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++]));
+            config.EndTime = float.Parse(UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++]), CultureInfo.InvariantCulture);
             // delay is parsed as an int while EndTime is parsed as a float.
             config.delay = int.Parse(UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++]));
             EffectModel model = new EffectModel(config);
@@ -107,14 +108,14 @@ public class EffectConfig : ISingleton<EffectConfig>
             {
                 config.MountPosition = new Vector3
                 {
-                    x = float.Parse(pos[0]),
-                    y = float.Parse(pos[1]),
-                    z = float.Parse(pos[2])
+                    x = float.Parse(pos[0], CultureInfo.InvariantCulture),
+                    y = float.Parse(pos[1], CultureInfo.InvariantCulture),
+                    z = float.Parse(pos[2], CultureInfo.InvariantCulture)
                 };
             }
             else
                 config.MountPosition = Vector3.zero;
-            config.EndTime = float.Parse(UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++]));
+            config.EndTime = float.Parse(UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++]), CultureInfo.InvariantCulture);
             config.delay = int.Parse(UtilityFunction.StringIsNullOrEmpty(strArray[nIdx++]));
             EffectModel model = new EffectModel(config);
 

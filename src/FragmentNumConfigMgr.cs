@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using UnityEngine;
@@ -52,8 +53,8 @@ public class FragmentNumConfigMgr: ISingleton<FragmentNumConfigMgr> {
             // Column order is id, count, probability. A missing or non-numeric column throws.
             data.nID = int.Parse(UtilityFunction.StringIsNullOrEmpty(split[nSequence++]));
             data.nNum = int.Parse(UtilityFunction.StringIsNullOrEmpty(split[nSequence++]));
-            // float.Parse follows the current culture's decimal separator.
-            data.fProbability = float.Parse(UtilityFunction.StringIsNullOrEmpty(split[nSequence++]));
+            // Read invariantly: the table writes decimals with a point.
+            data.fProbability = float.Parse(UtilityFunction.StringIsNullOrEmpty(split[nSequence++]), CultureInfo.InvariantCulture);
             _table.Add(data.nID, data);
         }
         Messenger.Broadcast<object>(SystemEventType.EN_CONFIG_COMPLETE, this);
@@ -86,7 +87,7 @@ public class FragmentNumConfigMgr: ISingleton<FragmentNumConfigMgr> {
             FragmentNumConfig data = new FragmentNumConfig(); 
             data.nID = int.Parse(UtilityFunction.StringIsNullOrEmpty(split[nSequence++]));
             data.nNum = int.Parse(UtilityFunction.StringIsNullOrEmpty(split[nSequence++]));
-            data.fProbability = float.Parse(UtilityFunction.StringIsNullOrEmpty(split[nSequence++]));
+            data.fProbability = float.Parse(UtilityFunction.StringIsNullOrEmpty(split[nSequence++]), CultureInfo.InvariantCulture);
             _table.Add(data.nID, data);
         }
         asset.Unload(true);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using UnityEngine;
@@ -55,8 +56,8 @@ public class FragmentTypeConfigMgr: ISingleton<FragmentTypeConfigMgr> {
             // The cast accepts any integer, so a number with no matching SelectHeroType member is
             // stored as is.
             data.eType = (SelectHeroType)int.Parse(UtilityFunction.StringIsNullOrEmpty(split[nSequence++]));
-            // float.Parse follows the current culture's decimal separator.
-            data.fProbability = float.Parse(UtilityFunction.StringIsNullOrEmpty(split[nSequence++]));
+            // Read invariantly: the table writes decimals with a point.
+            data.fProbability = float.Parse(UtilityFunction.StringIsNullOrEmpty(split[nSequence++]), CultureInfo.InvariantCulture);
             _table.Add(data.nID, data);
         }
         Messenger.Broadcast<object>(SystemEventType.EN_CONFIG_COMPLETE, this);
@@ -90,7 +91,7 @@ public class FragmentTypeConfigMgr: ISingleton<FragmentTypeConfigMgr> {
             data.nID = int.Parse(UtilityFunction.StringIsNullOrEmpty(split[nSequence++]));
             data.strTypeName = UtilityFunction.StringIsNullOrEmpty(split[nSequence++]);
             data.eType = (SelectHeroType)int.Parse(UtilityFunction.StringIsNullOrEmpty(split[nSequence++]));
-            data.fProbability = float.Parse(UtilityFunction.StringIsNullOrEmpty(split[nSequence++]));
+            data.fProbability = float.Parse(UtilityFunction.StringIsNullOrEmpty(split[nSequence++]), CultureInfo.InvariantCulture);
             _table.Add(data.nID, data);
         }
         asset.Unload(true);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -37,5 +38,30 @@ public class ConfigTests
 		Assert.Throws<TargetInvocationException>(() => parser.Invoke(hero, new object[] { bad, DownLoadResult.Success }));
 		Messenger.RemoveListener<object>(listener, SystemEventType.EN_CONFIG_COMPLETE);
 		Assert.Null(broadcast);
+	}
+
+	[Fact]
+	public void ADecimalCommaLocaleReadsTheTablesDecimalPoints()
+	{
+		TestWorld.Reset();
+		GameScene.Load(LanguageType.Chinese);
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			GameScene.Run(7f);
+			Assert.Equal(0.1f, ISingleton<ChestNormalConfigMgr>.Instance().GetChestNormalConfigDict()[1].fFragmentProbability);
+			Assert.Equal(0.05f, ISingleton<ChestNormalConfigMgr>.Instance().GetChestNormalConfigDict()[1].fKeyProbability);
+			Assert.Equal(0.1f, ISingleton<BuyDiamondConfigMgr>.Instance().GetBuyDiamondConfigDict()[2].fGivePercent);
+
+			ChestConfigMgr chest = ISingleton<ChestConfigMgr>.Instance();
+			MethodInfo parser = typeof(ChestConfigMgr).GetMethod("LoadResourceConfig", BindingFlags.Instance | BindingFlags.NonPublic);
+			parser.Invoke(chest, new object[] { new TextAsset("title\nheader\n1,Chest,0,1,0.5\n"), DownLoadResult.Success });
+			Assert.Equal(0.5f, chest.GetChestConfigListByType(ChestType.kNormal)[0].fProbability);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 }

@@ -263,14 +263,15 @@ public class GameInit
 	}
 
 	/// <summary>
-	/// Runs the migration only when the saved version string compares below Application.version.
+	/// Runs the migration only when the saved version is empty or, compared component by component
+	/// as numbers, below Application.version.
 	/// Level data is rebuilt from the current config, and saved entries are kept only for level IDs
 	/// the config still has.
 	/// </summary>
 	private void CheckUpVersionUpdate()
 	{
 		string version = Application.version;
-		if (ISingleton<UserInfoMgr>.Instance().strVersion.CompareTo(version) < 0)
+		if (ISingleton<UserInfoMgr>.Instance().strVersion.Equals(string.Empty) || new Version(ISingleton<UserInfoMgr>.Instance().strVersion) < new Version(version))
 		{
 			JsonData levelData = ISingleton<UserInfoMgr>.Instance().LevelData;
 			PlayerPrefs.DeleteKey("LevelData");
@@ -291,10 +292,10 @@ public class GameInit
 			}
 			ISingleton<UserInfoMgr>.Instance().LevelData = levelDataConfig;
 			PlayerPrefs.SetString("LevelData", ISingleton<UserInfoMgr>.Instance().LevelData.ToJson());
-			// An empty version is checked first so float.Parse never sees it. strVersion must
-			// parse as a float, such as "1.3". At 1.3 or below, chapter state is read as a plain
+			// An empty version is checked first so Version never sees it. strVersion is a dotted
+			// version, such as "1.3" or "1.3.2". At 1.3 or below, chapter state is read as a plain
 			// bool list.
-			if (ISingleton<UserInfoMgr>.Instance().strVersion.Equals(string.Empty) || float.Parse(ISingleton<UserInfoMgr>.Instance().strVersion) <= 1.3)
+			if (ISingleton<UserInfoMgr>.Instance().strVersion.Equals(string.Empty) || new Version(ISingleton<UserInfoMgr>.Instance().strVersion) <= new Version("1.3"))
 			{
 				string chapterState = PlayerPrefs.GetString("ChapterState", string.Empty);
 				PlayerPrefs.DeleteKey("ChapterState");
@@ -310,7 +311,7 @@ public class GameInit
 				}
 			}
 			// Versions above 1.3 store chapter state as ChapterUnlockInfo entries.
-			if (!string.IsNullOrEmpty(ISingleton<UserInfoMgr>.Instance().strVersion) && float.Parse(ISingleton<UserInfoMgr>.Instance().strVersion) > 1.3)
+			if (!string.IsNullOrEmpty(ISingleton<UserInfoMgr>.Instance().strVersion) && new Version(ISingleton<UserInfoMgr>.Instance().strVersion) > new Version("1.3"))
 			{
 				string chapterState2 = PlayerPrefs.GetString("ChapterState", string.Empty);
 				// The key is deleted before parsing, so this stored state is read only once.

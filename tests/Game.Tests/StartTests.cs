@@ -36,4 +36,28 @@ public class StartTests
 		Assert.True(ISingleton<UIWindowManager>.Instance().IsActiveWindow(UIWindowID.EN_UIWID_CUTSCENES_PANEL));
 		Assert.Equal("Forest Path", ISingleton<ChapterConfigMgr>.Instance().GetChapterConfigByCID(1).strName);
 	}
+
+	[Fact]
+	public void AnUpgradeMigratesASaveWhoseVersionIsLowerByItsNumbers()
+	{
+		string strVersion = Application.version;
+		try
+		{
+			TestWorld.StartGame();
+			ISingleton<UserInfoMgr>.Instance().strVersion = "1.3.2";
+			EngineLoop.SendToAll("OnApplicationPause", true);
+			TestWorld.StartGame(LanguageType.Chinese, true);
+			Assert.Equal("1.4", ISingleton<UserInfoMgr>.Instance().strVersion);
+
+			ISingleton<UserInfoMgr>.Instance().strVersion = "1.9";
+			EngineLoop.SendToAll("OnApplicationPause", true);
+			Application.version = "1.10";
+			TestWorld.StartGame(LanguageType.Chinese, true);
+			Assert.Equal("1.10", ISingleton<UserInfoMgr>.Instance().strVersion);
+		}
+		finally
+		{
+			Application.version = strVersion;
+		}
+	}
 }

@@ -185,7 +185,7 @@ public class LocalizationMgr : ISingleton<LocalizationMgr>
 			_localizationDict.Add("SelectHeroPanel_ModelFragment", "碎片：");
 			_localizationDict.Add("SelectHeroPanel_ButtonDemo", "试玩");
 
-			_localizationDict.Add(" ShopPanel_HeroPanel_text2", "免费使用");
+			_localizationDict.Add("ShopPanel_HeroPanel_text2", "免费使用");
 			// This value is one string of comma-separated item names. It holds five names in both
 			// languages, and the English list follows the same order as the Chinese one.
 			_localizationDict.Add("ShopPanel_Diamond","小袋钻石,中袋钻石,大袋钻石,中箱钻石,大箱钻石");
@@ -384,6 +384,7 @@ public class LocalizationMgr : ISingleton<LocalizationMgr>
 			_localizationDict.Add("ShopPanel_LeftToggle3", "Diamond");
 			_localizationDict.Add("ShopPanel_LeftToggle4", "Phone bill");
 			_localizationDict.Add("ShopPanel_HeroPanel_text1", "Received");
+			_localizationDict.Add("ShopPanel_HeroPanel_text2", "Free to use");
 			// Given 100 and 20, this gives "buy 100 diamonds，more 20 diamonds".
 			_localizationDict.Add("ShopPanel_Diamond_Desc", "buy {0} diamonds，more {1} diamonds");
 			_localizationDict.Add("ShopPanel_Prop","Shield,Magnet,Resurrect,Invincible");
@@ -401,10 +402,12 @@ public class LocalizationMgr : ISingleton<LocalizationMgr>
 			_localizationDict.Add("CutScenesPanel_text", "Pass");
 			_localizationDict.Add("HeroDetailPanel_text1", "Received");
 			_localizationDict.Add("HeroDetailPanel_text2", "Content: ");
+			_localizationDict.Add("HeroDetailPanel_text3", "Free to use");
 			_localizationDict.Add("LoginRewardPanel_Title", "Login rewards");
 			_localizationDict.Add("LoginRewardPanel_Tips", "More continuous days you log in, better rewards you get!");
 			// Given 3, this gives "Day 3".
 			_localizationDict.Add("LoginRewardPanel_Day", "Day {0}");
+			_localizationDict.Add("LoginRewardPanel_RewardDay", "Daily reward");
 			_localizationDict.Add("LoginRewardPanel_SprReward", "loginreward_icon_gotEng");
 			_localizationDict.Add("NewBeeGuidePanel_MoveAndJumpTitle", "Move&Jump");
 			_localizationDict.Add("NewBeeGuidePanel_MoveAndJumpContent", "Arrow key to control movement,Jump key to control jump");
@@ -447,6 +450,9 @@ public class LocalizationMgr : ISingleton<LocalizationMgr>
 			_localizationDict.Add("NewBeeGuidePanelUI_Content14", "Click to enter the level 3!");
 			_localizationDict.Add("NewBeeGuidePanelUI_Content15", "Three small partners need to work together to pass the adventure better!");
 			_localizationDict.Add("NewBeeGuidePanelUI_Content16", "let's make a powerful combination.embark on a new adventure!");
+			_localizationDict.Add("NewBeeGuidePanelUI_Content17", "More new roles can be tried out, click to check the roles!");
+			_localizationDict.Add("NewBeeGuidePanelUI_Content18", "click on the role portrait!");
+			_localizationDict.Add("NewBeeGuidePanelUI_Content19", "Click the <Trial> button to enter the trial level!");
 			_localizationDict.Add("PausePanel_title", "Pause");
 			_localizationDict.Add("PausePanel_text1", "Resume");
 			_localizationDict.Add("PausePanel_text2", "Restart");
@@ -457,6 +463,9 @@ public class LocalizationMgr : ISingleton<LocalizationMgr>
 			_localizationDict.Add("UIBabbtlePanel_CouldNotSwitchTips", "You can't switch in the current position");
 			_localizationDict.Add("UILoginPanel_LoginIn", "LoginIn");
 			_localizationDict.Add("UILoginPanel_LoginOut", "LoginOut");
+			_localizationDict.Add("UILoginPanel_LoginInSuccess", "Login succeeded!");
+			_localizationDict.Add("UILoginPanel_LoginInFailed", "Login failed!");
+			_localizationDict.Add("UILoginPanel_SwitchAccountSuccess", "Account switched!");
 		}
 	}
 

@@ -11,6 +11,7 @@ public class HeroTests
 	{
 		Player.ToMainMenu();
 		Player.Click("MainMenuPanel(Clone)/Widget/Bottom/togSelectHero");
+		Assert.Equal("免费使用", Player.Text("SelectHeroPanel(Clone)/Widget/Left/labFreeTrial"));
 		Player.Click("SelectHeroPanel(Clone)/Widget/Left/ToggleRemote");
 		Assert.NotNull(GameScene.Find(Heroes + "H_1004"));
 		Player.Click("SelectHeroPanel(Clone)/Widget/Left/ToggleMelee");

@@ -35,6 +35,17 @@ public class StartTests
 
 		Assert.True(ISingleton<UIWindowManager>.Instance().IsActiveWindow(UIWindowID.EN_UIWID_CUTSCENES_PANEL));
 		Assert.Equal("Forest Path", ISingleton<ChapterConfigMgr>.Instance().GetChapterConfigByCID(1).strName);
+
+		Player.Click("CutScenesPanel(Clone)/Widget/BtnSkip");
+		Player.Click("LoginRewardPanel(Clone)/BtnClose");
+		Player.Click("MainScenePanel(Clone)/Widget/BtnStart");
+		GameScene.Run(3f);
+		for (int n = 17; n <= 19; n++)
+		{
+			Assert.NotEqual(string.Empty, Player.Text("NewbieGuideUIPanel(Clone)/Widget/NewbieGuideUI" + n + "/sprBg/labContent"));
+		}
+		Player.Click("MainMenuPanel(Clone)/Widget/Bottom/togSelectHero");
+		Assert.Equal("Free to use", Player.Text("SelectHeroPanel(Clone)/Widget/Left/labFreeTrial"));
 	}
 
 	[Fact]

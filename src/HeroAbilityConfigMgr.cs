@@ -38,9 +38,10 @@ public class HeroAbilityConfigMgr: ISingleton<HeroAbilityConfigMgr> {
     {
         if (asset == null || reuslt != DownLoadResult.Success) return;
 
-        // Clearing makes a reload replace the id table. A repeated nID in the file makes Add
-        // throw.
+        // Clearing makes a reload replace the id table and the per-hero lists. A repeated nID in
+        // the file makes Add throw.
         _table.Clear();
+        _heroAbilityConfigByHeroIDDict.Clear();
         TextAsset textText = (TextAsset)asset;
 
         MemoryStream ms = new MemoryStream(textText.bytes);
@@ -92,6 +93,7 @@ public class HeroAbilityConfigMgr: ISingleton<HeroAbilityConfigMgr> {
         if (asset == null || reuslt != DownLoadResult.Success) return;
 
         _table.Clear();
+        _heroAbilityConfigByHeroIDDict.Clear();
         TextAsset textText = (TextAsset)asset.LoadAsset(_strAssetPath, typeof(TextAsset));
 
         MemoryStream ms = new MemoryStream(textText.bytes);

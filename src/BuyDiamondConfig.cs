@@ -65,8 +65,7 @@ public class BuyDiamondConfigMgr : ISingleton<BuyDiamondConfigMgr>
             config.nGive = int.Parse(UtilityFunction.StringIsNullOrEmpty(values[valueIndex++]));
             config.nCost = int.Parse(UtilityFunction.StringIsNullOrEmpty(values[valueIndex++]));
             config.strImage = UtilityFunction.StringIsNullOrEmpty(values[valueIndex++]);
-            // Parsed with the device culture, so a locale that uses comma decimals reads "0.5"
-            // differently or throws.
+            // Read invariantly: the table writes decimals with a point.
             config.fGivePercent = float.Parse(UtilityFunction.StringIsNullOrEmpty(values[valueIndex++]), CultureInfo.InvariantCulture);
             
             // A duplicate ID throws, leaving the table partly filled and no broadcast sent.

@@ -51,7 +51,8 @@ public class ShopTellFareItem : MonoBehaviour
 
 	/// <summary>
 	/// Disables the button first so repeated taps cannot open several dialogs. It is re-enabled
-	/// right away when diamonds are short, otherwise only after the get panel closes.
+	/// right away when diamonds are short, otherwise once the dialog is shown, as the dialog may be
+	/// cancelled, and again after the get panel closes.
 	/// </summary>
 	private void OnClickBuy(GameObject go)
 	{
@@ -64,6 +65,7 @@ public class ShopTellFareItem : MonoBehaviour
 		else
 		{
 			ISingleton<IdentifyPanelMgr>.Instance().ShowBuyTellFarePanel((int)_itemInfo.propType, labTitle.text, _itemInfo.propType, onBuyTellFareCallback);
+			ResetButtonState();
 		}
 	}
 

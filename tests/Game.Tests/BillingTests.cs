@@ -78,5 +78,9 @@ public class BillingTests : IDisposable
 		Assert.Equal(10000, ISingleton<UserInfoMgr>.Instance().Diamond);
 		Assert.False(ISingleton<UIWindowManager>.Instance().IsActiveWindow(UIWindowID.EN_UIWID_GET_PANEL));
 		Assert.True(ISingleton<UIWindowManager>.Instance().IsActiveWindow(UIWindowID.EN_UIWID_BUY_TELLFARE_PANEL));
+
+		// Cancelled, the dialog leaves the item's buy button to be tapped again.
+		TestWorld.Click("BuyTellFarePanel(Clone)/Widget/btnCancel");
+		Assert.True(GameScene.Find("ShopPanel(Clone)/Widget/Right/TellFare/ScrollView/Grid/ShopTellFareItem(Clone)[1]/BtnBuy").GetComponent<UIButton>().isEnabled);
 	}
 }

@@ -96,6 +96,8 @@ public class ResultPanel : BaseWindow {
     }
 
     private void InitUI() {
+        // Each opening starts with the continue button not yet tapped.
+        _bClickBtnContinue = false;
         // The button is re-enabled on every open and then disabled if the ad revive was already
         // used; whether it is shown at all depends on the ad being available right now.
         btnAd.isEnabled = true;
@@ -516,7 +518,7 @@ public class ResultPanel : BaseWindow {
 			ISingleton<MainMenuPanelMgr>.Instance().ShowMainMenuPanel();
 		} else {
 			_bClickBtnContinue = true;
-			for (int i = 0; i < _listChestThing.Count; i++) {
+			for (int i = 0; _listChestThing != null && i < _listChestThing.Count; i++) {
 				_listChestThing[i].localScale = new Vector3(0.5f, 0.5f, 0.5f);
 				// DOKill stops the running scale tween, so the scale set just above is kept.
 				_listChestThing[i].DOKill();

@@ -250,9 +250,12 @@ public class LoginRewardItem : MonoBehaviour
         {
             case LoginRewardGetType.kCanNotGet:   //不能领取
                 btnGet.isEnabled = false;
+                btnGet.gameObject.SetActive(true);
+                sprTextGot.gameObject.SetActive(false);
                 break;
             case LoginRewardGetType.kCanGet:   //能领取
                 btnGet.isEnabled = true;
+                btnGet.gameObject.SetActive(true);
                 sprTextGot.gameObject.SetActive(false);
                 break;
             case LoginRewardGetType.kGot://已领取

@@ -37,6 +37,7 @@ public class BuyPowerPanel : BaseWindow {
     private void InitUI()
     {
         labTitle.text = ISingleton<LocalizationMgr>.Instance().GetString("BuyPowerPanel_title");
+        btnAd.isEnabled = true;
         if (Together.TGSDK.CouldShowAd(AdSceneId))
         {
             btnAd.gameObject.SetActive(true);

@@ -58,21 +58,22 @@ public class GoldFingerPanel : BaseWindow
 	private void OnClickBtnOK(GameObject go)
 	{
 		UserInfoMgr userInfoMgr = ISingleton<UserInfoMgr>.Instance();
-		if (!string.IsNullOrEmpty(this.inputDiamond.value))
+		int nValue;
+		if (int.TryParse(this.inputDiamond.value, out nValue))
 		{
-			userInfoMgr.Diamond = int.Parse(this.inputDiamond.value);
+			userInfoMgr.Diamond = nValue;
 		}
-		if (!string.IsNullOrEmpty(this.inputPower.value))
+		if (int.TryParse(this.inputPower.value, out nValue))
 		{
-			userInfoMgr.Power = int.Parse(this.inputPower.value);
+			userInfoMgr.Power = nValue;
 		}
-		if (!string.IsNullOrEmpty(this.inputKey.value))
+		if (int.TryParse(this.inputKey.value, out nValue))
 		{
-			userInfoMgr.Key = int.Parse(this.inputKey.value);
+			userInfoMgr.Key = nValue;
 		}
-		if (!string.IsNullOrEmpty(this.inputStar.value))
+		if (int.TryParse(this.inputStar.value, out nValue))
 		{
-			userInfoMgr.Star = int.Parse(this.inputStar.value);
+			userInfoMgr.Star = nValue;
 		}
 	}
 

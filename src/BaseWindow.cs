@@ -257,12 +257,17 @@ public class BaseWindow : MonoBehaviour
                     Transform mWidget = transform.FindChild("Widget");
                     if (panel != null && mWidget != null)
                     {
+                        Vector3 originPos = mWidget.localPosition;
                         mWidget.DOLocalMoveY(mWidget.localPosition.y + 100, 0.5f).SetUpdate(true);
                         DOTween.To((float alpha) =>
                         {
                             panel.alpha = alpha;
                         }, 1, 0, 0.3f).SetEase(Ease.Linear).OnComplete(() =>
                         {
+                            // Once faded out the widget goes back where it was, so the next
+                            // fade-in starts from there.
+                            mWidget.DOKill();
+                            mWidget.localPosition = originPos;
                             if (callback != null)
                             {
                                 callback();
@@ -295,10 +300,12 @@ public class BaseWindow : MonoBehaviour
                     Transform Widget = transform.FindChild("Widget");
                     if (Widget != null)
                     {
-                        // Zooming out leaves the widget at scale 0; if the window is reused,
-                        // kZoomIn then reads zero as its target scale.
+                        // Once zoomed out the widget gets its scale back, so kZoomIn on a reused
+                        // window reads that and not zero as its target scale.
+                        Vector3 scale = Widget.localScale;
                         Widget.DOScale(0, 0.5f).SetEase(Ease.InBack).OnComplete(() =>
                         {
+                            Widget.localScale = scale;
                             if (callback != null)
                             {
                                 callback();

@@ -41,6 +41,34 @@ public class WindowTests
 	}
 
 	[Fact]
+	public void AWindowClosedAndShownAgainWithTweensComesBackWhereAndAsLargeAsItWas()
+	{
+		UIWindowManager manager = ISingleton<UIWindowManager>.Instance();
+		ISingleton<TextTipsPanelMgr>.Instance().ShowTips("tip", Vector2.zero);
+		TextTipsPanel tips = Object.FindObjectOfType<TextTipsPanel>();
+		Transform widget = tips.transform.Find("Widget");
+		Vector3 pos = widget.localPosition;
+		tips.closeWindowTweenType = WindowTweenType.kFadeOutAndMoveUp;
+		tips.openWindowTweenType = WindowTweenType.kFadeInAndMoveDown;
+		for (int i = 0; i < 2; i++)
+		{
+			manager.CloseWindow(UIWindowID.EN_UIWID_TEXT_TIPS_PANEL, false, true);
+			GameScene.Run(0.6f);
+			ISingleton<TextTipsPanelMgr>.Instance().ShowTips("tip", Vector2.zero);
+			GameScene.Run(0.6f);
+		}
+		Assert.Equal(pos, widget.localPosition);
+
+		tips.closeWindowTweenType = WindowTweenType.kZoomOut;
+		tips.openWindowTweenType = WindowTweenType.kZoomIn;
+		manager.CloseWindow(UIWindowID.EN_UIWID_TEXT_TIPS_PANEL, false, true);
+		GameScene.Run(0.6f);
+		ISingleton<TextTipsPanelMgr>.Instance().ShowTips("tip", Vector2.zero);
+		GameScene.Run(0.6f);
+		Assert.Equal(Vector3.one, widget.localScale);
+	}
+
+	[Fact]
 	public void AWindowAddedOnTopKeepsTheOneBeneathActive()
 	{
 		UIWindowManager manager = ISingleton<UIWindowManager>.Instance();

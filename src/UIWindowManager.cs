@@ -115,20 +115,28 @@ public class UIWindowManager : ISingleton<UIWindowManager>
         Messenger.Broadcast(SystemEventType.EN_UI_RESCOURSE_COMPLETE);
     }
 
-    void DownLoadCallBack(UnityEngine.Object obj)
+    void DownLoadCallBack(UnityEngine.Object obj, bool bUIHigh, bool bPlayTween)
     {
-        // Used when the prefab is already cached; the new window joins the active list, and that
-        // list is shown without the open tween.
+        // Used when the prefab is already cached; the new window gets its layer and depth as
+        // ShowWindow gives a reused one, joins the active list, and that list is shown.
         GameObject wCell = UnityEngine.Object.Instantiate(obj) as GameObject;
         wCell.layer = LayerMask.NameToLayer("UI");
         UtilityFunction.SetParentAndResetSetScale(wCell, uiRoot_);
         BaseWindow bwindow = wCell.GetComponent<BaseWindow>();
+        if (bUIHigh)
+        {
+            foreach (Transform transform in bwindow.transform.GetComponentsInChildren<Transform>())
+            {
+                transform.gameObject.layer = LayerMask.NameToLayer("UIHigh");
+            }
+        }
+        bwindow.SetDepth(activeWindow_.Count * 10);
         AddToActiveWindow(bwindow);
-        ShowActiveWindow(false);
+        ShowActiveWindow(bPlayTween);
         AddToTaotalWindow(bwindow);
     }
 
-    void ResourceDownLoadCallBack(UnityEngine.Object obj, DownLoadResult result)
+    void ResourceDownLoadCallBack(UnityEngine.Object obj, DownLoadResult result, bool bUIHigh, bool bPlayTween)
     {
         if (obj != null && result == DownLoadResult.DRT_SUCCEED)
         {
@@ -138,8 +146,16 @@ public class UIWindowManager : ISingleton<UIWindowManager>
             wCell.layer = LayerMask.NameToLayer("UI");
             UtilityFunction.SetParentAndResetSetScale(wCell, uiRoot_);
             BaseWindow bwindow = wCell.GetComponent<BaseWindow>();
+            if (bUIHigh)
+            {
+                foreach (Transform transform in bwindow.transform.GetComponentsInChildren<Transform>())
+                {
+                    transform.gameObject.layer = LayerMask.NameToLayer("UIHigh");
+                }
+            }
+            bwindow.SetDepth(activeWindow_.Count * 10);
             AddToActiveWindow(bwindow);
-            ShowActiveWindow(false);
+            ShowActiveWindow(bPlayTween);
             AddToTaotalWindow(bwindow);
         }
     }
@@ -148,7 +164,7 @@ public class UIWindowManager : ISingleton<UIWindowManager>
     /// count, when nonzero, is taken as the exact depth; otherwise the window is stacked 10 above
     /// the active windows plus 10, for example 3 active windows give depth 40.
     /// </summary>
-    void ADDDownLoadCallBack(UnityEngine.Object obj, int count = 0, bool bUIHigh = false)
+    void ADDDownLoadCallBack(UnityEngine.Object obj, int count = 0, bool bUIHigh = false, bool bPlayTween = true)
     {
         if (obj != null)
         {
@@ -177,12 +193,12 @@ public class UIWindowManager : ISingleton<UIWindowManager>
                 }
             }
             AddToActiveWindow(bwindow);
-            bwindow.ShowWindow(true, true);
+            bwindow.ShowWindow(true, bPlayTween);
             AddToTaotalWindow(bwindow);
         }
     }
 
-    void ADDDownLoadCallBack(UnityEngine.Object obj, DownLoadResult result, System.Object param)
+    void ADDDownLoadCallBack(UnityEngine.Object obj, DownLoadResult result, System.Object param, bool bUIHigh, bool bPlayTween)
     {
         // param is the count passed to ResourcesDownload and must be boxed as an int, or this cast
         // throws.
@@ -202,8 +218,15 @@ public class UIWindowManager : ISingleton<UIWindowManager>
             {
                 bwindow.SetDepth(activeWindow_.Count * 10 + 10);
             }
+            if (bUIHigh)
+            {
+                foreach (Transform transform in bwindow.transform.GetComponentsInChildren<Transform>())
+                {
+                    transform.gameObject.layer = LayerMask.NameToLayer("UIHigh");
+                }
+            }
             AddToActiveWindow(bwindow);
-            bwindow.ShowWindow(true, true);
+            bwindow.ShowWindow(true, bPlayTween);
             AddToTaotalWindow(bwindow);
         }
     }
@@ -238,11 +261,11 @@ public class UIWindowManager : ISingleton<UIWindowManager>
             // windowsPathDict_ throws KeyNotFoundException for an unregistered ID.
             if (ISingleton<GameResourceManager>.Instance().GetUIAssetBundleObj(windowsPathDict_[windowID]) == null)
             {
-                DownLoadResources.Instance().ResourcesDownload("Prefabs/UI/", windowsPathDict_[windowID], ResourceDownLoadCallBack);
+                DownLoadResources.Instance().ResourcesDownload("Prefabs/UI/", windowsPathDict_[windowID], (u, r) => ResourceDownLoadCallBack(u, r, bUIHigh, bPlayOpenTween));
             }
             else
             {
-                DownLoadCallBack(ISingleton<GameResourceManager>.Instance().GetUIAssetBundleObj(windowsPathDict_[windowID]));
+                DownLoadCallBack(ISingleton<GameResourceManager>.Instance().GetUIAssetBundleObj(windowsPathDict_[windowID]), bUIHigh, bPlayOpenTween);
             }
         }
     }
@@ -296,11 +319,11 @@ public class UIWindowManager : ISingleton<UIWindowManager>
         {
             if (ISingleton<GameResourceManager>.Instance().GetUIAssetBundleObj(windowsPathDict_[windowID]) == null)
             {
-                DownLoadResources.Instance().ResourcesDownload("Prefabs/UI/", windowsPathDict_[windowID], count, ADDDownLoadCallBack);
+                DownLoadResources.Instance().ResourcesDownload("Prefabs/UI/", windowsPathDict_[windowID], count, (u, r, p) => ADDDownLoadCallBack(u, r, p, bUIHigh, bPlayTween));
             }
             else
             {
-                ADDDownLoadCallBack(ISingleton<GameResourceManager>.Instance().GetUIAssetBundleObj(windowsPathDict_[windowID]), count, bUIHigh);
+                ADDDownLoadCallBack(ISingleton<GameResourceManager>.Instance().GetUIAssetBundleObj(windowsPathDict_[windowID]), count, bUIHigh, bPlayTween);
             }
         }
     }

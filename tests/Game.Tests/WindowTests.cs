@@ -69,6 +69,23 @@ public class WindowTests
 	}
 
 	[Fact]
+	public void AWindowShownOnTheHighLayerGetsItFromItsFirstShow()
+	{
+		UIWindowManager manager = ISingleton<UIWindowManager>.Instance();
+		int nHigh = LayerMask.NameToLayer("UIHigh");
+		manager.ShowWindow(UIWindowID.EN_UIWID_SPLASH_PANEL, true, true);
+		Assert.Equal(nHigh, Object.FindObjectOfType<SplashPanel>().transform.Find("Widget").gameObject.layer);
+		manager.AddShowWindow(UIWindowID.EN_UIWID_TEXT_TIPS_PANEL, 0, true);
+		Assert.Equal(nHigh, Object.FindObjectOfType<TextTipsPanel>().transform.Find("Widget").gameObject.layer);
+
+		// Destroyed, then shown again from the cached view.
+		manager.CloseWindow(UIWindowID.EN_UIWID_SPLASH_PANEL, true, false);
+		GameScene.Run(GameScene.FrameTime);
+		manager.ShowWindow(UIWindowID.EN_UIWID_SPLASH_PANEL, true, true);
+		Assert.Equal(nHigh, Object.FindObjectOfType<SplashPanel>().transform.Find("Widget").gameObject.layer);
+	}
+
+	[Fact]
 	public void AWindowAddedOnTopKeepsTheOneBeneathActive()
 	{
 		UIWindowManager manager = ISingleton<UIWindowManager>.Instance();

@@ -36,11 +36,11 @@ public class UIParticleSystemControl : MonoBehaviour
 					Renderer component2 = component.GetComponent<Renderer>();
 					if (!(component2 == null))
 					{
-						// A BelowPanel entry sorts one above the panel (depth 5 gives 6); every
+						// A BelowPanel entry sorts one below the panel (depth 5 gives 4); every
 						// other type shares the panel's order.
 						if (uiparticleSystemType.Type == UIParticleSystemShowType.BelowPanel)
 						{
-							component2.sortingOrder = depth + 1;
+							component2.sortingOrder = depth - 1;
 						}
 						else
 						{

@@ -86,6 +86,25 @@ public class WindowTests
 	}
 
 	[Fact]
+	public void AParticleMarkedBelowItsPanelSortsBelowIt()
+	{
+		GameObject panel = new GameObject("Panel");
+		UIParticleSystemControl control = panel.AddComponent<UIParticleSystemControl>();
+		control.uiPanel = panel.AddComponent<UIPanel>();
+		control.uiPanel.depth = 5;
+		control.uiPanelChildren = new UIPanel[0];
+		GameObject fx = new GameObject("Fx");
+		fx.transform.parent = panel.transform;
+		fx.AddComponent<ParticleSystem>();
+		Renderer renderer = fx.AddComponent<Renderer>();
+		fx.AddComponent<UIParticleSystemType>().Type = UIParticleSystemShowType.BelowPanel;
+		control.GetUIParticleSystemTypeArray();
+
+		control.SetOrder();
+		Assert.True(renderer.sortingOrder < 5);
+	}
+
+	[Fact]
 	public void AWindowAddedOnTopKeepsTheOneBeneathActive()
 	{
 		UIWindowManager manager = ISingleton<UIWindowManager>.Instance();

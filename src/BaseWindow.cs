@@ -94,8 +94,8 @@ public class BaseWindow : MonoBehaviour
 		{
 			BeiYing_.SetActive(false);
 		}
-		// Each call adds another TweenScale component and never removes it, so repeated calls
-		// stack tweens on the same object.
+		// Each call adds another TweenScale component, which removes itself when it finishes, so
+		// repeated calls do not stack tweens on the same object.
 		TweenScale tween = this.gameObject.AddComponent<TweenScale>();
 		tween.from = new Vector3(0, 0, 0);
 		tween.to = new Vector3(1.0f, 1.0f, 1.0f);
@@ -104,6 +104,7 @@ public class BaseWindow : MonoBehaviour
 		// Unlike TweenEnd, no eventReceiver is set here; completion is reported only through
 		// onFinished.
 		EventDelegate.Add(tween.onFinished, OnTweenStartCallBack);
+		EventDelegate.Add(tween.onFinished, () => { GameObject.Destroy(tween); });
 	}
 
 	public virtual void OnTweenStartCallBack()
@@ -127,6 +128,7 @@ public class BaseWindow : MonoBehaviour
 		tween.enabled = true;
 		tween.eventReceiver = this.gameObject;
 		EventDelegate.Add(tween.onFinished, OnTweenEndCallBack);
+		EventDelegate.Add(tween.onFinished, () => { GameObject.Destroy(tween); });
 	}
 
 	public virtual void OnTweenEndCallBack()
@@ -146,7 +148,7 @@ public class BaseWindow : MonoBehaviour
 
     /// <summary>
     /// When useTimeScale is false, the clip is stepped manually with real time, so it still plays
-    /// while Time.timeScale is 0. onComplete runs only in that branch.
+    /// while Time.timeScale is 0; otherwise onComplete runs after the clip's length in scaled time.
     /// </summary>
     IEnumerator Play(Animation animation, string clipName, bool useTimeScale, Action onComplete)
     {
@@ -198,6 +200,12 @@ public class BaseWindow : MonoBehaviour
         else
         {
             animation.Play(clipName);
+            yield return new WaitForSeconds(animation[clipName].length);
+
+            if (onComplete != null)
+            {
+                onComplete();
+            }
         }
     }
 

@@ -45,7 +45,7 @@ public class NinjaFrogProjectile : MonoBehaviour {
 	void Update()
 	{
 		//If the timer's activated, destroy the prujectile after the time is over
-		if ((TimeToLive -= Time.deltaTime) <= 0)
+		if (TimeToLive > 0 && (TimeToLive -= Time.deltaTime) <= 0)
 		{
 			DestroyProjectile ();
 			return;

@@ -47,7 +47,7 @@ public class PeterPanProjectile : MonoBehaviour {
 	void Update()
 	{
 		//If the timer's activated, destroy the prujectile after the time is over
-		if ((TimeToLive -= Time.deltaTime) <= 0)
+		if (TimeToLive > 0 && (TimeToLive -= Time.deltaTime) <= 0)
 		{
 			DestroyProjectile ();
 			return;

@@ -112,6 +112,14 @@ public class HeroBattleTests
 		Assert.Equal(100, ISingleton<GameDataManager>.Instance().GetScore());
 		GameScene.Run(2f);
 		Assert.Equal("100", Player.Text(kHud + "TopLeft/Score"));
+
+		// A shot with no time to live is left to what it hits, not destroyed by its timer.
+		PeterPanProjectile prefab = Hero.Obj.GetComponentInChildren<PeterPanSkill>().Projectile;
+		float fTimeToLive = prefab.TimeToLive;
+		prefab.TimeToLive = 0f;
+		Press("BtnAttack");
+		prefab.TimeToLive = fTimeToLive;
+		Assert.NotNull(Find("PeterPanProjectile(Clone)"));
 	}
 
 	[Fact]

@@ -54,12 +54,13 @@ namespace GALNELOR {
         }
 
         /// <summary>
-        /// Replays the air-idle action on every Process call. It expects owner.actor to be set,
-        /// unlike Exit, which checks for null.
+        /// Replays the air-idle action on every Process call once owner.actor is set, as Exit
+        /// checks.
         /// </summary>
         public void Process(IFSMContext context)
         {
-            owner.actor.Play(ActionHelper.AirIdle);
+            if (owner.actor != null)
+                owner.actor.Play(ActionHelper.AirIdle);
         }
     }
 }

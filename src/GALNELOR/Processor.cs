@@ -358,9 +358,8 @@ namespace GALNELOR {
             OnDettached();
             Clear();
 
-            // This removes the owner's whole pool, so other processor types on the same owner are
-            // no longer found afterwards.
-            processors.Remove(owner);
+            // Only this processor's slot is freed; other processor types on the same owner stay.
+            processors[owner].Remove(GetType().Name);
             owner = null;
         }
 

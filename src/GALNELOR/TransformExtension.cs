@@ -117,7 +117,8 @@ namespace GALNELOR {
             return pos.x > 0 
                 && pos.x < 1 
                 && pos.y > 0 
-                && pos.y < 1;
+                && pos.y < 1
+                && pos.z > 0;
         }
 
         /// <summary>

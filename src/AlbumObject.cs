@@ -29,10 +29,11 @@ public class AlbumObject : MonoBehaviour
             transform.position = new Vector3(transform.position.x, transform.position.y, -300);
             GameObject goPick = transform.Find("Pick").gameObject;
             GameObject main = transform.gameObject;
+            Vector3 vStart = transform.position;
             var tween = transform.DOMove(transform.position + new Vector3(0, 300, 0), 0.6f);
             tween.OnComplete(() =>
             {
-                var tween1 = transform.DOMove(transform.position, 0.2f);
+                var tween1 = transform.DOMove(vStart, 0.2f);
 
                 tween1.OnComplete(() =>
                 {

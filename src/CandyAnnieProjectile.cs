@@ -109,10 +109,10 @@ public class CandyAnnieProjectile : MonoBehaviour
 		bombTrigger.AttackerType = BombType.HeroAttack;
 		if (component != null)
 		{
-			// Bomb box = pc's collider bounds times pc's scale, plus BombAddBoxRange. For example,
-			// bounds 30x20 at scale 1 with range 40x40 give 70x60. Without a BoxCollider2D on pc,
-			// the default box is kept.
-			boxCollider2D.size = new Vector2(component.bounds.size.x * pc.transform.localScale.x, component.bounds.size.y * pc.transform.localScale.y);
+			// Bomb box = pc's collider bounds (already scaled), plus BombAddBoxRange. For example,
+			// bounds 30x20 with range 40x40 give 70x60. Without a BoxCollider2D on pc, the default
+			// box is kept.
+			boxCollider2D.size = new Vector2(component.bounds.size.x, component.bounds.size.y);
 			boxCollider2D.size += this.BombAddBoxRange;
 			boxCollider2D.offset = component.offset;
 			boxCollider2D.isTrigger = true;

@@ -80,7 +80,7 @@ public class LittleRedCapProjectile : MonoBehaviour {
 
         if (Controller_.State.IsGrounded)
         {
-            groudedTrigger = true;
+            groudedTrigger |= !collider.gameObject.CompareTag("Hero");
             Controller_.ResetObjSpeed();
         }
 

@@ -408,6 +408,7 @@ public class SystemBattleUIManager : BaseWindow
 			this.labBossTips.text = strTips;
 		}
 		// A positive time hides the tip later; zero or less leaves it showing until the next call.
+		base.CancelInvoke("Attenuation");
 		if (nRecoverTime > 0f)
 		{
 			base.Invoke("Attenuation", nRecoverTime);

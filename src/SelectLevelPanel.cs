@@ -403,6 +403,7 @@ public class SelectLevelPanel : BaseWindow
             goBookEffect.SetActive(true);
             goBookEffect.transform.localEulerAngles = new Vector3(0, 0, 0);
         }
+        _nCurrNormalChapterID = ISingleton<UserInfoMgr>.Instance().CurrSelectChapterID;
 
         RefreshBg(ISingleton<UserInfoMgr>.Instance().CurrSelectChapterID);
         RefreshTitle(ISingleton<UserInfoMgr>.Instance().CurrSelectChapterID);

@@ -69,6 +69,18 @@ public class LevelMapTests
 		Assert.Equal(AchievementGetType.kCanGet, user.GetAchievementState(7));
 	}
 
+	// A swipe to the left turns the map to chapter 2, which the normal tab shows again after the boss tab.
+	[Fact]
+	public void TheNormalTabAfterTheBossTabShowsTheChapterSwipedTo()
+	{
+		Player.ToMainMenu();
+		GameScene.Drag(GameScene.Find("SelectLevelPanel(Clone)/Widget/BtnSlider"), -200f);
+		Player.Click("SelectLevelPanel(Clone)/ToggleBoss");
+		Player.Click("SelectLevelPanel(Clone)/ToggleNormal");
+		Assert.Equal(2, ISingleton<UserInfoMgr>.Instance().CurrSelectChapterID);
+		Assert.Equal("蘑菇山谷", Player.Text("SelectLevelPanel(Clone)/Widget/LabTitle"));
+	}
+
 	[Fact]
 	public void HoldingLeftOnLevelOneStopsTheHeroAtTheWallOfTheGroundsStart()
 	{

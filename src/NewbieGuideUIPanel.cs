@@ -810,9 +810,10 @@ public class NewbieGuideUIPanel : BaseWindow
         {
             // Step 18 changes the H_1007 card still found in the grid: it hides the name plate and
             // shows Buy and Demo. It then puts the grid layout and scroll position back before the
+            // overlay card is handled. With no hero panel, or no such card in its grid, only the
             // overlay card is handled.
             var goSelectHeroPanel = FindObjectOfType<SelectHeroPanel>();
-            var transH_1007Btn = goSelectHeroPanel.transform.FindChild("Widget/Right/SelectHeroScrollView/Grid/H_1007");
+            var transH_1007Btn = null != goSelectHeroPanel ? goSelectHeroPanel.transform.FindChild("Widget/Right/SelectHeroScrollView/Grid/H_1007") : null;
 
             if(null != transH_1007Btn)
             {
@@ -834,31 +835,30 @@ public class NewbieGuideUIPanel : BaseWindow
                     btnDemoTrans.gameObject.SetActive(true);
                 }
 
-            }
+                // 主界面 grid 要重重刷新下这个table
+                var gridTable = transH_1007Btn.parent.GetComponent<UITable>();
+                if(null != gridTable)
+                {
+                    // Reposition lays the grid out at once, unlike the deferred repositionNow used by
+                    // the earlier steps.
+                    gridTable.Reposition();
+                }
 
-            // 主界面 grid 要重重刷新下这个table
-            var gridTable = transH_1007Btn.parent.GetComponent<UITable>();
-            if(null != gridTable)
-            {
-                // Reposition lays the grid out at once, unlike the deferred repositionNow used by
-                // the earlier steps.
-                gridTable.Reposition();
-            }
+                // 主界面 scrollbar 拉到最下面
+                var scrollbar = transH_1007Btn.parent.parent.parent.FindChild("Scrollbar").GetComponent<UIScrollBar>();
+                if(null != scrollbar)
+                {
+                    // A scrollbar value of 1 scrolls the grid to its end, and UpdatePosition below
+                    // moves the scroll view's content to match.
+                    scrollbar.value = 1;
+                }
 
-            // 主界面 scrollbar 拉到最下面
-            var scrollbar = transH_1007Btn.parent.parent.parent.FindChild("Scrollbar").GetComponent<UIScrollBar>();
-            if(null != scrollbar)
-            {
-                // A scrollbar value of 1 scrolls the grid to its end, and UpdatePosition below
-                // moves the scroll view's content to match.
-                scrollbar.value = 1;
-            }
+                var scrollview = transH_1007Btn.parent.parent.GetComponent<UIScrollView>();
 
-            var scrollview = transH_1007Btn.parent.parent.GetComponent<UIScrollView>();
-
-            if(null != scrollview)
-            {
-                scrollview.UpdatePosition();
+                if(null != scrollview)
+                {
+                    scrollview.UpdatePosition();
+                }
             }
 
             //NewbieGuideUI有占位，可以挂挂点

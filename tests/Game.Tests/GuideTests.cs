@@ -46,6 +46,38 @@ public class GuideTests
 		GameScene.Run(3f);
 	}
 
+	// Levels 1 to 4 won: the guide's last part, on to step 17 (the roster's card H_1007).
+	private static void ToStepSeventeen()
+	{
+		TestWorld.StartGame();
+		Player.Click("CutScenesPanel(Clone)/Widget/BtnSkip");
+		Player.Click("LoginRewardPanel(Clone)/BtnClose");
+		for (int i = 1; i <= 4; i++)
+		{
+			ISingleton<UserInfoMgr>.Instance().SetLevelData(i, 3);
+		}
+		Player.Click("MainScenePanel(Clone)/Widget/BtnStart");
+		GameScene.Run(3f);
+		Tap(16, "/togSelectHero");
+		Shows(17);
+	}
+
+	// Back to the title at step 17 closes the roster; started again, the boss tab moves the guide
+	// on to step 18, which takes the card to its container without the roster.
+	[Fact]
+	public void StepEighteenTakesTheCardToItsContainerWhenTheRosterIsGone()
+	{
+		ToStepSeventeen();
+		Player.Click("MainMenuPanel(Clone)/Widget/BtnBack");
+		GameScene.Run(3f);
+		Player.Click("MainScenePanel(Clone)/Widget/BtnStart");
+		GameScene.Run(3f);
+		Player.Click("SelectLevelPanel(Clone)/ToggleBoss");
+		Shows(18);
+		Assert.True(Player.Active(kGuide + "19/H_1007/btnDemo"));
+		Assert.False(ISingleton<UserInfoMgr>.Instance().GetNewbieGuideUIStepNeedShow(6));
+	}
+
 	[Fact]
 	public void TheGuideRunsFromItsFirstStepToItsEndAndIsNotShownAgain()
 	{

@@ -41,6 +41,7 @@ public class SelectLevelItem : MonoBehaviour
 
     private SelectLevelItemInfo _itemInfo;
     private bool _bInitListener = false;
+    private List<GameObject> _listPathPoint = new List<GameObject>();
     /// <summary>
     /// 选关连接点图片 - itemPoint的prefab
     /// </summary>
@@ -180,6 +181,7 @@ public class SelectLevelItem : MonoBehaviour
         //默认设置
         sprFeederLevel.gameObject.SetActive(false);
         goLevelNumBg.SetActive(true);
+        transform.localScale = Vector3.one;
         // Boss nodes hide the number label. Side-level nodes also hide it in the branch below.
         labLevel.gameObject.SetActive(info.eType != LevelType.kBoss);
 
@@ -192,8 +194,7 @@ public class SelectLevelItem : MonoBehaviour
             sprFeederLevel.gameObject.SetActive(true);
             goLevelNumBg.SetActive(false);
             labLevel.gameObject.SetActive(false);
-            // Side-level nodes are drawn at 0.8 scale. Nothing here sets the scale back to one, so
-            // a reused item that shows a plain level later keeps this scale.
+            // Side-level nodes are drawn at 0.8 scale; the default above sets others back to one.
             transform.localScale = new Vector3(0.8f, 0.8f, 1f);
         }
         
@@ -209,6 +210,8 @@ public class SelectLevelItem : MonoBehaviour
         UpdateStarUI(info.nScore);
 
         bool isNoob = ISingleton<UserInfoMgr>.Instance().IsNewestLevel(info.nLevelID);
+        sprNew.transform.DOKill();
+        sprNew.gameObject.SetActive(false);
 
         if (isNoob == true)
         {
@@ -322,6 +325,11 @@ public class SelectLevelItem : MonoBehaviour
     }
     void PlayLevelLines()
     {
+        StopAllCoroutines();
+        for (int i = 0; i < _listPathPoint.Count; i++)
+            Destroy(_listPathPoint[i]);
+        _listPathPoint.Clear();
+
         //当前的关卡
         int CurrLevelID = ISingleton<UserInfoMgr>.Instance().CurrLevelID;
 
@@ -381,7 +389,7 @@ public class SelectLevelItem : MonoBehaviour
                         List<LevelPathItemInfo> list = ISingleton<LevelLinesConfig>.Instance().GetLevelLines(_itemInfo.nLevelID, nLevelIndex);
                         if (list != null && list.Count != 0)
                         {
-                            PlayPathAnim(list, !ISingleton<UserInfoMgr>.Instance().GetLevelLines(nFeederLevelID));
+                            PlayPathAnim(list, !ISingleton<UserInfoMgr>.Instance().GetLevelLines(_itemInfo.nLevelID));
                         }
                     }
                     else if (ISingleton<UserInfoMgr>.Instance().GetLevelPassed(nFeederLevelID))
@@ -414,8 +422,9 @@ public class SelectLevelItem : MonoBehaviour
             float pz = info.pz;
 
             // Each dot is parented to this item and put on its layer, so NGUI draws it with the
-            // node. Dots are added on every SetData call, and none are removed here.
+            // node. PlayLevelLines removes the dots of the previous SetData call first.
             GameObject go = GameObject.Instantiate(itemPoint);
+            _listPathPoint.Add(go);
 
             go.transform.parent = transform;
             go.transform.localPosition = new Vector3(px, py, pz);

@@ -271,6 +271,8 @@ namespace UnityEngine
             return routine == null ? null : EngineLoop.StartCoroutine(this, routine);
         }
 
+        public void StopAllCoroutines() { EngineLoop.StopCoroutines(this); }
+
         public void Invoke(string methodName, float time) { EngineLoop.AddInvoke(this, methodName, time, -1f); }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.AddInvoke(this, methodName, time, repeatRate); }

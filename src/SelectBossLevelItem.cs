@@ -101,6 +101,8 @@ public class SelectBossLevelItem : MonoBehaviour
         btnSelectLevel.isEnabled = info.bUnlock;
         goLock.SetActive(!info.bUnlock);
         this.gameObject.SetActive(true);
+        sprNew.transform.DOKill();
+        sprNew.gameObject.SetActive(false);
 
         if (ISingleton<UserInfoMgr>.Instance().IsNewestBossLevel(info.nLevelID))
         {

@@ -19,6 +19,7 @@ public class SelectHeroItem : MonoBehaviour {
     public UIButton btnDemo;
     private SelectHeroItemInfo _itemInfo;
     private EventDelegate _edToggleChange;
+    private string _strHeroIconBg;
     public UILabel labNameEng;
     public UILabel labUse;
     public UILabel labBuy;
@@ -79,11 +80,19 @@ public class SelectHeroItem : MonoBehaviour {
         labName.text = (string.IsNullOrEmpty(info.strHeroName)?"未知角色":info.strHeroName);
         labNameEng.text = (string.IsNullOrEmpty(info.strHeroName)?"UnKnow Hero":info.strHeroName);
         sprHeroIcon.spriteName =  (string.IsNullOrEmpty(info.strHeroIcon)?"hero_unknow":info.strHeroIcon);
-        // The grey background and the hidden trial button are only ever set, never reset here, so
-        // a reused item keeps them after a later info with an icon.
+        // The grey background replaces the item's own one, kept from the first call, which a
+        // later info with an icon gets back. The trial button is only ever hidden here.
+        if(_strHeroIconBg == null)
+        {
+            _strHeroIconBg = sprHeroIconBg.spriteName;
+        }
         if(string.IsNullOrEmpty(info.strHeroIcon))
         {
             sprHeroIconBg.spriteName = "selecthero_head_bg_gray";
+        }
+        else
+        {
+            sprHeroIconBg.spriteName = _strHeroIconBg;
         }
         if(string.IsNullOrEmpty(info.strHeroIcon))
         {

@@ -123,6 +123,12 @@ public class SelectLevelPanelDeveloper : MonoBehaviour {
     public void SaveLevelPathData()
     {
         Dictionary<int, List<LevelPathItemInfo>> pathData = new Dictionary<int, List<LevelPathItemInfo>>();
+        // The preview markers of an earlier save are removed first, so only this save's are shown.
+        while (itemPointParent.transform.childCount != 0)
+        {
+            Transform child = itemPointParent.transform.GetChild(0);
+            DestroyImmediate(child.gameObject);
+        }
         foreach (KeyValuePair<int, Dictionary<int, GameObject>> items in _LevelItems)
         {
             Dictionary<int, GameObject> _tempList = items.Value;

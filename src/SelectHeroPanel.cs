@@ -193,7 +193,7 @@ public class SelectHeroPanel : BaseWindow
                 info.nPrice = config.nPrice;
                 info.strHeroNameSprite = config.strHeroNameSprite;
                 // A hero with no name sprite or no icon is shown as locked.
-                info.bLock = string.IsNullOrEmpty(config.strHeroNameSprite) || string.IsNullOrEmpty(config.strHeroIcon) ? true : false;
+                info.bLock = string.IsNullOrEmpty(config.strHeroNameSprite) || string.IsNullOrEmpty(config.strHeroIcon);
                 info.listSelectHeroAbilityItemInfo = new List<SelectHeroAbilityItemInfo>();
                 List<HeroAbilityConfig> listConfigAbility = ISingleton<HeroAbilityConfigMgr>.Instance().GetHeroAbilityConfigByHeroID(info.nHeroID);
                 for (int k = 0; k < listConfigAbility.Count; k++)

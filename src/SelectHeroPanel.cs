@@ -292,9 +292,6 @@ public class SelectHeroPanel : BaseWindow
         // Selecting only changes the in-memory array; nothing is saved until the Use button is
         // pressed.
         _nSelectHeroIDArray[(int)itemInfo.eHeroType] = itemInfo.nHeroID;
-        if (_eHeroType == itemInfo.eHeroType && _nSelectHeroIDArray[(int)_eHeroType] == itemInfo.nHeroID)
-        {
-        }
         CreateHeroAbilityItem(itemInfo);
         ShowFragmentNum();
         ShowHeroModel(_currSelectedItem.GetItemInfo().nHeroID);

@@ -382,7 +382,6 @@ public class SelectHeroPanel : BaseWindow
 
     private void ShowFragmentNum()
     {
-        UserInfoMgr userInfoMgr = ISingleton<UserInfoMgr>.Instance();
         int nHeroID = _currSelectedItem.GetItemInfo().nHeroID;
         int nPrice = _currSelectedItem.GetItemInfo().nPrice;
         // Branch order matters: unlock conditions for specific heroes are checked before the

@@ -389,7 +389,7 @@ public class SelectHeroPanel : BaseWindow
         bool bHeroUnlock = ISingleton<UserInfoMgr>.Instance().GetHeroOwnInfo(nHeroID).bGet;
 
         // 英雄-紫罗兰的处理
-        if (nHeroID == 1002 && ISingleton<UserInfoMgr>.Instance().GetLevelPassed(1) != true)
+        if (nHeroID == 1002 && !ISingleton<UserInfoMgr>.Instance().GetLevelPassed(1))
         {
             labTips.gameObject.SetActive(true);
             labGot.gameObject.SetActive(false);
@@ -397,7 +397,7 @@ public class SelectHeroPanel : BaseWindow
             labTips.text = ISingleton<LocalizationMgr>.Instance().GetString("SelectHeroPanel_Unlock_1");
         }
         // 英雄-疾风的处理
-        else if (nHeroID == 1003 && ISingleton<UserInfoMgr>.Instance().GetLevelPassed(2) != true)
+        else if (nHeroID == 1003 && !ISingleton<UserInfoMgr>.Instance().GetLevelPassed(2))
         {
             labTips.gameObject.SetActive(true);
             labGot.gameObject.SetActive(false);

@@ -453,8 +453,7 @@ public class SelectHeroPanel : BaseWindow
                 {
                     labPrice.text = "[b]0元[-]";
                 }
-                labPrice.transform.FindChild("sprDiamond").gameObject.SetActive(
-                    false);
+                labPrice.transform.FindChild("sprDiamond").gameObject.SetActive(false);
                 labPrice.transform.localPosition = new Vector3(25, -125, 0);
 
             }

@@ -141,7 +141,7 @@ public class SelectHeroItem : MonoBehaviour {
     {
         if (toggle.value)
         {
-            Messenger.Broadcast<SelectHeroItem>("SelectHeroToggleChange", this);
+            Messenger.Broadcast<SelectHeroItem>(SelectHeroPanel.EN_SELECT_HERO_TOGGLE_CHANGE, this);
             if (ISingleton<UIWindowManager>.Instance().IsActiveWindow(UIWindowID.EN_UIWID_NEWBIEGUIDEUI_PANEL))
             {
                 if (toggle.name == "H_1002")

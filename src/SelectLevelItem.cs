@@ -209,11 +209,11 @@ public class SelectLevelItem : MonoBehaviour
         setStarActive(info.nStarNum);
         UpdateStarUI(info.nScore);
 
-        bool isNoob = ISingleton<UserInfoMgr>.Instance().IsNewestLevel(info.nLevelID);
+        bool bNewest = ISingleton<UserInfoMgr>.Instance().IsNewestLevel(info.nLevelID);
         sprNew.transform.DOKill();
         sprNew.gameObject.SetActive(false);
 
-        if (isNoob == true)
+        if (bNewest == true)
         {
             PlayNewLevelTween();
         }

@@ -68,7 +68,7 @@ public class SelectLevelItem : MonoBehaviour
 	{
 		// The flag keeps listeners from being added twice, so repeated OnEnable calls do not
 		// double the click and drag handlers.
-		if (_bInitListener == true)
+		if (_bInitListener)
 		{
 			return ;
 		}
@@ -82,7 +82,7 @@ public class SelectLevelItem : MonoBehaviour
 
 	private void RemoveListener()
 	{
-		if (_bInitListener == false)
+		if (!_bInitListener)
 		{
 			return ;
 		}
@@ -102,7 +102,7 @@ public class SelectLevelItem : MonoBehaviour
         UserInfoMgr userInfoMgr = ISingleton<UserInfoMgr>.Instance();
         // Chapter 2 is handled below like an unlocked chapter, so it plays without unlocking. Any
         // other locked chapter opens the unlock offer and spends no energy.
-        if (userInfoMgr.GetChapterState(_itemInfo.nChapterID) == true)
+        if (userInfoMgr.GetChapterState(_itemInfo.nChapterID))
         {
             // With zero energy or less, the buy-energy panel opens and nothing is spent or loaded.
             if (ISingleton<UserInfoMgr>.Instance().Power <= 0)
@@ -187,7 +187,7 @@ public class SelectLevelItem : MonoBehaviour
 
         if (info.eType == LevelType.kFeeder || info.eType == LevelType.kFeederDocking)
         {
-            if (info.bCanPlay == true)
+            if (info.bCanPlay)
                 sprFeederLevel.spriteName = "selectlevel_feeder_open";
             else
                 sprFeederLevel.spriteName = "selectlevel_feeder_close";
@@ -213,7 +213,7 @@ public class SelectLevelItem : MonoBehaviour
         sprNew.transform.DOKill();
         sprNew.gameObject.SetActive(false);
 
-        if (bNewest == true)
+        if (bNewest)
         {
             PlayNewLevelTween();
         }

@@ -151,7 +151,7 @@ public class SelectLevelPanel : BaseWindow
             // With the alpha animation on, the panel starts hidden and fades in over 1 s after a 1
             // s delay. The list and the toggles stay at alpha 0 until OnBookAnimComplete fades
             // them in.
-            if (ISingleton<SelectLevelPanelMgr>.Instance().bAlphaAnim == true)
+            if (ISingleton<SelectLevelPanelMgr>.Instance().bAlphaAnim)
             {
                 pan.alpha = 0.0f;
                 DOTween.To(x => { pan.alpha = x; }, 0.0f, 1.0f, 1.0f).SetDelay(1.0f);
@@ -256,7 +256,7 @@ public class SelectLevelPanel : BaseWindow
 
         // During the alpha animation, particle ordering and the newbie guide wait for
         // OnBookAnimComplete instead of running here.
-        if (ISingleton<SelectLevelPanelMgr>.Instance().bAlphaAnim == false)
+        if (!ISingleton<SelectLevelPanelMgr>.Instance().bAlphaAnim)
         {
             UIParticleSystemControl ctl = transform.GetComponent<UIParticleSystemControl>();
             if (ctl != null)
@@ -449,7 +449,7 @@ public class SelectLevelPanel : BaseWindow
                 
             if (item.eType == LevelType.kFeederMartix || item.eType == LevelType.kFeederDocking)
             {
-                if (bPassed == true)
+                if (bPassed)
                 {
                     Dictionary<string, int> dictFeeder = ISingleton<SelectLevelConfigMgr>.Instance().GetFeederLevelDict(item.nLevelID);
                     if (dictFeeder != null)

@@ -75,7 +75,7 @@ public class SelectLevelItem : MonoBehaviour
 
         _bInitListener = true;
 
-        UtilityFunction.AddButtonClickListener(btnSelectLevel, (GameObject go) => OnClickBtnSelectLevel(go), "effect_select_level_btn");
+        UtilityFunction.AddButtonClickListener(btnSelectLevel, OnClickBtnSelectLevel, "effect_select_level_btn");
         UIEventListener.Get(btnSlider.gameObject).onDragStart += OnClickBtnSlideDragStart;
         UIEventListener.Get(btnSlider.gameObject).onDragEnd += OnClickBtnSlideDragEnd;
 	}

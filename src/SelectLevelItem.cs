@@ -417,9 +417,6 @@ public class SelectLevelItem : MonoBehaviour
         for (int i = 0; i < listPos.Count; i++)
         {
             LevelPathItemInfo info = listPos[i];
-            float px = info.px;
-            float py = info.py;
-            float pz = info.pz;
 
             // Each dot is parented to this item and put on its layer, so NGUI draws it with the
             // node. PlayLevelLines removes the dots of the previous SetData call first.
@@ -427,7 +424,7 @@ public class SelectLevelItem : MonoBehaviour
             _listPathPoint.Add(go);
 
             go.transform.parent = transform;
-            go.transform.localPosition = new Vector3(px, py, pz);
+            go.transform.localPosition = new Vector3(info.px, info.py, info.pz);
             go.transform.localScale = Vector3.one;
             go.layer = gameObject.layer;
 

@@ -442,13 +442,13 @@ public class SelectLevelItem : MonoBehaviour
         }
     }
 
-    IEnumerator onPathActive(GameObject obj, int Index)
+    IEnumerator onPathActive(GameObject goPoint, int nIndex)
     {
         // Dot i appears 0.2 + 0.4*i seconds after the coroutine starts, so in a five-dot path the
         // dots show at 0.2, 0.6, 1.0, 1.4 and 1.8 s. Each reveal records the path for this level,
         // so later rebuilds show the dots at once.
-        yield return new WaitForSeconds(0.2f + 0.4f * Index);
-        obj.SetActive(true);
+        yield return new WaitForSeconds(0.2f + 0.4f * nIndex);
+        goPoint.SetActive(true);
         ISingleton<UserInfoMgr>.Instance().SetLevelLines(_itemInfo.nLevelID);
     }
 }

@@ -97,7 +97,7 @@ public class SelectBossLevelItem : MonoBehaviour
         // Font 0 is for unlocked levels and font 1 for locked ones, so listFont needs at least two
         // entries.
         labLevel.bitmapFont = info.bUnlock ? listFont[0] : listFont[1];
-        labLevel.text = info.strLevelNum.ToString();
+        labLevel.text = info.strLevelNum;
         btnSelectLevel.isEnabled = info.bUnlock;
         goLock.SetActive(!info.bUnlock);
         this.gameObject.SetActive(true);

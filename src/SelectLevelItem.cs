@@ -203,7 +203,7 @@ public class SelectLevelItem : MonoBehaviour
         // listFont must hold at least two fonts: index 0 for playable levels and index 1 for
         // locked ones.
         labLevel.bitmapFont = info.bCanPlay ? listFont[0] : listFont[1];
-        labLevel.text = info.strLevelNum.ToString();
+        labLevel.text = info.strLevelNum;
         btnSelectLevel.isEnabled = info.bCanPlay;
         //设置星星状态
         setStarActive(info.nStarNum);

@@ -27,7 +27,7 @@ public class SelectLevelPanelDeveloper : MonoBehaviour {
     {
         nChapterID = nChapterId;
         moveItem();
-        Dictionary<int, GameObject> pITemList = new Dictionary<int, GameObject>();
+        Dictionary<int, GameObject> dictLevelItem = new Dictionary<int, GameObject>();
         UnityEngine.Object rawData = Resources.Load("Data/" + "SelectLevelConfig");
         TextAsset textAssetTemp = (TextAsset)rawData;
         MemoryStream ms = new MemoryStream(textAssetTemp.bytes);
@@ -60,15 +60,15 @@ public class SelectLevelPanelDeveloper : MonoBehaviour {
                 item.transform.localPosition = new Vector3(data.nPosX, data.nPosY);
                 item.transform.FindChild("labLevel").GetComponent<UILabel>().text = data.nID.ToString();
                 item.SetActive(true);
-                pITemList[data.nID] = item;
+                dictLevelItem[data.nID] = item;
             }
         }
         // Loading a chapter again replaces its saved marker map. The old marker objects stay under
         // ItemHideParent.
         if (!_LevelItems.ContainsKey(nChapterId))
-            _LevelItems.Add(nChapterId, pITemList);
+            _LevelItems.Add(nChapterId, dictLevelItem);
         else
-            _LevelItems[nChapterId] = pITemList;
+            _LevelItems[nChapterId] = dictLevelItem;
 
         Debug.Log("章节列表长度"+ _LevelItems.Count);
     }

@@ -131,8 +131,8 @@ public class SelectLevelPanelDeveloper : MonoBehaviour {
         }
         foreach (KeyValuePair<int, Dictionary<int, GameObject>> items in _LevelItems)
         {
-            Dictionary<int, GameObject> _tempList = items.Value;
-            foreach (KeyValuePair<int, GameObject> item in _tempList)//保存具体关卡的点数据
+            Dictionary<int, GameObject> dictLevelItem = items.Value;
+            foreach (KeyValuePair<int, GameObject> item in dictLevelItem)//保存具体关卡的点数据
             {
                 List<LevelPathItemInfo> posdata = new List<LevelPathItemInfo>();
 

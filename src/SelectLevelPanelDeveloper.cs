@@ -139,9 +139,9 @@ public class SelectLevelPanelDeveloper : MonoBehaviour {
                 // The points are converted to local coordinates first, so vecPos matches the
                 // current waypoints before it is read.
                 InversePosition[] points = item.Value.transform.GetComponentsInChildren<InversePosition>();
-                foreach (InversePosition temp in points)
+                foreach (InversePosition point in points)
                 {
-                    temp.Inverse();
+                    point.Inverse();
                 }
                 for (int i = 0; i < points.Length; i++)
                 {

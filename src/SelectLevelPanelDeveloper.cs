@@ -148,15 +148,15 @@ public class SelectLevelPanelDeveloper : MonoBehaviour {
 
                     List<Vector3> posList = new List<Vector3>(points[i].vecPos);
                     // Every point object needs a SelectLevelPanelDeveloperType component, because
-                    // ts is dereferenced without a check.
-                    SelectLevelPanelDeveloperType ts  = points[i].transform.GetComponent<SelectLevelPanelDeveloperType>();
+                    // pointType is dereferenced without a check.
+                    SelectLevelPanelDeveloperType pointType = points[i].transform.GetComponent<SelectLevelPanelDeveloperType>();
                     for(int j = 0 ;j< posList.Count; j ++)
                     {
                         LevelPathItemInfo info = new LevelPathItemInfo();
                         info.px = posList[j].x;
                         info.py = posList[j].y;
                         info.pz = posList[j].z;
-                        info.type = ts.nType;
+                        info.type = pointType.nType;
                         posdata.Add(info);
                         // Preview markers are made only for the chapter loaded most recently.
                         if (nChapterID == items.Key)

@@ -129,9 +129,9 @@ public class SelectLevelPanelDeveloper : MonoBehaviour {
             Transform child = itemPointParent.transform.GetChild(0);
             DestroyImmediate(child.gameObject);
         }
-        foreach (KeyValuePair<int, Dictionary<int, GameObject>> items in _LevelItems)
+        foreach (KeyValuePair<int, Dictionary<int, GameObject>> chapter in _LevelItems)
         {
-            Dictionary<int, GameObject> dictLevelItem = items.Value;
+            Dictionary<int, GameObject> dictLevelItem = chapter.Value;
             foreach (KeyValuePair<int, GameObject> item in dictLevelItem)//保存具体关卡的点数据
             {
                 List<LevelPathItemInfo> posdata = new List<LevelPathItemInfo>();
@@ -159,7 +159,7 @@ public class SelectLevelPanelDeveloper : MonoBehaviour {
                         info.type = pointType.nType;
                         posdata.Add(info);
                         // Preview markers are made only for the chapter loaded most recently.
-                        if (nChapterID == items.Key)
+                        if (nChapterID == chapter.Key)
                         {
                             GameObject pItem = GameObject.Instantiate(itemPoint);
                             Debug.Log("点位置X" + info.px+"点位置Y"+info.py);

@@ -16,7 +16,7 @@ public class PathInfo : MonoBehaviour
     {
         // Joins each path's consecutive points in red, in child order. A path with a single point
         // draws nothing.
-        PathType[] pathList = FindObjectsOfType<PathType>() as PathType[];
+        PathType[] pathList = FindObjectsOfType<PathType>();
         for (int i = 0; i < pathList.Length; i++)
         {
             List<PathItemInfo> list = pathList[i].GetPathItemList();
@@ -38,7 +38,7 @@ public class PathInfo : MonoBehaviour
     /// </summary>
     public void BuildPath()
     {
-        PathType[] pathList = FindObjectsOfType<PathType>() as PathType[];
+        PathType[] pathList = FindObjectsOfType<PathType>();
         LitJson.JsonWriter w = new LitJson.JsonWriter();
         w.WriteObjectStart();
         // Output is one object keyed by path ID. Each value is the point list already serialized,

@@ -24,7 +24,7 @@ public class PathInfo : MonoBehaviour
             {
                 if (k + 1 < list.Count)
                 {
-                    Gizmos.color = new Color(1, 0, 0, 1f);
+                    Gizmos.color = Color.red;
                     Vector3 from = new Vector3(list[k].px, list[k].py, list[k].pz);
                     Vector3 to = new Vector3(list[k + 1].px, list[k + 1].py, list[k + 1].pz);
                     Gizmos.DrawLine(from, to);

@@ -24,8 +24,7 @@ public class InversePosition : MonoBehaviour {
             }
             for (int i = 0; i < vecPos.Length; i++)
             {
-                Vector3 pos = path.transform.parent.InverseTransformPoint(path.wps[i]);
-                vecPos[i] = pos;
+                vecPos[i] = path.transform.parent.InverseTransformPoint(path.wps[i]);
             }
         }
     }

@@ -401,7 +401,7 @@ public class SelectLevelPanel : BaseWindow
 
             goBookEffect.SetActive(false);
             goBookEffect.SetActive(true);
-            goBookEffect.transform.localEulerAngles = new Vector3(0, 0, 0);
+            goBookEffect.transform.localEulerAngles = Vector3.zero;
         }
         _nCurrNormalChapterID = ISingleton<UserInfoMgr>.Instance().CurrSelectChapterID;
 

@@ -456,8 +456,7 @@ public class SelectLevelPanel : BaseWindow
                     {
                         foreach (KeyValuePair<string, int> feeder in dictFeeder)
                         {
-                            int nLevelID = feeder.Value;
-                            idArray.Add(nLevelID);
+                            idArray.Add(feeder.Value);
                         }
                     }
                 }

@@ -193,7 +193,7 @@ public class SelectHeroPanel : BaseWindow
                 info.nPrice = config.nPrice;
                 info.strHeroNameSprite = config.strHeroNameSprite;
                 // A hero with no name sprite or no icon is shown as locked.
-                info.bLock = string.IsNullOrEmpty(config.strHeroNameSprite) || string.IsNullOrEmpty(config.strHeroIcon) ? true : false;
+                info.bLock = string.IsNullOrEmpty(config.strHeroNameSprite) || string.IsNullOrEmpty(config.strHeroIcon);
                 info.listSelectHeroAbilityItemInfo = new List<SelectHeroAbilityItemInfo>();
                 List<HeroAbilityConfig> listConfigAbility = ISingleton<HeroAbilityConfigMgr>.Instance().GetHeroAbilityConfigByHeroID(info.nHeroID);
                 for (int k = 0; k < listConfigAbility.Count; k++)
@@ -292,9 +292,6 @@ public class SelectHeroPanel : BaseWindow
         // Selecting only changes the in-memory array; nothing is saved until the Use button is
         // pressed.
         _nSelectHeroIDArray[(int)itemInfo.eHeroType] = itemInfo.nHeroID;
-        if (_eHeroType == itemInfo.eHeroType && _nSelectHeroIDArray[(int)_eHeroType] == itemInfo.nHeroID)
-        {
-        }
         CreateHeroAbilityItem(itemInfo);
         ShowFragmentNum();
         ShowHeroModel(_currSelectedItem.GetItemInfo().nHeroID);
@@ -385,7 +382,6 @@ public class SelectHeroPanel : BaseWindow
 
     private void ShowFragmentNum()
     {
-        UserInfoMgr userInfoMgr = ISingleton<UserInfoMgr>.Instance();
         int nHeroID = _currSelectedItem.GetItemInfo().nHeroID;
         int nPrice = _currSelectedItem.GetItemInfo().nPrice;
         // Branch order matters: unlock conditions for specific heroes are checked before the
@@ -393,7 +389,7 @@ public class SelectHeroPanel : BaseWindow
         bool bHeroUnlock = ISingleton<UserInfoMgr>.Instance().GetHeroOwnInfo(nHeroID).bGet;
 
         // 英雄-紫罗兰的处理
-        if (nHeroID == 1002 && ISingleton<UserInfoMgr>.Instance().GetLevelPassed(1) != true)
+        if (nHeroID == 1002 && !ISingleton<UserInfoMgr>.Instance().GetLevelPassed(1))
         {
             labTips.gameObject.SetActive(true);
             labGot.gameObject.SetActive(false);
@@ -401,7 +397,7 @@ public class SelectHeroPanel : BaseWindow
             labTips.text = ISingleton<LocalizationMgr>.Instance().GetString("SelectHeroPanel_Unlock_1");
         }
         // 英雄-疾风的处理
-        else if (nHeroID == 1003 && ISingleton<UserInfoMgr>.Instance().GetLevelPassed(2) != true)
+        else if (nHeroID == 1003 && !ISingleton<UserInfoMgr>.Instance().GetLevelPassed(2))
         {
             labTips.gameObject.SetActive(true);
             labGot.gameObject.SetActive(false);
@@ -457,8 +453,7 @@ public class SelectHeroPanel : BaseWindow
                 {
                     labPrice.text = "[b]0元[-]";
                 }
-                labPrice.transform.FindChild("sprDiamond").gameObject.SetActive(
-                    false);
+                labPrice.transform.FindChild("sprDiamond").gameObject.SetActive(false);
                 labPrice.transform.localPosition = new Vector3(25, -125, 0);
 
             }

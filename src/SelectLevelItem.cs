@@ -68,21 +68,21 @@ public class SelectLevelItem : MonoBehaviour
 	{
 		// The flag keeps listeners from being added twice, so repeated OnEnable calls do not
 		// double the click and drag handlers.
-		if (_bInitListener == true)
+		if (_bInitListener)
 		{
 			return ;
 		}
 
         _bInitListener = true;
 
-        UtilityFunction.AddButtonClickListener(btnSelectLevel, (GameObject go) => OnClickBtnSelectLevel(go), "effect_select_level_btn");
+        UtilityFunction.AddButtonClickListener(btnSelectLevel, OnClickBtnSelectLevel, "effect_select_level_btn");
         UIEventListener.Get(btnSlider.gameObject).onDragStart += OnClickBtnSlideDragStart;
         UIEventListener.Get(btnSlider.gameObject).onDragEnd += OnClickBtnSlideDragEnd;
 	}
 
 	private void RemoveListener()
 	{
-		if (_bInitListener == false)
+		if (!_bInitListener)
 		{
 			return ;
 		}
@@ -102,7 +102,7 @@ public class SelectLevelItem : MonoBehaviour
         UserInfoMgr userInfoMgr = ISingleton<UserInfoMgr>.Instance();
         // Chapter 2 is handled below like an unlocked chapter, so it plays without unlocking. Any
         // other locked chapter opens the unlock offer and spends no energy.
-        if (userInfoMgr.GetChapterState(_itemInfo.nChapterID) == true)
+        if (userInfoMgr.GetChapterState(_itemInfo.nChapterID))
         {
             // With zero energy or less, the buy-energy panel opens and nothing is spent or loaded.
             if (ISingleton<UserInfoMgr>.Instance().Power <= 0)
@@ -187,7 +187,7 @@ public class SelectLevelItem : MonoBehaviour
 
         if (info.eType == LevelType.kFeeder || info.eType == LevelType.kFeederDocking)
         {
-            if (info.bCanPlay == true)
+            if (info.bCanPlay)
                 sprFeederLevel.spriteName = "selectlevel_feeder_open";
             else
                 sprFeederLevel.spriteName = "selectlevel_feeder_close";
@@ -203,17 +203,17 @@ public class SelectLevelItem : MonoBehaviour
         // listFont must hold at least two fonts: index 0 for playable levels and index 1 for
         // locked ones.
         labLevel.bitmapFont = info.bCanPlay ? listFont[0] : listFont[1];
-        labLevel.text = info.strLevelNum.ToString();
+        labLevel.text = info.strLevelNum;
         btnSelectLevel.isEnabled = info.bCanPlay;
         //设置星星状态
         setStarActive(info.nStarNum);
         UpdateStarUI(info.nScore);
 
-        bool isNoob = ISingleton<UserInfoMgr>.Instance().IsNewestLevel(info.nLevelID);
+        bool bNewest = ISingleton<UserInfoMgr>.Instance().IsNewestLevel(info.nLevelID);
         sprNew.transform.DOKill();
         sprNew.gameObject.SetActive(false);
 
-        if (isNoob == true)
+        if (bNewest)
         {
             PlayNewLevelTween();
         }
@@ -417,9 +417,6 @@ public class SelectLevelItem : MonoBehaviour
         for (int i = 0; i < listPos.Count; i++)
         {
             LevelPathItemInfo info = listPos[i];
-            float px = info.px;
-            float py = info.py;
-            float pz = info.pz;
 
             // Each dot is parented to this item and put on its layer, so NGUI draws it with the
             // node. PlayLevelLines removes the dots of the previous SetData call first.
@@ -427,7 +424,7 @@ public class SelectLevelItem : MonoBehaviour
             _listPathPoint.Add(go);
 
             go.transform.parent = transform;
-            go.transform.localPosition = new Vector3(px, py, pz);
+            go.transform.localPosition = new Vector3(info.px, info.py, info.pz);
             go.transform.localScale = Vector3.one;
             go.layer = gameObject.layer;
 
@@ -445,13 +442,13 @@ public class SelectLevelItem : MonoBehaviour
         }
     }
 
-    IEnumerator onPathActive(GameObject obj, int Index)
+    IEnumerator onPathActive(GameObject goPoint, int nIndex)
     {
         // Dot i appears 0.2 + 0.4*i seconds after the coroutine starts, so in a five-dot path the
         // dots show at 0.2, 0.6, 1.0, 1.4 and 1.8 s. Each reveal records the path for this level,
         // so later rebuilds show the dots at once.
-        yield return new WaitForSeconds(0.2f + 0.4f * Index);
-        obj.SetActive(true);
+        yield return new WaitForSeconds(0.2f + 0.4f * nIndex);
+        goPoint.SetActive(true);
         ISingleton<UserInfoMgr>.Instance().SetLevelLines(_itemInfo.nLevelID);
     }
 }

@@ -27,7 +27,7 @@ public class SelectLevelPanelDeveloper : MonoBehaviour {
     {
         nChapterID = nChapterId;
         moveItem();
-        Dictionary<int, GameObject> pITemList = new Dictionary<int, GameObject>();
+        Dictionary<int, GameObject> dictLevelItem = new Dictionary<int, GameObject>();
         UnityEngine.Object rawData = Resources.Load("Data/" + "SelectLevelConfig");
         TextAsset textAssetTemp = (TextAsset)rawData;
         MemoryStream ms = new MemoryStream(textAssetTemp.bytes);
@@ -60,15 +60,15 @@ public class SelectLevelPanelDeveloper : MonoBehaviour {
                 item.transform.localPosition = new Vector3(data.nPosX, data.nPosY);
                 item.transform.FindChild("labLevel").GetComponent<UILabel>().text = data.nID.ToString();
                 item.SetActive(true);
-                pITemList[data.nID] = item;
+                dictLevelItem[data.nID] = item;
             }
         }
         // Loading a chapter again replaces its saved marker map. The old marker objects stay under
         // ItemHideParent.
         if (!_LevelItems.ContainsKey(nChapterId))
-            _LevelItems.Add(nChapterId, pITemList);
+            _LevelItems.Add(nChapterId, dictLevelItem);
         else
-            _LevelItems[nChapterId] = pITemList;
+            _LevelItems[nChapterId] = dictLevelItem;
 
         Debug.Log("章节列表长度"+ _LevelItems.Count);
     }
@@ -129,37 +129,37 @@ public class SelectLevelPanelDeveloper : MonoBehaviour {
             Transform child = itemPointParent.transform.GetChild(0);
             DestroyImmediate(child.gameObject);
         }
-        foreach (KeyValuePair<int, Dictionary<int, GameObject>> items in _LevelItems)
+        foreach (KeyValuePair<int, Dictionary<int, GameObject>> chapter in _LevelItems)
         {
-            Dictionary<int, GameObject> _tempList = items.Value;
-            foreach (KeyValuePair<int, GameObject> item in _tempList)//保存具体关卡的点数据
+            Dictionary<int, GameObject> dictLevelItem = chapter.Value;
+            foreach (KeyValuePair<int, GameObject> item in dictLevelItem)//保存具体关卡的点数据
             {
                 List<LevelPathItemInfo> posdata = new List<LevelPathItemInfo>();
 
                 // The points are converted to local coordinates first, so vecPos matches the
                 // current waypoints before it is read.
                 InversePosition[] points = item.Value.transform.GetComponentsInChildren<InversePosition>();
-                foreach (InversePosition temp in points)
+                foreach (InversePosition point in points)
                 {
-                    temp.Inverse();
+                    point.Inverse();
                 }
                 for (int i = 0; i < points.Length; i++)
                 {
 
                     List<Vector3> posList = new List<Vector3>(points[i].vecPos);
                     // Every point object needs a SelectLevelPanelDeveloperType component, because
-                    // ts is dereferenced without a check.
-                    SelectLevelPanelDeveloperType ts  = points[i].transform.GetComponent<SelectLevelPanelDeveloperType>();
+                    // pointType is dereferenced without a check.
+                    SelectLevelPanelDeveloperType pointType = points[i].transform.GetComponent<SelectLevelPanelDeveloperType>();
                     for(int j = 0 ;j< posList.Count; j ++)
                     {
                         LevelPathItemInfo info = new LevelPathItemInfo();
                         info.px = posList[j].x;
                         info.py = posList[j].y;
                         info.pz = posList[j].z;
-                        info.type = ts.nType;
+                        info.type = pointType.nType;
                         posdata.Add(info);
                         // Preview markers are made only for the chapter loaded most recently.
-                        if (nChapterID == items.Key)
+                        if (nChapterID == chapter.Key)
                         {
                             GameObject pItem = GameObject.Instantiate(itemPoint);
                             Debug.Log("点位置X" + info.px+"点位置Y"+info.py);

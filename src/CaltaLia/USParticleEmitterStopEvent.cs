@@ -1,7 +1,6 @@
 using UnityEngine;
-using WellFired;
 
-namespace CaltaLia
+namespace WellFired
 {
 	[USequencerEventHideDuration]
 	[USequencerEvent("Particle System/Stop Emitter")]	

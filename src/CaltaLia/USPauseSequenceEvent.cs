@@ -1,7 +1,6 @@
 using UnityEngine;
-using WellFired;
 
-namespace CaltaLia
+namespace WellFired
 {
 	[USequencerFriendlyName("Pause uSequence")]
 	[USequencerEvent("Sequence/Pause uSequence")]

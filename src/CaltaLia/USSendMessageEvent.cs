@@ -1,7 +1,6 @@
 using UnityEngine;
-using WellFired;
 
-namespace CaltaLia
+namespace WellFired
 {
 	[USequencerFriendlyName("Send Message")]
 	[USequencerEvent("Signal/Send Message")]

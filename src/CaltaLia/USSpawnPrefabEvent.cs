@@ -1,8 +1,7 @@
 using System;
 using UnityEngine;
-using WellFired;
 
-namespace CaltaLia
+namespace WellFired
 {
 	/// <summary>
 	/// Only the spawn itself happens on fire; the instance is not parented or kept, and

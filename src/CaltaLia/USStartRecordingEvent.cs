@@ -1,7 +1,6 @@
 using UnityEngine;
-using WellFired;
 
-namespace CaltaLia
+namespace WellFired
 {
     [USequencerEvent("Recording/Start Recording")]
     [USequencerEventHideDuration]

@@ -1,7 +1,6 @@
 using UnityEngine;
-using WellFired;
 
-namespace CaltaLia
+namespace WellFired
 {
 	[USequencerEvent("Sequence/Stop And Skip")]
 	[USequencerFriendlyName("Stop and Skip sequencer")]

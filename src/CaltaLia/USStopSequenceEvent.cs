@@ -1,7 +1,6 @@
 using UnityEngine;
-using WellFired;
 
-namespace CaltaLia
+namespace WellFired
 {
 	[USequencerFriendlyName("stop uSequence")]
 	[USequencerEvent("Sequence/Stop uSequence")]

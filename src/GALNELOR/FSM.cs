@@ -148,7 +148,7 @@ namespace GALNELOR
     /// </summary>
     public struct FSMIdleContext : IFSMContext
     {
-        public string actorName;
+        public string actionName;
         public bool interrupt;
 
         public bool Interrupt()
@@ -159,7 +159,7 @@ namespace GALNELOR
 
     public struct FSMAirIdleContext : IFSMContext
     {
-        public string actorName;
+        public string actionName;
         public bool interrupt;
         public Predicate predicate;
 

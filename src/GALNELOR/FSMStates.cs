@@ -161,7 +161,7 @@ namespace GALNELOR
             if (!(context is FSMIdleContext))
                 return null;
             var c = (FSMIdleContext)context;
-            return new FSMSwingContext { actionName = c.actorName };
+            return new FSMSwingContext { actionName = c.actionName };
         }
     }
 

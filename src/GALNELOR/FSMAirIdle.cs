@@ -22,8 +22,8 @@ namespace GALNELOR {
         public bool Verify(IFSMContext context)
         {
             if(context is FSMAirIdleContext) {
-                var find = (FSMAirIdleContext)context;
-                if(find.predicate == null || find.predicate())
+                var airIdleContext = (FSMAirIdleContext)context;
+                if(airIdleContext.predicate == null || airIdleContext.predicate())
                     return true;
             }
 

@@ -49,8 +49,8 @@ namespace GALNELOR
         {
             if (context is FSMSwingContext)
             {
-                FSMSwingContext temp = (FSMSwingContext)context;
-                if (temp.predicate == null || temp.predicate.Invoke())
+                FSMSwingContext swingContext = (FSMSwingContext)context;
+                if (swingContext.predicate == null || swingContext.predicate.Invoke())
                     return true;
                 else
                     return false;
@@ -102,19 +102,19 @@ namespace GALNELOR
         {
             // Start and Process need an FSMSwingContext; this direct cast throws for any other
             // context type.
-            FSMSwingContext temp = (FSMSwingContext)context;
+            FSMSwingContext swingContext = (FSMSwingContext)context;
             if (hasStarted) return true;
 
-            if (!string.IsNullOrEmpty(temp.startActionName))
+            if (!string.IsNullOrEmpty(swingContext.startActionName))
             {
-                if (owner.actor.CrossFade(temp.startActionName))
+                if (owner.actor.CrossFade(swingContext.startActionName))
                 {
                     hasStarted = true;
                     return true;
                 }
                 return false;
             }
-            else if (!string.IsNullOrEmpty(temp.startSequencerName))
+            else if (!string.IsNullOrEmpty(swingContext.startSequencerName))
             {
                 if (!seqComplete)
                     return false;
@@ -129,7 +129,7 @@ namespace GALNELOR
                     // only the most recently started one.
                     sequencerID = sequencer.uniqueID;
                 };
-                seqProcessor.Play(temp.startSequencerName, onStartCallback,
+                seqProcessor.Play(swingContext.startSequencerName, onStartCallback,
                     seq =>
                     {
                         hasStarted = true;
@@ -146,13 +146,13 @@ namespace GALNELOR
 
             if (context is FSMSwingContext)
             {
-                FSMSwingContext temp = (FSMSwingContext)context;
-                if (!string.IsNullOrEmpty(temp.endActionName))
+                FSMSwingContext swingContext = (FSMSwingContext)context;
+                if (!string.IsNullOrEmpty(swingContext.endActionName))
                 {
                     // An end action reports CrossFade's result on every call.
-                    return owner.actor.CrossFade(temp.endActionName);
+                    return owner.actor.CrossFade(swingContext.endActionName);
                 }
-                else if (!string.IsNullOrEmpty(temp.endSequencerName))
+                else if (!string.IsNullOrEmpty(swingContext.endSequencerName))
                 {
                     if (!endSeqComplete)
                         return false;
@@ -163,7 +163,7 @@ namespace GALNELOR
                     {
                         sequencerID = sequencer.uniqueID;
                     };
-                    seqProcessor.Play(temp.endSequencerName, onStartCallback,
+                    seqProcessor.Play(swingContext.endSequencerName, onStartCallback,
                         seq =>
                         {
                             hasEnded = true;
@@ -179,18 +179,18 @@ namespace GALNELOR
         {
             if (Start(context))
             {
-                FSMSwingContext temp = (FSMSwingContext)context;
-                if (!string.IsNullOrEmpty(temp.actionName))
+                FSMSwingContext swingContext = (FSMSwingContext)context;
+                if (!string.IsNullOrEmpty(swingContext.actionName))
                 {
                     // Once Start reports true, actionName is crossfaded with zero fade and
                     // OnProcess runs on every Process call.
-                    owner.actor.CrossFade(temp.actionName, 0f);
+                    owner.actor.CrossFade(swingContext.actionName, 0f);
                 }
-                if (temp.OnProcess != null)
+                if (swingContext.OnProcess != null)
                 {
-                    temp.OnProcess.Invoke();
+                    swingContext.OnProcess.Invoke();
                 }
-                if (!string.IsNullOrEmpty(temp.sequencerName))
+                if (!string.IsNullOrEmpty(swingContext.sequencerName))
                 {
                     // The completion callback sets seqComplete again, so the main sequencer
                     // restarts on the next Process after each run ends.
@@ -203,7 +203,7 @@ namespace GALNELOR
                     {
                         sequencerID = sequencer.uniqueID;
                     };
-                    seqProcessor.Play(temp.sequencerName, onStartCallback,
+                    seqProcessor.Play(swingContext.sequencerName, onStartCallback,
                         seq =>
                         {
                             seqComplete = true;

@@ -192,13 +192,12 @@ namespace GALNELOR
             // Iterates backwards so RemoveAt does not skip entries. Entries are structs, so
             // changes must be written back by index.
             var delaySchedulers = new List<SchedulerCallback>();
-            var toBeDeleted = timers;
-            for (int i = toBeDeleted.Count - 1; i >= 0; --i)
+            for (int i = timers.Count - 1; i >= 0; --i)
             {
-                var tmp = toBeDeleted[i];
+                var tmp = timers[i];
                 if (tmp.IsStopped)
                 {
-                    toBeDeleted.RemoveAt(i);
+                    timers.RemoveAt(i);
                     continue;
                 }
 
@@ -209,14 +208,14 @@ namespace GALNELOR
                     if (tmp.repeatingInterval > 0.0f)
                     {
                         tmp.delay = tmp.repeatingInterval;
-                        toBeDeleted[i] = tmp;
+                        timers[i] = tmp;
                     }
                     else
                     {
                         // Expired before its callback runs, so inside the callback the handle
                         // already reads as expired.
                         tmp.schedulerID.Expire();
-                        toBeDeleted.RemoveAt(i);
+                        timers.RemoveAt(i);
                     }
                     // Callbacks run after the loop, so timers started or stopped from a callback
                     // do not disturb this pass.
@@ -224,7 +223,7 @@ namespace GALNELOR
                 }
                 else
                 {
-                    toBeDeleted[i] = tmp;
+                    timers[i] = tmp;
                 }
             }
 

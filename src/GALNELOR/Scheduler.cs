@@ -170,15 +170,15 @@ namespace GALNELOR
         {
             for (int i = list.Count - 1; i >= 0; --i)
             {
-                var tmp = list[i];
-                if (tmp.schedulerID.Equals( timerID ))
+                var entry = list[i];
+                if (entry.schedulerID.Equals( timerID ))
                 {
                     // The caller holds this same SchedulerID instance, so its handle reads as
                     // expired afterwards.
-                    tmp.schedulerID.Expire();
+                    entry.schedulerID.Expire();
                     if (forceCompleted)
                     {
-                        Scheduler.TryCatchAction(tmp.Callback);
+                        Scheduler.TryCatchAction(entry.Callback);
                     }
 
                     return true;
@@ -194,36 +194,36 @@ namespace GALNELOR
             var delaySchedulers = new List<SchedulerCallback>();
             for (int i = timers.Count - 1; i >= 0; --i)
             {
-                var tmp = timers[i];
-                if (tmp.IsStopped)
+                var entry = timers[i];
+                if (entry.IsStopped)
                 {
                     timers.RemoveAt(i);
                     continue;
                 }
 
-                tmp = OnCallbackInfoUpdate(tmp);
+                entry = OnCallbackInfoUpdate(entry);
 
-                if (tmp.delay <= 0.0f)
+                if (entry.delay <= 0.0f)
                 {
-                    if (tmp.repeatingInterval > 0.0f)
+                    if (entry.repeatingInterval > 0.0f)
                     {
-                        tmp.delay = tmp.repeatingInterval;
-                        timers[i] = tmp;
+                        entry.delay = entry.repeatingInterval;
+                        timers[i] = entry;
                     }
                     else
                     {
                         // Expired before its callback runs, so inside the callback the handle
                         // already reads as expired.
-                        tmp.schedulerID.Expire();
+                        entry.schedulerID.Expire();
                         timers.RemoveAt(i);
                     }
                     // Callbacks run after the loop, so timers started or stopped from a callback
                     // do not disturb this pass.
-                    delaySchedulers.Add(tmp);
+                    delaySchedulers.Add(entry);
                 }
                 else
                 {
-                    timers[i] = tmp;
+                    timers[i] = entry;
                 }
             }
 

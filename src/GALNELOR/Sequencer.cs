@@ -45,7 +45,7 @@ namespace GALNELOR
         public int scatterAngle;
 
         public Vector3 Position { get; set; }
-        public Vector3 EureulerAngles { get; set; }
+        public Vector3 EulerAngles { get; set; }
 
         public USSequencer sequencer;
         public bool IsLookingAt()

@@ -90,9 +90,9 @@ namespace GALNELOR
 
                     this.sequencer.PlaybackFinished(this.sequencer);
                 }
-                catch (Exception ex2)
+                catch (Exception ex)
                 {
-                    Debug.LogException(ex2);
+                    Debug.LogException(ex);
                 }
             }
         }

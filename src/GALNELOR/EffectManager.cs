@@ -27,15 +27,15 @@ namespace GALNELOR
             var index = this.fxLists.FindIndex((fx) => fx.Root == root && fx.Id == fxId);
             if (index > -1 && this.fxLists[index].Instance.activeSelf)
             {
-                this.fxLists[index].InsTranstorm.localPosition = fxLists[index].Offset * root.localScale.x;
+                this.fxLists[index].InsTransform.localPosition = fxLists[index].Offset * root.localScale.x;
                 // Exact match on -1; any other negative scale gets zero rotation.
                 if (root.localScale.x == -1)
                 {
-                    this.fxLists[index].InsTranstorm.localEulerAngles = new Vector3(0, 180, 0);
+                    this.fxLists[index].InsTransform.localEulerAngles = new Vector3(0, 180, 0);
                 }
                 else
                 {
-                    this.fxLists[index].InsTranstorm.localEulerAngles = Vector3.zero;
+                    this.fxLists[index].InsTransform.localEulerAngles = Vector3.zero;
                 }
 
                 ReleaseEffect(this.fxLists[index]);
@@ -464,7 +464,7 @@ namespace GALNELOR
     public class FX
     {
         public GameObject Instance;
-        public Transform InsTranstorm;//特效实例Transform
+        public Transform InsTransform;//特效实例Transform
         public Transform Root;
 
         public int Id;
@@ -478,7 +478,7 @@ namespace GALNELOR
         {
             this.Root = root;
             this.Instance = target;
-            this.InsTranstorm = this.Instance.transform;
+            this.InsTransform = this.Instance.transform;
             this.PassTime = 0;
             this.EndTime = config.EndTime;
             this.Id = config.Id;

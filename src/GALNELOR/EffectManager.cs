@@ -94,31 +94,31 @@ namespace GALNELOR
 
         }
 
-        void OnStartSkill(GameObject arg1, int skillId)
+        void OnStartSkill(GameObject character, int skillId)
         {
         }
 
-        void OnStartHit(GameObject arg1)
+        void OnStartHit(GameObject character)
         {
             // The move effect is stopped first, so it does not stay on while the hit plays.
-            StopMoveEffect(arg1);
+            StopMoveEffect(character);
             int fxId = 0;
             // Enemies are only looked up when no hero with a model is found, and the same holds in
             // the handlers below.
-            HeroObject ho = ISingleton<GameObjectManager>.Instance().GetHeroObject(arg1);
+            HeroObject ho = ISingleton<GameObjectManager>.Instance().GetHeroObject(character);
             if (ho != null && ho.Model != null)
             {
                 if (ho.Model.effectFXs.TryGetValue(OperationStateCode.ScAttackHit, out fxId))
                 {
-                    PlayEffect(fxId, arg1);
+                    PlayEffect(fxId, character);
                 }
             }
             else
             {
-                var eo=ISingleton<GameObjectManager>.Instance().GetEnemyObject(arg1);
+                var eo=ISingleton<GameObjectManager>.Instance().GetEnemyObject(character);
                 if (eo != null && eo.Model != null && eo.Model.effectFXs.TryGetValue(OperationStateCode.ScAttackHit, out fxId))
                 {
-                    PlayEffect(fxId, arg1);
+                    PlayEffect(fxId, character);
                 }
             }
         }
@@ -127,53 +127,53 @@ namespace GALNELOR
         /// stop=true releases the stun effect instead of playing it. The animator event always
         /// passes false.
         /// </summary>
-        void OnVertigo(GameObject arg1, bool stop = false)
+        void OnVertigo(GameObject character, bool stop = false)
         {
-            StopMoveEffect(arg1);
+            StopMoveEffect(character);
             int fxId = 0;
-            HeroObject ho = ISingleton<GameObjectManager>.Instance().GetHeroObject(arg1);
+            HeroObject ho = ISingleton<GameObjectManager>.Instance().GetHeroObject(character);
             if (ho != null && ho.Model != null)
             {
                 if (ho.Model.effectFXs.TryGetValue(OperationStateCode.ScVertigo, out fxId))
                 {
                     if (stop)
                     {
-                        ReleaseEffect(arg1, fxId);
+                        ReleaseEffect(character, fxId);
                     }
                     else
                     {
-                        PlayEffect(fxId, arg1);
+                        PlayEffect(fxId, character);
                     }
                 }
             }
             else
             {
-                var eo = ISingleton<GameObjectManager>.Instance().GetEnemyObject(arg1);
+                var eo = ISingleton<GameObjectManager>.Instance().GetEnemyObject(character);
                 if (eo != null && eo.Model != null && eo.Model.effectFXs.TryGetValue(OperationStateCode.ScVertigo, out fxId))
                 {
                     if (stop)
                     {
-                        ReleaseEffect(arg1, fxId);
+                        ReleaseEffect(character, fxId);
                     }
                     else
                     {
-                        PlayEffect(fxId, arg1);
+                        PlayEffect(fxId, character);
                     }
                 }
             }
         }
 
-        void OnStartJump(GameObject arg1)
+        void OnStartJump(GameObject character)
         {
-            StopMoveEffect(arg1);
+            StopMoveEffect(character);
         }
 
-        void OnJumpAttack(GameObject arg1)
+        void OnJumpAttack(GameObject character)
         {
             // Jump attack, move attack and actor change play effects for heroes only; enemies just
             // lose their move effect.
-            StopMoveEffect(arg1);
-            HeroObject ho = ISingleton<GameObjectManager>.Instance().GetHeroObject(arg1);
+            StopMoveEffect(character);
+            HeroObject ho = ISingleton<GameObjectManager>.Instance().GetHeroObject(character);
             if (ho == null || ho.Model == null)
             {
                 return;
@@ -181,16 +181,16 @@ namespace GALNELOR
             int fxId = 0;
             if (ho.Model.effectFXs.TryGetValue(OperationStateCode.ScJumpAttack, out fxId))
             {
-                PlayEffect(fxId, arg1);
+                PlayEffect(fxId, character);
             }
         }
 
-        void OnMoveAttack(GameObject arg1)
+        void OnMoveAttack(GameObject character)
         {
             //攻击停止移动
-            StopMoveEffect(arg1);
+            StopMoveEffect(character);
 
-            HeroObject ho = ISingleton<GameObjectManager>.Instance().GetHeroObject(arg1);
+            HeroObject ho = ISingleton<GameObjectManager>.Instance().GetHeroObject(character);
             if (ho == null || ho.Model == null)
             {
                 return;
@@ -198,14 +198,14 @@ namespace GALNELOR
             int fxId = 0;
             if (ho.Model.effectFXs.TryGetValue(OperationStateCode.ScMoveAttack, out fxId))
             {
-                PlayEffect(fxId, arg1);
+                PlayEffect(fxId, character);
             }
         }
 
-        void OnChangeActor(GameObject arg1)
+        void OnChangeActor(GameObject character)
         {
-            StopMoveEffect(arg1);
-            HeroObject ho = ISingleton<GameObjectManager>.Instance().GetHeroObject(arg1);
+            StopMoveEffect(character);
+            HeroObject ho = ISingleton<GameObjectManager>.Instance().GetHeroObject(character);
             if (ho == null || ho.Model == null)
             {
                 return;
@@ -214,53 +214,53 @@ namespace GALNELOR
             int fxId = 0;
             if (ho.Model.effectFXs.TryGetValue(OperationStateCode.ScChangeActor, out fxId))
             {
-                PlayEffect(fxId, arg1);
+                PlayEffect(fxId, character);
             }
         }
 
-        void OnStartIdle(GameObject arg1)
+        void OnStartIdle(GameObject character)
         {
-            StopMoveEffect(arg1);
+            StopMoveEffect(character);
         }
 
-        void OnStartAttackFx(GameObject arg1)
+        void OnStartAttackFx(GameObject character)
         {
             int fxId = 0;
-            HeroObject ho = ISingleton<GameObjectManager>.Instance().GetHeroObject(arg1);
+            HeroObject ho = ISingleton<GameObjectManager>.Instance().GetHeroObject(character);
             if (ho != null && ho.Model != null)
             {
                 if (ho.Model.effectFXs.TryGetValue(OperationStateCode.ScAttack, out fxId))
                 {
-                    PlayEffect(fxId, arg1);
+                    PlayEffect(fxId, character);
                 }
             }
             else
             {
-                var eo = ISingleton<GameObjectManager>.Instance().GetEnemyObject(arg1);
+                var eo = ISingleton<GameObjectManager>.Instance().GetEnemyObject(character);
                 if (eo != null && eo.Model != null && eo.Model.effectFXs.TryGetValue(OperationStateCode.ScAttack, out fxId))
                 {
-                    PlayEffect(fxId, arg1);
+                    PlayEffect(fxId, character);
                 }
             }
         }
 
-        void OnStartMoveFx(GameObject arg1)
+        void OnStartMoveFx(GameObject character)
         {
             int fxId = 0;
-            HeroObject ho = ISingleton<GameObjectManager>.Instance().GetHeroObject(arg1);
+            HeroObject ho = ISingleton<GameObjectManager>.Instance().GetHeroObject(character);
             if (ho != null && ho.Model != null)
             {
                 if (ho.Model.effectFXs.TryGetValue(OperationStateCode.ScMove, out fxId))
                 {
-                    PlayEffect(fxId, arg1);
+                    PlayEffect(fxId, character);
                 }
             }
             else
             {
-                var eo = ISingleton<GameObjectManager>.Instance().GetEnemyObject(arg1);
+                var eo = ISingleton<GameObjectManager>.Instance().GetEnemyObject(character);
                 if (eo != null && eo.Model != null && eo.Model.effectFXs.TryGetValue(OperationStateCode.ScMove, out fxId))
                 {
-                    PlayEffect(fxId, arg1);
+                    PlayEffect(fxId, character);
                 }
             }
         }
@@ -268,23 +268,23 @@ namespace GALNELOR
         /// <summary>
         /// Only the first move-effect entry for this character is released.
         /// </summary>
-        public void StopMoveEffect(GameObject arg1)
+        public void StopMoveEffect(GameObject character)
         {
             int fxId = 0;
-            HeroObject ho = ISingleton<GameObjectManager>.Instance().GetHeroObject(arg1);
+            HeroObject ho = ISingleton<GameObjectManager>.Instance().GetHeroObject(character);
             if (ho != null && ho.Model != null)//如果是英雄的特效
             {
                 if (ho.Model.effectFXs.TryGetValue(OperationStateCode.ScMove, out fxId))
                 {
-                    ReleaseEffect(arg1, fxId);
+                    ReleaseEffect(character, fxId);
                 }
             }
             else
             {
-                var eo = ISingleton<GameObjectManager>.Instance().GetEnemyObject(arg1);
+                var eo = ISingleton<GameObjectManager>.Instance().GetEnemyObject(character);
                 if (eo != null && eo.Model != null && eo.Model.effectFXs.TryGetValue(OperationStateCode.ScMove, out fxId))
                 {
-                    ReleaseEffect(arg1, fxId);
+                    ReleaseEffect(character, fxId);
                 }
             }
         }

@@ -17,11 +17,11 @@ namespace GALNELOR
         protected readonly List<FX> fxTmps = new List<FX>(5);
 
         /// <summary>
-        /// Despite the name, an active entry for this root and id is destroyed and removed, and
+        /// An active entry for this root and id is destroyed and removed, and
         /// true is returned. Missing or inactive entries give false and are left in place. Only the
         /// first match is handled.
         /// </summary>
-        protected bool IsEnabled(GameObject target, int fxId)
+        protected bool ReleaseIfActive(GameObject target, int fxId)
         {
             var root = target.transform;
             var index = this.fxLists.FindIndex((fx) => fx.Root == root && fx.Id == fxId);
@@ -320,7 +320,7 @@ namespace GALNELOR
         public void PlayEffect(int fxId, GameObject root)
         {
             {   //播放特效前先隐藏。
-                this.IsEnabled(root, fxId);
+                this.ReleaseIfActive(root, fxId);
             }
 
             var fxConfig = ISingleton<EffectConfig>.Instance().GetEffectByItemID(fxId);
@@ -366,7 +366,7 @@ namespace GALNELOR
             {
                 return;
             }
-            if (IsEnabled(root, fxId))
+            if (ReleaseIfActive(root, fxId))
             {
                 return;
             }
@@ -482,7 +482,7 @@ namespace GALNELOR
             this.PassTime = 0;
             this.EndTime = config.EndTime;
             this.Id = config.Id;
-            // MountPosition is kept so IsEnabled can place the effect again, scaled by the root's
+            // MountPosition is kept so ReleaseIfActive can place the effect again, scaled by the root's
             // x.
             this.Offset = config.MountPosition;
         }

@@ -404,18 +404,18 @@ namespace GALNELOR
         {
             // Matches are collected first and removed afterwards, so removal does not shift the
             // loop index.
-            var tmp = new List<FX>();
+            var matches = new List<FX>();
             for (int i = 0; i < this.fxLists.Count; i++)
             {
                 if (fxLists[i].Instance == obj)
                 {
                     UnityEngine.Object.Destroy(fxLists[i].Instance);
-                    tmp.Add(fxLists[i]);
+                    matches.Add(fxLists[i]);
                 }
             }
-            for (int j = 0; j < tmp.Count; j++)
+            for (int j = 0; j < matches.Count; j++)
             {
-                this.fxLists.Remove(tmp[j]);
+                this.fxLists.Remove(matches[j]);
             }
         }
 
@@ -424,18 +424,18 @@ namespace GALNELOR
         /// </summary>
         public void ReleaseEffect(FX obj)
         {
-            var tmp = new List<FX>();
+            var matches = new List<FX>();
             for (int i = 0; i < this.fxLists.Count; i++)
             {
                 if (fxLists[i] == obj)
                 {
                     UnityEngine.Object.Destroy(fxLists[i].Instance);
-                    tmp.Add(fxLists[i]);
+                    matches.Add(fxLists[i]);
                 }
             }
-            for (int j = 0; j < tmp.Count; j++)
+            for (int j = 0; j < matches.Count; j++)
             {
-                this.fxLists.Remove(tmp[j]);
+                this.fxLists.Remove(matches[j]);
             }
         }
 

@@ -77,7 +77,7 @@ namespace GALNELOR {
                 for (int i = 0; i < delta; i++) {
                     // The clone is created at the template's world pose. Assigning parent keeps
                     // that world pose, so local scale is copied afterwards to match the template.
-                    var trans = Transform.Instantiate(template, template.position, template.rotation) as Transform;
+                    var trans = Transform.Instantiate(template, template.position, template.rotation);
                     trans.parent = parent;
                     trans.localScale = template.localScale;
                 }

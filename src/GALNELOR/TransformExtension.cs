@@ -199,8 +199,7 @@ namespace GALNELOR {
 
         public static Vector3 GetYawLocalOffset(this Transform transform, float distance, int yaw)
         {
-            var res = transform.forward.GetYawOffset(distance, yaw, transform.up);
-            return res;
+            return transform.forward.GetYawOffset(distance, yaw, transform.up);
         }
 
         public static Vector3 GetYawLocalPosition(this Transform transform, Vector3 forward, float distance, int yaw)
@@ -211,8 +210,7 @@ namespace GALNELOR {
 
         public static Vector3 GetYawLocalOffset(this Transform transform, Vector3 forward,  float distance, int yaw)
         {
-            var res = forward.GetYawOffset(distance, yaw, transform.up);
-            return res;
+            return forward.GetYawOffset(distance, yaw, transform.up);
         }
 
         public static Vector3 GetYawWorldPosition(this Transform transform, Vector3 forward, float distance, int yaw)

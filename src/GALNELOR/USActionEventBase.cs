@@ -17,22 +17,22 @@ namespace GALNELOR
 
 		public void		Sample(string actionName, float deltaTime)
 		{
-			var owerActor = GetOwnerActor();
-			if(owerActor == null)
+			var ownerActor = GetOwnerActor();
+			if(ownerActor == null)
 				return;
 
 			// Plays only when GetAnimationState reports false, so repeated samples don't restart
 			// the running action.
-			if(!owerActor.GetAnimationState(actionName))
+			if(!ownerActor.GetAnimationState(actionName))
 			{
-				owerActor.Play(actionName);
+				ownerActor.Play(actionName);
 			}
 		}
 
 		protected float		GetActionLength(string actionName)
 		{
-			var owerActor = GetOwnerActor();
-			return owerActor.GetActionLength(actionName);
+			var ownerActor = GetOwnerActor();
+			return ownerActor.GetActionLength(actionName);
 		}
 	}
 }

@@ -71,12 +71,12 @@ namespace GALNELOR
                 Transform parentTrans = AffectedObject.transform;
 
                 int childCount = parentTrans.childCount;
-                Transform[] childGameObjects = new Transform[childCount];
+                Transform[] childTransforms = new Transform[childCount];
                 for (int i = 0; i < childCount; ++i)
                 {
-                    childGameObjects[i] = parentTrans.GetChild(i);
+                    childTransforms[i] = parentTrans.GetChild(i);
                 }
-                return childGameObjects;
+                return childTransforms;
             }
             return null;
         }

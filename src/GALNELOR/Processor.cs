@@ -18,8 +18,6 @@ namespace GALNELOR {
         /// </summary>
         protected static readonly Dictionary<BaseObject, Dictionary<string, IProcessor>> processors = new Dictionary<BaseObject, Dictionary<string, IProcessor>>();
 
-        protected Processor() { }
-
         private readonly Dictionary<TKey, TValue> coreDataSet = new Dictionary<TKey, TValue>();
 
         public int Count => coreDataSet.Count;

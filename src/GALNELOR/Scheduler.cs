@@ -91,10 +91,6 @@ namespace GALNELOR
         private readonly List<SchedulerCallback> timers = new List<SchedulerCallback>(kDefCapacity);
         protected abstract SchedulerCallback OnCallbackInfoUpdate(SchedulerCallback action);
 
-        protected Scheduler()
-        {
-        }
-
         /// <summary>
         /// A non-positive delay runs the callback at once. Without a repeat this returns InvalidID,
         /// which reads as expired. With a repeat the entry stays due, so it fires again on the next

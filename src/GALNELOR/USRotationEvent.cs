@@ -20,10 +20,6 @@ namespace GALNELOR
         Quaternion startOrientation = Quaternion.identity;
 
 
-        public USRotationEvent()
-        {
-        }
-
         /// <summary>
         /// Children are captured when the event fires, so children added later are not rotated. The
         /// array is null when there is no AffectedObject or it has no children.

@@ -14,10 +14,6 @@ namespace GALNELOR
     {
         protected WrapMode wrapMode;
         protected Sequencer sequencer = new Sequencer();
-        protected USSequencerEventBase()
-        {
-        }
-
         /// <summary>
         /// Null when no AffectedObject is set.
         /// </summary>

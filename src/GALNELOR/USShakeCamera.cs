@@ -15,10 +15,6 @@ namespace GALNELOR
         public int vibrato = 10; // how many times to shake
         public float randomness = 90f;   // if 0 shake is a straight line, if 180 it shakes radially
 
-        public USShakeCamera()
-        {
-        }
-
         /// <summary>
         /// A zero or negative Duration does nothing, because the shake length is taken from the
         /// event's Duration.

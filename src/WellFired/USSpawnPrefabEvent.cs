@@ -15,8 +15,6 @@ namespace WellFired
         public GameObject spawnPrefab;
         public Transform spawnTransform;
 
-		public USSpawnPrefabEvent() { }
-
 		public override void FireEvent()
 		{
             // A missing prefab only logs and returns, so the sequence keeps playing.

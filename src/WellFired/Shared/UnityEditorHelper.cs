@@ -6,10 +6,6 @@ namespace WellFired.Shared {
     /// </summary>
     public class UnityEditorHelper : IUnityEditorHelper
     {
-        public UnityEditorHelper()
-        {
-        }
-
         public void AddUpdateListener(Action listener)
         {
         }

@@ -21,16 +21,16 @@ namespace GALNELOR
         /// </summary>
         public void Play(string sequencerName, Action<Sequencer> onLoaded, Action<Sequencer> onCompleted)
         {
-            var obj = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(kPath + sequencerName));
+            var seqObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(kPath + sequencerName));
             if (GetOwner() != null && GetOwner().Obj != null)
             {
-                obj.transform.position = GetOwner().Obj.transform.position;
-                obj.transform.localScale = GetOwner().Obj.transform.localScale;
+                seqObject.transform.position = GetOwner().Obj.transform.position;
+                seqObject.transform.localScale = GetOwner().Obj.transform.localScale;
             }
-            var usSequencer = obj.GetComponent<USSequencer>();
+            var usSequencer = seqObject.GetComponent<USSequencer>();
             if (usSequencer == null)
             {
-                usSequencer = obj.AddComponent<USSequencer>();
+                usSequencer = seqObject.AddComponent<USSequencer>();
             }
 
             var seq = new Sequencer { uniqueID = ++_nLastID, owner = GetOwner(), sequencer = usSequencer };
@@ -40,7 +40,7 @@ namespace GALNELOR
                 seq.OnSequencerFinished();
                 if (onCompleted != null)
                     onCompleted(seq);
-                UnityEngine.Object.Destroy(obj);
+                UnityEngine.Object.Destroy(seqObject);
             };
 
             Add(seq.uniqueID, seq);

@@ -130,9 +130,9 @@ namespace GALNELOR {
             var res = parent.Find(childName);
             if (res != null) return res;
 
-            var obj = new GameObject(childName);
-            obj.transform.parent = parent;
-            return obj.transform;
+            var goChild = new GameObject(childName);
+            goChild.transform.parent = parent;
+            return goChild.transform;
         }
 
         /// <summary>

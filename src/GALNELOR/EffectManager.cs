@@ -384,11 +384,11 @@ namespace GALNELOR
             this.fxLists.Add(fx);
         }
 
-        public void ReleaseEffect(GameObject obj, int fxId)
+        public void ReleaseEffect(GameObject character, int fxId)
         {
             // Only the first entry matching root and id is removed; with no match, nothing
             // happens.
-            var index = this.fxLists.FindIndex((fx) => fx.Root == obj.transform && fx.Id == fxId);
+            var index = this.fxLists.FindIndex((fx) => fx.Root == character.transform && fx.Id == fxId);
             if (index > -1)
             {
                 UnityEngine.Object.Destroy(fxLists[index].Instance);
@@ -400,14 +400,14 @@ namespace GALNELOR
         /// Matches by effect instance, not by character, so passing a character root removes
         /// nothing.
         /// </summary>
-        public void ReleaseEffect(GameObject obj)
+        public void ReleaseEffect(GameObject instance)
         {
             // Matches are collected first and removed afterwards, so removal does not shift the
             // loop index.
             var matches = new List<FX>();
             for (int i = 0; i < this.fxLists.Count; i++)
             {
-                if (fxLists[i].Instance == obj)
+                if (fxLists[i].Instance == instance)
                 {
                     UnityEngine.Object.Destroy(fxLists[i].Instance);
                     matches.Add(fxLists[i]);
@@ -420,14 +420,14 @@ namespace GALNELOR
         }
 
         /// <summary>
-        /// Matches by reference and removes every occurrence of obj.
+        /// Matches by reference and removes every occurrence of fx.
         /// </summary>
-        public void ReleaseEffect(FX obj)
+        public void ReleaseEffect(FX fx)
         {
             var matches = new List<FX>();
             for (int i = 0; i < this.fxLists.Count; i++)
             {
-                if (fxLists[i] == obj)
+                if (fxLists[i] == fx)
                 {
                     UnityEngine.Object.Destroy(fxLists[i].Instance);
                     matches.Add(fxLists[i]);

@@ -261,36 +261,36 @@ namespace GALNELOR {
         /// </summary>
         public bool Remove(Predicate<TKey> condition)
         {
-            var exsit = false;
+            var found = false;
             var targetKey = default(TKey);
 
             foreach(var item in coreDataSet.Keys) {
                 if (condition(item)) {
-                    exsit = true;
+                    found = true;
                     targetKey = item;
                     break;
                 }
             }
 
-            if (exsit)
+            if (found)
                 return coreDataSet.Remove(targetKey);
             return false;
         }
 
         public bool Remove(Predicate<KeyValuePair<TKey, TValue>> condition)
         {
-            var exsit = false;
+            var found = false;
             var targetKey = default(TKey);
 
             foreach(var item in coreDataSet) {
                 if (condition(item)) {
-                    exsit = true;
+                    found = true;
                     targetKey = item.Key;
                     break;
                 }
             }
 
-            if (exsit)
+            if (found)
                 return coreDataSet.Remove(targetKey);
             return false;
         }

@@ -181,24 +181,24 @@ namespace GALNELOR {
         /// </summary>
         public void ForEach(Action<TValue> action, bool toAsyncContainors = false)
         {
-            Dictionary<TKey, TValue> tmp = toAsyncContainors ? new Dictionary<TKey, TValue>(coreDataSet) : coreDataSet;
-            foreach (var pair in tmp.Values) {
+            Dictionary<TKey, TValue> source = toAsyncContainors ? new Dictionary<TKey, TValue>(coreDataSet) : coreDataSet;
+            foreach (var pair in source.Values) {
                 action(pair);
             }
         }
 
         public void ForEach(Action<TKey> action, bool toAsyncContainors = false)
         {
-            Dictionary<TKey, TValue> tmp = toAsyncContainors ? new Dictionary<TKey, TValue>(coreDataSet) : coreDataSet;
-            foreach (var pair in tmp.Keys) {
+            Dictionary<TKey, TValue> source = toAsyncContainors ? new Dictionary<TKey, TValue>(coreDataSet) : coreDataSet;
+            foreach (var pair in source.Keys) {
                 action(pair);
             }
         }
 
         public void ForEach(Action<KeyValuePair<TKey, TValue>> action, bool toAsyncContainors = false)
         {
-            Dictionary<TKey, TValue> tmp = toAsyncContainors ? new Dictionary<TKey, TValue>(coreDataSet) : coreDataSet;
-            foreach (var pair in tmp) {
+            Dictionary<TKey, TValue> source = toAsyncContainors ? new Dictionary<TKey, TValue>(coreDataSet) : coreDataSet;
+            foreach (var pair in source) {
                 action(pair);
             }
         }
@@ -209,8 +209,8 @@ namespace GALNELOR {
         /// </summary>
         public bool ForEach(Predicate<KeyValuePair<TKey, TValue>> predicate, bool toAsyncContainors = false)
         {
-            Dictionary<TKey, TValue> tmp = toAsyncContainors ? new Dictionary<TKey, TValue>(coreDataSet) : coreDataSet;
-            foreach (var pair in tmp) {
+            Dictionary<TKey, TValue> source = toAsyncContainors ? new Dictionary<TKey, TValue>(coreDataSet) : coreDataSet;
+            foreach (var pair in source) {
                 if(predicate(pair))
                     return true;
             }
@@ -219,8 +219,8 @@ namespace GALNELOR {
 
         public bool ForEach(Predicate<TValue> predicate, bool toAsyncContainors = false)
         {
-            Dictionary<TKey, TValue> tmp = toAsyncContainors ? new Dictionary<TKey, TValue>(coreDataSet) : coreDataSet;
-            foreach (var pair in tmp.Values) {
+            Dictionary<TKey, TValue> source = toAsyncContainors ? new Dictionary<TKey, TValue>(coreDataSet) : coreDataSet;
+            foreach (var pair in source.Values) {
                 if(predicate(pair))
                     return true;
             }
@@ -229,8 +229,8 @@ namespace GALNELOR {
 
         public bool ForEach(Predicate<TKey> predicate, bool toAsyncContainors = false)
         {
-            Dictionary<TKey, TValue> tmp = toAsyncContainors ? new Dictionary<TKey, TValue>(coreDataSet) : coreDataSet;
-            foreach (var pair in tmp.Keys) {
+            Dictionary<TKey, TValue> source = toAsyncContainors ? new Dictionary<TKey, TValue>(coreDataSet) : coreDataSet;
+            foreach (var pair in source.Keys) {
                 if(predicate(pair))
                     return true;
             }

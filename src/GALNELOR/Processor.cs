@@ -120,9 +120,9 @@ namespace GALNELOR {
 
         public TValue GetValueOrDefault(Predicate<TValue> predicate , TValue def = default(TValue))
         {
-            foreach (var pair in coreDataSet.Values) {
-                if (predicate(pair))
-                    return pair;
+            foreach (var value in coreDataSet.Values) {
+                if (predicate(value))
+                    return value;
             }
 
             return def;
@@ -182,16 +182,16 @@ namespace GALNELOR {
         public void ForEach(Action<TValue> action, bool toAsyncContainors = false)
         {
             Dictionary<TKey, TValue> source = toAsyncContainors ? new Dictionary<TKey, TValue>(coreDataSet) : coreDataSet;
-            foreach (var pair in source.Values) {
-                action(pair);
+            foreach (var value in source.Values) {
+                action(value);
             }
         }
 
         public void ForEach(Action<TKey> action, bool toAsyncContainors = false)
         {
             Dictionary<TKey, TValue> source = toAsyncContainors ? new Dictionary<TKey, TValue>(coreDataSet) : coreDataSet;
-            foreach (var pair in source.Keys) {
-                action(pair);
+            foreach (var key in source.Keys) {
+                action(key);
             }
         }
 
@@ -220,8 +220,8 @@ namespace GALNELOR {
         public bool ForEach(Predicate<TValue> predicate, bool toAsyncContainors = false)
         {
             Dictionary<TKey, TValue> source = toAsyncContainors ? new Dictionary<TKey, TValue>(coreDataSet) : coreDataSet;
-            foreach (var pair in source.Values) {
-                if(predicate(pair))
+            foreach (var value in source.Values) {
+                if(predicate(value))
                     return true;
             }
             return false;
@@ -230,8 +230,8 @@ namespace GALNELOR {
         public bool ForEach(Predicate<TKey> predicate, bool toAsyncContainors = false)
         {
             Dictionary<TKey, TValue> source = toAsyncContainors ? new Dictionary<TKey, TValue>(coreDataSet) : coreDataSet;
-            foreach (var pair in source.Keys) {
-                if(predicate(pair))
+            foreach (var key in source.Keys) {
+                if(predicate(key))
                     return true;
             }
             return false;
@@ -239,9 +239,9 @@ namespace GALNELOR {
 
         public bool TryGetValue(Predicate<TValue> predicate, out TValue val)
         {
-            foreach (var pair in coreDataSet.Values) {
-                if (predicate(pair)) {
-                    val = pair;
+            foreach (var value in coreDataSet.Values) {
+                if (predicate(value)) {
+                    val = value;
                     return true;
                 }
             }

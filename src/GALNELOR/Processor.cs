@@ -168,9 +168,9 @@ namespace GALNELOR {
         public List<TValue> GetValues(Predicate<TValue> predicate)
         {
             var res = new List<TValue>();
-            foreach (var rs in coreDataSet.Values) {
-                if(predicate(rs))
-                    res.Add(rs);
+            foreach (var value in coreDataSet.Values) {
+                if(predicate(value))
+                    res.Add(value);
             }
             return res;
         }

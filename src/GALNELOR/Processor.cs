@@ -300,31 +300,31 @@ namespace GALNELOR {
         /// </summary>
         public void RemoveAll(Predicate<TKey> condition)
         {
-            var arr = new List<TKey>();
+            var keys = new List<TKey>();
 
             foreach(var item in coreDataSet.Keys) {
                 if (condition(item)) {
-                    arr.Add(item);
+                    keys.Add(item);
                 }
             }
 
-            for(int i = arr.Count - 1; i >= 0; i--) {
-                coreDataSet.Remove(arr[i]);
+            for(int i = keys.Count - 1; i >= 0; i--) {
+                coreDataSet.Remove(keys[i]);
             }
         }
 
         public void RemoveAll(Predicate<KeyValuePair<TKey, TValue>> condition)
         {
-            var arr = new List<TKey>();
+            var keys = new List<TKey>();
 
             foreach(var item in coreDataSet) {
                 if (condition(item)) {
-                    arr.Add(item.Key);
+                    keys.Add(item.Key);
                 }
             }
 
-            for(int i = arr.Count - 1; i >= 0; i--) {
-                coreDataSet.Remove(arr[i]);
+            for(int i = keys.Count - 1; i >= 0; i--) {
+                coreDataSet.Remove(keys[i]);
             }
         }
 

@@ -17,25 +17,25 @@ namespace GALNELOR
         protected readonly List<FX> fxTmps = new List<FX>(5);
 
         /// <summary>
-        /// Despite the name, an active entry for this root and id is destroyed and removed, and
+        /// An active entry for this root and id is destroyed and removed, and
         /// true is returned. Missing or inactive entries give false and are left in place. Only the
         /// first match is handled.
         /// </summary>
-        protected bool IsEnabled(GameObject target, int fxId)
+        protected bool ReleaseIfActive(GameObject target, int fxId)
         {
             var root = target.transform;
             var index = this.fxLists.FindIndex((fx) => fx.Root == root && fx.Id == fxId);
             if (index > -1 && this.fxLists[index].Instance.activeSelf)
             {
-                this.fxLists[index].InsTranstorm.localPosition = fxLists[index].Offset * root.localScale.x;
+                this.fxLists[index].InsTransform.localPosition = fxLists[index].Offset * root.localScale.x;
                 // Exact match on -1; any other negative scale gets zero rotation.
                 if (root.localScale.x == -1)
                 {
-                    this.fxLists[index].InsTranstorm.localEulerAngles = new Vector3(0, 180, 0);
+                    this.fxLists[index].InsTransform.localEulerAngles = new Vector3(0, 180, 0);
                 }
                 else
                 {
-                    this.fxLists[index].InsTranstorm.localEulerAngles = Vector3.zero;
+                    this.fxLists[index].InsTransform.localEulerAngles = Vector3.zero;
                 }
 
                 ReleaseEffect(this.fxLists[index]);
@@ -94,31 +94,31 @@ namespace GALNELOR
 
         }
 
-        void OnStartSkill(GameObject arg1, int skillId)
+        void OnStartSkill(GameObject character, int skillId)
         {
         }
 
-        void OnStartHit(GameObject arg1)
+        void OnStartHit(GameObject character)
         {
             // The move effect is stopped first, so it does not stay on while the hit plays.
-            StopMoveEffect(arg1);
+            StopMoveEffect(character);
             int fxId = 0;
             // Enemies are only looked up when no hero with a model is found, and the same holds in
             // the handlers below.
-            HeroObject ho = ISingleton<GameObjectManager>.Instance().GetHeroObject(arg1);
+            HeroObject ho = ISingleton<GameObjectManager>.Instance().GetHeroObject(character);
             if (ho != null && ho.Model != null)
             {
                 if (ho.Model.effectFXs.TryGetValue(OperationStateCode.ScAttackHit, out fxId))
                 {
-                    PlayEffect(fxId, arg1);
+                    PlayEffect(fxId, character);
                 }
             }
             else
             {
-                var eo=ISingleton<GameObjectManager>.Instance().GetEnemyObject(arg1);
+                var eo=ISingleton<GameObjectManager>.Instance().GetEnemyObject(character);
                 if (eo != null && eo.Model != null && eo.Model.effectFXs.TryGetValue(OperationStateCode.ScAttackHit, out fxId))
                 {
-                    PlayEffect(fxId, arg1);
+                    PlayEffect(fxId, character);
                 }
             }
         }
@@ -127,53 +127,53 @@ namespace GALNELOR
         /// stop=true releases the stun effect instead of playing it. The animator event always
         /// passes false.
         /// </summary>
-        void OnVertigo(GameObject arg1, bool stop = false)
+        void OnVertigo(GameObject character, bool stop = false)
         {
-            StopMoveEffect(arg1);
+            StopMoveEffect(character);
             int fxId = 0;
-            HeroObject ho = ISingleton<GameObjectManager>.Instance().GetHeroObject(arg1);
+            HeroObject ho = ISingleton<GameObjectManager>.Instance().GetHeroObject(character);
             if (ho != null && ho.Model != null)
             {
                 if (ho.Model.effectFXs.TryGetValue(OperationStateCode.ScVertigo, out fxId))
                 {
                     if (stop)
                     {
-                        ReleaseEffect(arg1, fxId);
+                        ReleaseEffect(character, fxId);
                     }
                     else
                     {
-                        PlayEffect(fxId, arg1);
+                        PlayEffect(fxId, character);
                     }
                 }
             }
             else
             {
-                var eo = ISingleton<GameObjectManager>.Instance().GetEnemyObject(arg1);
+                var eo = ISingleton<GameObjectManager>.Instance().GetEnemyObject(character);
                 if (eo != null && eo.Model != null && eo.Model.effectFXs.TryGetValue(OperationStateCode.ScVertigo, out fxId))
                 {
                     if (stop)
                     {
-                        ReleaseEffect(arg1, fxId);
+                        ReleaseEffect(character, fxId);
                     }
                     else
                     {
-                        PlayEffect(fxId, arg1);
+                        PlayEffect(fxId, character);
                     }
                 }
             }
         }
 
-        void OnStartJump(GameObject arg1)
+        void OnStartJump(GameObject character)
         {
-            StopMoveEffect(arg1);
+            StopMoveEffect(character);
         }
 
-        void OnJumpAttack(GameObject arg1)
+        void OnJumpAttack(GameObject character)
         {
             // Jump attack, move attack and actor change play effects for heroes only; enemies just
             // lose their move effect.
-            StopMoveEffect(arg1);
-            HeroObject ho = ISingleton<GameObjectManager>.Instance().GetHeroObject(arg1);
+            StopMoveEffect(character);
+            HeroObject ho = ISingleton<GameObjectManager>.Instance().GetHeroObject(character);
             if (ho == null || ho.Model == null)
             {
                 return;
@@ -181,16 +181,16 @@ namespace GALNELOR
             int fxId = 0;
             if (ho.Model.effectFXs.TryGetValue(OperationStateCode.ScJumpAttack, out fxId))
             {
-                PlayEffect(fxId, arg1);
+                PlayEffect(fxId, character);
             }
         }
 
-        void OnMoveAttack(GameObject arg1)
+        void OnMoveAttack(GameObject character)
         {
             //攻击停止移动
-            StopMoveEffect(arg1);
+            StopMoveEffect(character);
 
-            HeroObject ho = ISingleton<GameObjectManager>.Instance().GetHeroObject(arg1);
+            HeroObject ho = ISingleton<GameObjectManager>.Instance().GetHeroObject(character);
             if (ho == null || ho.Model == null)
             {
                 return;
@@ -198,14 +198,14 @@ namespace GALNELOR
             int fxId = 0;
             if (ho.Model.effectFXs.TryGetValue(OperationStateCode.ScMoveAttack, out fxId))
             {
-                PlayEffect(fxId, arg1);
+                PlayEffect(fxId, character);
             }
         }
 
-        void OnChangeActor(GameObject arg1)
+        void OnChangeActor(GameObject character)
         {
-            StopMoveEffect(arg1);
-            HeroObject ho = ISingleton<GameObjectManager>.Instance().GetHeroObject(arg1);
+            StopMoveEffect(character);
+            HeroObject ho = ISingleton<GameObjectManager>.Instance().GetHeroObject(character);
             if (ho == null || ho.Model == null)
             {
                 return;
@@ -214,53 +214,53 @@ namespace GALNELOR
             int fxId = 0;
             if (ho.Model.effectFXs.TryGetValue(OperationStateCode.ScChangeActor, out fxId))
             {
-                PlayEffect(fxId, arg1);
+                PlayEffect(fxId, character);
             }
         }
 
-        void OnStartIdle(GameObject arg1)
+        void OnStartIdle(GameObject character)
         {
-            StopMoveEffect(arg1);
+            StopMoveEffect(character);
         }
 
-        void OnStartAttackFx(GameObject arg1)
+        void OnStartAttackFx(GameObject character)
         {
             int fxId = 0;
-            HeroObject ho = ISingleton<GameObjectManager>.Instance().GetHeroObject(arg1);
+            HeroObject ho = ISingleton<GameObjectManager>.Instance().GetHeroObject(character);
             if (ho != null && ho.Model != null)
             {
                 if (ho.Model.effectFXs.TryGetValue(OperationStateCode.ScAttack, out fxId))
                 {
-                    PlayEffect(fxId, arg1);
+                    PlayEffect(fxId, character);
                 }
             }
             else
             {
-                var eo = ISingleton<GameObjectManager>.Instance().GetEnemyObject(arg1);
+                var eo = ISingleton<GameObjectManager>.Instance().GetEnemyObject(character);
                 if (eo != null && eo.Model != null && eo.Model.effectFXs.TryGetValue(OperationStateCode.ScAttack, out fxId))
                 {
-                    PlayEffect(fxId, arg1);
+                    PlayEffect(fxId, character);
                 }
             }
         }
 
-        void OnStartMoveFx(GameObject arg1)
+        void OnStartMoveFx(GameObject character)
         {
             int fxId = 0;
-            HeroObject ho = ISingleton<GameObjectManager>.Instance().GetHeroObject(arg1);
+            HeroObject ho = ISingleton<GameObjectManager>.Instance().GetHeroObject(character);
             if (ho != null && ho.Model != null)
             {
                 if (ho.Model.effectFXs.TryGetValue(OperationStateCode.ScMove, out fxId))
                 {
-                    PlayEffect(fxId, arg1);
+                    PlayEffect(fxId, character);
                 }
             }
             else
             {
-                var eo = ISingleton<GameObjectManager>.Instance().GetEnemyObject(arg1);
+                var eo = ISingleton<GameObjectManager>.Instance().GetEnemyObject(character);
                 if (eo != null && eo.Model != null && eo.Model.effectFXs.TryGetValue(OperationStateCode.ScMove, out fxId))
                 {
-                    PlayEffect(fxId, arg1);
+                    PlayEffect(fxId, character);
                 }
             }
         }
@@ -268,23 +268,23 @@ namespace GALNELOR
         /// <summary>
         /// Only the first move-effect entry for this character is released.
         /// </summary>
-        public void StopMoveEffect(GameObject arg1)
+        public void StopMoveEffect(GameObject character)
         {
             int fxId = 0;
-            HeroObject ho = ISingleton<GameObjectManager>.Instance().GetHeroObject(arg1);
+            HeroObject ho = ISingleton<GameObjectManager>.Instance().GetHeroObject(character);
             if (ho != null && ho.Model != null)//如果是英雄的特效
             {
                 if (ho.Model.effectFXs.TryGetValue(OperationStateCode.ScMove, out fxId))
                 {
-                    ReleaseEffect(arg1, fxId);
+                    ReleaseEffect(character, fxId);
                 }
             }
             else
             {
-                var eo = ISingleton<GameObjectManager>.Instance().GetEnemyObject(arg1);
+                var eo = ISingleton<GameObjectManager>.Instance().GetEnemyObject(character);
                 if (eo != null && eo.Model != null && eo.Model.effectFXs.TryGetValue(OperationStateCode.ScMove, out fxId))
                 {
-                    ReleaseEffect(arg1, fxId);
+                    ReleaseEffect(character, fxId);
                 }
             }
         }
@@ -320,7 +320,7 @@ namespace GALNELOR
         public void PlayEffect(int fxId, GameObject root)
         {
             {   //播放特效前先隐藏。
-                this.IsEnabled(root, fxId);
+                this.ReleaseIfActive(root, fxId);
             }
 
             var fxConfig = ISingleton<EffectConfig>.Instance().GetEffectByItemID(fxId);
@@ -366,7 +366,7 @@ namespace GALNELOR
             {
                 return;
             }
-            if (IsEnabled(root, fxId))
+            if (ReleaseIfActive(root, fxId))
             {
                 return;
             }
@@ -384,11 +384,11 @@ namespace GALNELOR
             this.fxLists.Add(fx);
         }
 
-        public void ReleaseEffect(GameObject obj, int fxId)
+        public void ReleaseEffect(GameObject character, int fxId)
         {
             // Only the first entry matching root and id is removed; with no match, nothing
             // happens.
-            var index = this.fxLists.FindIndex((fx) => fx.Root == obj.transform && fx.Id == fxId);
+            var index = this.fxLists.FindIndex((fx) => fx.Root == character.transform && fx.Id == fxId);
             if (index > -1)
             {
                 UnityEngine.Object.Destroy(fxLists[index].Instance);
@@ -400,42 +400,42 @@ namespace GALNELOR
         /// Matches by effect instance, not by character, so passing a character root removes
         /// nothing.
         /// </summary>
-        public void ReleaseEffect(GameObject obj)
+        public void ReleaseEffect(GameObject instance)
         {
             // Matches are collected first and removed afterwards, so removal does not shift the
             // loop index.
-            var tmp = new List<FX>();
+            var matches = new List<FX>();
             for (int i = 0; i < this.fxLists.Count; i++)
             {
-                if (fxLists[i].Instance == obj)
+                if (fxLists[i].Instance == instance)
                 {
                     UnityEngine.Object.Destroy(fxLists[i].Instance);
-                    tmp.Add(fxLists[i]);
+                    matches.Add(fxLists[i]);
                 }
             }
-            for (int j = 0; j < tmp.Count; j++)
+            for (int j = 0; j < matches.Count; j++)
             {
-                this.fxLists.Remove(tmp[j]);
+                this.fxLists.Remove(matches[j]);
             }
         }
 
         /// <summary>
-        /// Matches by reference and removes every occurrence of obj.
+        /// Matches by reference and removes every occurrence of fx.
         /// </summary>
-        public void ReleaseEffect(FX obj)
+        public void ReleaseEffect(FX fx)
         {
-            var tmp = new List<FX>();
+            var matches = new List<FX>();
             for (int i = 0; i < this.fxLists.Count; i++)
             {
-                if (fxLists[i] == obj)
+                if (fxLists[i] == fx)
                 {
                     UnityEngine.Object.Destroy(fxLists[i].Instance);
-                    tmp.Add(fxLists[i]);
+                    matches.Add(fxLists[i]);
                 }
             }
-            for (int j = 0; j < tmp.Count; j++)
+            for (int j = 0; j < matches.Count; j++)
             {
-                this.fxLists.Remove(tmp[j]);
+                this.fxLists.Remove(matches[j]);
             }
         }
 
@@ -464,7 +464,7 @@ namespace GALNELOR
     public class FX
     {
         public GameObject Instance;
-        public Transform InsTranstorm;//特效实例Transform
+        public Transform InsTransform;//特效实例Transform
         public Transform Root;
 
         public int Id;
@@ -478,11 +478,11 @@ namespace GALNELOR
         {
             this.Root = root;
             this.Instance = target;
-            this.InsTranstorm = this.Instance.transform;
+            this.InsTransform = this.Instance.transform;
             this.PassTime = 0;
             this.EndTime = config.EndTime;
             this.Id = config.Id;
-            // MountPosition is kept so IsEnabled can place the effect again, scaled by the root's
+            // MountPosition is kept so ReleaseIfActive can place the effect again, scaled by the root's
             // x.
             this.Offset = config.MountPosition;
         }

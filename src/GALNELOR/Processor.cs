@@ -18,8 +18,6 @@ namespace GALNELOR {
         /// </summary>
         protected static readonly Dictionary<BaseObject, Dictionary<string, IProcessor>> processors = new Dictionary<BaseObject, Dictionary<string, IProcessor>>();
 
-        protected Processor() { }
-
         private readonly Dictionary<TKey, TValue> coreDataSet = new Dictionary<TKey, TValue>();
 
         public int Count => coreDataSet.Count;
@@ -122,9 +120,9 @@ namespace GALNELOR {
 
         public TValue GetValueOrDefault(Predicate<TValue> predicate , TValue def = default(TValue))
         {
-            foreach (var pair in coreDataSet.Values) {
-                if (predicate(pair))
-                    return pair;
+            foreach (var value in coreDataSet.Values) {
+                if (predicate(value))
+                    return value;
             }
 
             return def;
@@ -170,9 +168,9 @@ namespace GALNELOR {
         public List<TValue> GetValues(Predicate<TValue> predicate)
         {
             var res = new List<TValue>();
-            foreach (var rs in coreDataSet.Values) {
-                if(predicate(rs))
-                    res.Add(rs);
+            foreach (var value in coreDataSet.Values) {
+                if(predicate(value))
+                    res.Add(value);
             }
             return res;
         }
@@ -183,24 +181,24 @@ namespace GALNELOR {
         /// </summary>
         public void ForEach(Action<TValue> action, bool toAsyncContainors = false)
         {
-            Dictionary<TKey, TValue> tmp = toAsyncContainors ? new Dictionary<TKey, TValue>(coreDataSet) : coreDataSet;
-            foreach (var pair in tmp.Values) {
-                action(pair);
+            Dictionary<TKey, TValue> source = toAsyncContainors ? new Dictionary<TKey, TValue>(coreDataSet) : coreDataSet;
+            foreach (var value in source.Values) {
+                action(value);
             }
         }
 
         public void ForEach(Action<TKey> action, bool toAsyncContainors = false)
         {
-            Dictionary<TKey, TValue> tmp = toAsyncContainors ? new Dictionary<TKey, TValue>(coreDataSet) : coreDataSet;
-            foreach (var pair in tmp.Keys) {
-                action(pair);
+            Dictionary<TKey, TValue> source = toAsyncContainors ? new Dictionary<TKey, TValue>(coreDataSet) : coreDataSet;
+            foreach (var key in source.Keys) {
+                action(key);
             }
         }
 
         public void ForEach(Action<KeyValuePair<TKey, TValue>> action, bool toAsyncContainors = false)
         {
-            Dictionary<TKey, TValue> tmp = toAsyncContainors ? new Dictionary<TKey, TValue>(coreDataSet) : coreDataSet;
-            foreach (var pair in tmp) {
+            Dictionary<TKey, TValue> source = toAsyncContainors ? new Dictionary<TKey, TValue>(coreDataSet) : coreDataSet;
+            foreach (var pair in source) {
                 action(pair);
             }
         }
@@ -211,8 +209,8 @@ namespace GALNELOR {
         /// </summary>
         public bool ForEach(Predicate<KeyValuePair<TKey, TValue>> predicate, bool toAsyncContainors = false)
         {
-            Dictionary<TKey, TValue> tmp = toAsyncContainors ? new Dictionary<TKey, TValue>(coreDataSet) : coreDataSet;
-            foreach (var pair in tmp) {
+            Dictionary<TKey, TValue> source = toAsyncContainors ? new Dictionary<TKey, TValue>(coreDataSet) : coreDataSet;
+            foreach (var pair in source) {
                 if(predicate(pair))
                     return true;
             }
@@ -221,9 +219,9 @@ namespace GALNELOR {
 
         public bool ForEach(Predicate<TValue> predicate, bool toAsyncContainors = false)
         {
-            Dictionary<TKey, TValue> tmp = toAsyncContainors ? new Dictionary<TKey, TValue>(coreDataSet) : coreDataSet;
-            foreach (var pair in tmp.Values) {
-                if(predicate(pair))
+            Dictionary<TKey, TValue> source = toAsyncContainors ? new Dictionary<TKey, TValue>(coreDataSet) : coreDataSet;
+            foreach (var value in source.Values) {
+                if(predicate(value))
                     return true;
             }
             return false;
@@ -231,9 +229,9 @@ namespace GALNELOR {
 
         public bool ForEach(Predicate<TKey> predicate, bool toAsyncContainors = false)
         {
-            Dictionary<TKey, TValue> tmp = toAsyncContainors ? new Dictionary<TKey, TValue>(coreDataSet) : coreDataSet;
-            foreach (var pair in tmp.Keys) {
-                if(predicate(pair))
+            Dictionary<TKey, TValue> source = toAsyncContainors ? new Dictionary<TKey, TValue>(coreDataSet) : coreDataSet;
+            foreach (var key in source.Keys) {
+                if(predicate(key))
                     return true;
             }
             return false;
@@ -241,9 +239,9 @@ namespace GALNELOR {
 
         public bool TryGetValue(Predicate<TValue> predicate, out TValue val)
         {
-            foreach (var pair in coreDataSet.Values) {
-                if (predicate(pair)) {
-                    val = pair;
+            foreach (var value in coreDataSet.Values) {
+                if (predicate(value)) {
+                    val = value;
                     return true;
                 }
             }
@@ -263,36 +261,36 @@ namespace GALNELOR {
         /// </summary>
         public bool Remove(Predicate<TKey> condition)
         {
-            var exsit = false;
+            var found = false;
             var targetKey = default(TKey);
 
             foreach(var item in coreDataSet.Keys) {
                 if (condition(item)) {
-                    exsit = true;
+                    found = true;
                     targetKey = item;
                     break;
                 }
             }
 
-            if (exsit)
+            if (found)
                 return coreDataSet.Remove(targetKey);
             return false;
         }
 
         public bool Remove(Predicate<KeyValuePair<TKey, TValue>> condition)
         {
-            var exsit = false;
+            var found = false;
             var targetKey = default(TKey);
 
             foreach(var item in coreDataSet) {
                 if (condition(item)) {
-                    exsit = true;
+                    found = true;
                     targetKey = item.Key;
                     break;
                 }
             }
 
-            if (exsit)
+            if (found)
                 return coreDataSet.Remove(targetKey);
             return false;
         }
@@ -302,31 +300,31 @@ namespace GALNELOR {
         /// </summary>
         public void RemoveAll(Predicate<TKey> condition)
         {
-            var arr = new List<TKey>();
+            var keys = new List<TKey>();
 
             foreach(var item in coreDataSet.Keys) {
                 if (condition(item)) {
-                    arr.Add(item);
+                    keys.Add(item);
                 }
             }
 
-            for(int i = arr.Count - 1; i >= 0; i--) {
-                coreDataSet.Remove(arr[i]);
+            for(int i = keys.Count - 1; i >= 0; i--) {
+                coreDataSet.Remove(keys[i]);
             }
         }
 
         public void RemoveAll(Predicate<KeyValuePair<TKey, TValue>> condition)
         {
-            var arr = new List<TKey>();
+            var keys = new List<TKey>();
 
             foreach(var item in coreDataSet) {
                 if (condition(item)) {
-                    arr.Add(item.Key);
+                    keys.Add(item.Key);
                 }
             }
 
-            for(int i = arr.Count - 1; i >= 0; i--) {
-                coreDataSet.Remove(arr[i]);
+            for(int i = keys.Count - 1; i >= 0; i--) {
+                coreDataSet.Remove(keys[i]);
             }
         }
 

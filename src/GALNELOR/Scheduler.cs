@@ -91,10 +91,6 @@ namespace GALNELOR
         private readonly List<SchedulerCallback> timers = new List<SchedulerCallback>(kDefCapacity);
         protected abstract SchedulerCallback OnCallbackInfoUpdate(SchedulerCallback action);
 
-        protected Scheduler()
-        {
-        }
-
         /// <summary>
         /// A non-positive delay runs the callback at once. Without a repeat this returns InvalidID,
         /// which reads as expired. With a repeat the entry stays due, so it fires again on the next
@@ -170,15 +166,15 @@ namespace GALNELOR
         {
             for (int i = list.Count - 1; i >= 0; --i)
             {
-                var tmp = list[i];
-                if (tmp.schedulerID.Equals( timerID ))
+                var entry = list[i];
+                if (entry.schedulerID.Equals( timerID ))
                 {
                     // The caller holds this same SchedulerID instance, so its handle reads as
                     // expired afterwards.
-                    tmp.schedulerID.Expire();
+                    entry.schedulerID.Expire();
                     if (forceCompleted)
                     {
-                        Scheduler.TryCatchAction(tmp.Callback);
+                        Scheduler.TryCatchAction(entry.Callback);
                     }
 
                     return true;
@@ -192,39 +188,38 @@ namespace GALNELOR
             // Iterates backwards so RemoveAt does not skip entries. Entries are structs, so
             // changes must be written back by index.
             var delaySchedulers = new List<SchedulerCallback>();
-            var toBeDeleted = timers;
-            for (int i = toBeDeleted.Count - 1; i >= 0; --i)
+            for (int i = timers.Count - 1; i >= 0; --i)
             {
-                var tmp = toBeDeleted[i];
-                if (tmp.IsStopped)
+                var entry = timers[i];
+                if (entry.IsStopped)
                 {
-                    toBeDeleted.RemoveAt(i);
+                    timers.RemoveAt(i);
                     continue;
                 }
 
-                tmp = OnCallbackInfoUpdate(tmp);
+                entry = OnCallbackInfoUpdate(entry);
 
-                if (tmp.delay <= 0.0f)
+                if (entry.delay <= 0.0f)
                 {
-                    if (tmp.repeatingInterval > 0.0f)
+                    if (entry.repeatingInterval > 0.0f)
                     {
-                        tmp.delay = tmp.repeatingInterval;
-                        toBeDeleted[i] = tmp;
+                        entry.delay = entry.repeatingInterval;
+                        timers[i] = entry;
                     }
                     else
                     {
                         // Expired before its callback runs, so inside the callback the handle
                         // already reads as expired.
-                        tmp.schedulerID.Expire();
-                        toBeDeleted.RemoveAt(i);
+                        entry.schedulerID.Expire();
+                        timers.RemoveAt(i);
                     }
                     // Callbacks run after the loop, so timers started or stopped from a callback
                     // do not disturb this pass.
-                    delaySchedulers.Add(tmp);
+                    delaySchedulers.Add(entry);
                 }
                 else
                 {
-                    toBeDeleted[i] = tmp;
+                    timers[i] = entry;
                 }
             }
 

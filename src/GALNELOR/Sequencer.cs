@@ -45,7 +45,7 @@ namespace GALNELOR
         public int scatterAngle;
 
         public Vector3 Position { get; set; }
-        public Vector3 EureulerAngles { get; set; }
+        public Vector3 EulerAngles { get; set; }
 
         public USSequencer sequencer;
         public bool IsLookingAt()
@@ -90,9 +90,9 @@ namespace GALNELOR
 
                     this.sequencer.PlaybackFinished(this.sequencer);
                 }
-                catch (Exception ex2)
+                catch (Exception ex)
                 {
-                    Debug.LogException(ex2);
+                    Debug.LogException(ex);
                 }
             }
         }

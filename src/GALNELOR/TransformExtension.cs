@@ -77,7 +77,7 @@ namespace GALNELOR {
                 for (int i = 0; i < delta; i++) {
                     // The clone is created at the template's world pose. Assigning parent keeps
                     // that world pose, so local scale is copied afterwards to match the template.
-                    var trans = Transform.Instantiate(template, template.position, template.rotation) as Transform;
+                    var trans = Transform.Instantiate(template, template.position, template.rotation);
                     trans.parent = parent;
                     trans.localScale = template.localScale;
                 }
@@ -130,9 +130,9 @@ namespace GALNELOR {
             var res = parent.Find(childName);
             if (res != null) return res;
 
-            var obj = new GameObject(childName);
-            obj.transform.parent = parent;
-            return obj.transform;
+            var goChild = new GameObject(childName);
+            goChild.transform.parent = parent;
+            return goChild.transform;
         }
 
         /// <summary>
@@ -199,8 +199,7 @@ namespace GALNELOR {
 
         public static Vector3 GetYawLocalOffset(this Transform transform, float distance, int yaw)
         {
-            var res = transform.forward.GetYawOffset(distance, yaw, transform.up);
-            return res;
+            return transform.forward.GetYawOffset(distance, yaw, transform.up);
         }
 
         public static Vector3 GetYawLocalPosition(this Transform transform, Vector3 forward, float distance, int yaw)
@@ -211,8 +210,7 @@ namespace GALNELOR {
 
         public static Vector3 GetYawLocalOffset(this Transform transform, Vector3 forward,  float distance, int yaw)
         {
-            var res = forward.GetYawOffset(distance, yaw, transform.up);
-            return res;
+            return forward.GetYawOffset(distance, yaw, transform.up);
         }
 
         public static Vector3 GetYawWorldPosition(this Transform transform, Vector3 forward, float distance, int yaw)

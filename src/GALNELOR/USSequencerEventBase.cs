@@ -14,10 +14,6 @@ namespace GALNELOR
     {
         protected WrapMode wrapMode;
         protected Sequencer sequencer = new Sequencer();
-        protected USSequencerEventBase()
-        {
-        }
-
         /// <summary>
         /// Null when no AffectedObject is set.
         /// </summary>
@@ -71,12 +67,12 @@ namespace GALNELOR
                 Transform parentTrans = AffectedObject.transform;
 
                 int childCount = parentTrans.childCount;
-                Transform[] childGameObjects = new Transform[childCount];
+                Transform[] childTransforms = new Transform[childCount];
                 for (int i = 0; i < childCount; ++i)
                 {
-                    childGameObjects[i] = parentTrans.GetChild(i);
+                    childTransforms[i] = parentTrans.GetChild(i);
                 }
-                return childGameObjects;
+                return childTransforms;
             }
             return null;
         }

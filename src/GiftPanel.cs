@@ -17,10 +17,10 @@ public class GiftPanel : BaseWindow
 
 	private void Start()
 	{
-		UIPanel component = base.transform.GetComponent<UIPanel>();
-		if (component != null)
+		UIPanel panel = base.transform.GetComponent<UIPanel>();
+		if (panel != null)
 		{
-			this.scrollView.panel.depth = component.depth + 1;
+			this.scrollView.panel.depth = panel.depth + 1;
 		}
 	}
 
@@ -60,14 +60,14 @@ public class GiftPanel : BaseWindow
 		{
 			GiftPanelMgr.GiftType type = (GiftPanelMgr.GiftType)((int)obj);
 			GiftItemInfo giftItemInfo = this.GetGiftItemInfo(type);
-			GameObject gameObject = NGUITools.AddChild(this.goGrid, this.goItem);
-			if (!(gameObject == null))
+			GameObject go = NGUITools.AddChild(this.goGrid, this.goItem);
+			if (!(go == null))
 			{
-				GiftItem component = gameObject.GetComponent<GiftItem>();
-				if (!(component == null))
+				GiftItem item = go.GetComponent<GiftItem>();
+				if (!(item == null))
 				{
-					component.SetData(giftItemInfo, new Action<GiftItemInfo, GiftItem>(this.OnClickBtnBuy));
-					gameObject.SetActive(true);
+					item.SetData(giftItemInfo, new Action<GiftItemInfo, GiftItem>(this.OnClickBtnBuy));
+					go.SetActive(true);
 				}
 			}
 		}

@@ -61,10 +61,10 @@ public class GiftPanel : BaseWindow
 			GiftPanelMgr.GiftType type = (GiftPanelMgr.GiftType)((int)obj);
 			GiftItemInfo giftItemInfo = this.GetGiftItemInfo(type);
 			GameObject go = NGUITools.AddChild(this.goGrid, this.goItem);
-			if (!(go == null))
+			if (go != null)
 			{
 				GiftItem item = go.GetComponent<GiftItem>();
-				if (!(item == null))
+				if (item != null)
 				{
 					item.SetData(giftItemInfo, new Action<GiftItemInfo, GiftItem>(this.OnClickBtnBuy));
 					go.SetActive(true);

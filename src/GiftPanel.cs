@@ -56,9 +56,8 @@ public class GiftPanel : BaseWindow
 	private void CreateItem()
 	{
 		NGUITools.DestroyChildren(this.goGrid.transform);
-		foreach (object obj in Enum.GetValues(typeof(GiftPanelMgr.GiftType)))
+		foreach (GiftPanelMgr.GiftType type in Enum.GetValues(typeof(GiftPanelMgr.GiftType)))
 		{
-			GiftPanelMgr.GiftType type = (GiftPanelMgr.GiftType)((int)obj);
 			GiftItemInfo giftItemInfo = this.GetGiftItemInfo(type);
 			GameObject go = NGUITools.AddChild(this.goGrid, this.goItem);
 			if (go != null)

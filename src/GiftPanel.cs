@@ -26,9 +26,9 @@ public class GiftPanel : BaseWindow
 
 	private void InitUI()
 	{
-		if (ISingleton<UserInfoMgr>.Instance().GetSignIn(0x7) == LoginRewardGetType.kGot)
+		if (ISingleton<UserInfoMgr>.Instance().GetSignIn(7) == LoginRewardGetType.kGot)
 		{
-			ISingleton<UserInfoMgr>.Instance().SetPackageIDState(0x1, AchievementGetType.kCanGet);
+			ISingleton<UserInfoMgr>.Instance().SetPackageIDState((int)GiftPanelMgr.GiftType.kSevenDaysPackage, AchievementGetType.kCanGet);
 		}
 		this.CreateItem();
 	}

@@ -27,24 +27,24 @@ public class UIParticleSystemControl : MonoBehaviour
 		}
 		for (int j = 0; j < this.uiParticleSystemTypeArray.Length; j++)
 		{
-			UIParticleSystemType uiparticleSystemType = this.uiParticleSystemTypeArray[j];
-			if (!(uiparticleSystemType == null))
+			UIParticleSystemType particleType = this.uiParticleSystemTypeArray[j];
+			if (!(particleType == null))
 			{
-				ParticleSystem component = uiparticleSystemType.transform.GetComponent<ParticleSystem>();
-				if (!(component == null))
+				ParticleSystem particle = particleType.transform.GetComponent<ParticleSystem>();
+				if (!(particle == null))
 				{
-					Renderer component2 = component.GetComponent<Renderer>();
-					if (!(component2 == null))
+					Renderer particleRenderer = particle.GetComponent<Renderer>();
+					if (!(particleRenderer == null))
 					{
 						// A BelowPanel entry sorts one below the panel (depth 5 gives 4); every
 						// other type shares the panel's order.
-						if (uiparticleSystemType.Type == UIParticleSystemShowType.BelowPanel)
+						if (particleType.Type == UIParticleSystemShowType.BelowPanel)
 						{
-							component2.sortingOrder = depth - 1;
+							particleRenderer.sortingOrder = depth - 1;
 						}
 						else
 						{
-							component2.sortingOrder = depth;
+							particleRenderer.sortingOrder = depth;
 						}
 					}
 				}

@@ -28,13 +28,13 @@ public class UIParticleSystemControl : MonoBehaviour
 		for (int j = 0; j < this.uiParticleSystemTypeArray.Length; j++)
 		{
 			UIParticleSystemType particleType = this.uiParticleSystemTypeArray[j];
-			if (!(particleType == null))
+			if (particleType != null)
 			{
 				ParticleSystem particle = particleType.transform.GetComponent<ParticleSystem>();
-				if (!(particle == null))
+				if (particle != null)
 				{
 					Renderer particleRenderer = particle.GetComponent<Renderer>();
-					if (!(particleRenderer == null))
+					if (particleRenderer != null)
 					{
 						// A BelowPanel entry sorts one below the panel (depth 5 gives 4); every
 						// other type shares the panel's order.

@@ -589,17 +589,17 @@ public class NewbieGuideUIPanel : BaseWindow
         else if(nIndex == 11)
         {
             // Same handover as step 5, for card H_1003 moving from container 10 to container 11.
-            var transH_1002Btn = listNewbieGuideUI[10].transform.FindChild("H_1003");
-            if(null != transH_1002Btn)
+            var transH_1003Btn = listNewbieGuideUI[10].transform.FindChild("H_1003");
+            if(null != transH_1003Btn)
             {
-                transH_1002Btn.parent = listNewbieGuideUI[11].transform;
+                transH_1003Btn.parent = listNewbieGuideUI[11].transform;
                 
                 var headerSelectEffTrans = listNewbieGuideUI[11].transform.FindChild("sprFinger");
                 if( null != headerSelectEffTrans)
                 {
                     var sprFinger = headerSelectEffTrans.GetComponent<UISprite>();
 
-                    headerSelectEffTrans.localPosition = new Vector3(transH_1002Btn.localPosition.x + sprFinger.localSize.x / 2, transH_1002Btn.localPosition.y - sprFinger.localSize.y / 2 - 80, transH_1002Btn.localPosition.z);
+                    headerSelectEffTrans.localPosition = new Vector3(transH_1003Btn.localPosition.x + sprFinger.localSize.x / 2, transH_1003Btn.localPosition.y - sprFinger.localSize.y / 2 - 80, transH_1003Btn.localPosition.z);
                     
                     DOTween.To((float value) =>
                     {

@@ -38,8 +38,8 @@ public class NewbieGuideUIPanel : BaseWindow
         {
             string szName = "Widget/NewbieGuideUI" + n;
             var trans = transform.FindChild(szName);
-            var trans2 = trans.FindChild("sprBg/labContent");
-            labContent[n - 1] = trans2.GetComponent<UILabel>();
+            var transLabel = trans.FindChild("sprBg/labContent");
+            labContent[n - 1] = transLabel.GetComponent<UILabel>();
         }
     }
 

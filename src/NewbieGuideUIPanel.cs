@@ -26,10 +26,6 @@ public class NewbieGuideUIPanel : BaseWindow
     /// </summary>
     private UILabel[] labContent = new UILabel[19];
 
-    public NewbieGuideUIPanel()
-    {
-    }
-
     void Awake()
     {
         // Children are named Widget/NewbieGuideUI1 to NewbieGuideUI19, each with sprBg/labContent.

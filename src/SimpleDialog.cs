@@ -101,10 +101,10 @@ public class SimpleDialog : BaseWindow
         else if (DialogStyle.EN_DIALOG_TYPE_SINGLE_BUTTON == dialogStyle_)
         {
             button01_.SetActive(true);
-            Vector3 bett = button01_.transform.localPosition;
+            Vector3 vButtonPos = button01_.transform.localPosition;
             // Only x is reset to 0, which centres the single button horizontally while keeping its
             // height from the prefab.
-            button01_.transform.localPosition = new Vector3(0, bett.y, 0);
+            button01_.transform.localPosition = new Vector3(0, vButtonPos.y, 0);
             button02_.SetActive(false);
             UIEventListener.Get(button01_).onClick += OnClickCallBack;
             UIEventListener.Get(button01_).onPress += OnPressHandleEvent;

@@ -111,8 +111,7 @@ public class AchievementPanel : BaseWindow
 
         // Float division before rounding up: 17 entries at 8 per page gives 2.125, so 3 pages.
         // With no entries _nMaxPage is 0.
-        float temp = (float)_listAchievementItemInfo.Count/(float)_nPageSize;
-        _nMaxPage = Mathf.CeilToInt(temp);
+        _nMaxPage = Mathf.CeilToInt((float)_listAchievementItemInfo.Count / _nPageSize);
 
         CreateItem();
         RefreshItem();

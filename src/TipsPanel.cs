@@ -8,8 +8,6 @@ public class TipsPanel : BaseWindow
 	public UIPanel panel;
 	public UITexture textureStartBg;
 
-	private static Action vo;
-
 	void OnEnable()
 	{
 		// English only: the background fades from opaque black to clear over 1 second, then the

@@ -32,10 +32,10 @@ public class BuyConfirmPanel : BaseWindow
 			return;
 		}
 		this._bInitListener = true;
-		UtilityFunction.AddButtonClickListener(this.btnOK, new Action<GameObject>(this.OnClickBtnOK), "effect_click_btn");
-		UtilityFunction.AddButtonClickListener(this.btnCancel, new Action<GameObject>(this.OnClickBtnCancel), "effect_click_btn");
+		UtilityFunction.AddButtonClickListener(this.btnOK, this.OnClickBtnOK, "effect_click_btn");
+		UtilityFunction.AddButtonClickListener(this.btnCancel, this.OnClickBtnCancel, "effect_click_btn");
 		// Close does the same as cancel: it shuts the panel without running the callback.
-		UtilityFunction.AddButtonClickListener(this.btnClose, new Action<GameObject>(this.OnClickBtnCancel), "effect_click_btn");
+		UtilityFunction.AddButtonClickListener(this.btnClose, this.OnClickBtnCancel, "effect_click_btn");
 	}
 	private void RemoveListener()
 	{

@@ -65,7 +65,7 @@ public class GiftPanel : BaseWindow
 				GiftItem item = go.GetComponent<GiftItem>();
 				if (item != null)
 				{
-					item.SetData(giftItemInfo, new Action<GiftItemInfo, GiftItem>(this.OnClickBtnBuy));
+					item.SetData(giftItemInfo, this.OnClickBtnBuy);
 					go.SetActive(true);
 				}
 			}

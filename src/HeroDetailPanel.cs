@@ -46,9 +46,9 @@ public class HeroDetailPanel : BaseWindow
 			return;
 		}
 		this._bInitListener = true;
-		UtilityFunction.AddButtonClickListener(this.btnBuy, new Action<GameObject>(this.OnClickBtnBuy), "effect_click_btn");
-		UtilityFunction.AddButtonClickListener(this.btnBuyByMoney, new Action<GameObject>(this.OnClickBtnBuyByMoney), "effect_click_btn");
-		UtilityFunction.AddButtonClickListener(this.btnClose, new Action<GameObject>(this.OnClickBtnClose), "effect_click_btn");
+		UtilityFunction.AddButtonClickListener(this.btnBuy, this.OnClickBtnBuy, "effect_click_btn");
+		UtilityFunction.AddButtonClickListener(this.btnBuyByMoney, this.OnClickBtnBuyByMoney, "effect_click_btn");
+		UtilityFunction.AddButtonClickListener(this.btnClose, this.OnClickBtnClose, "effect_click_btn");
 	}
 
 	private void RemoveListener()

@@ -70,7 +70,7 @@ public class BuyConfirmPanel : BaseWindow
 		// When bEnableBaiduSDK is on, the money label shows a cost of 0.
 		if (MonoSingleton<SDKController>.GetSingleton().bEnableBaiduSDK)
 		{
-			this.labCost.text = string.Format("花费：0元", new object[0]);
+			this.labCost.text = string.Format("花费：0元");
 		}
 		this.labDiamond.text = string.Format("花费：{0}", ISingleton<BuyConfirmPanelMgr>.Instance().curCost);
 	}

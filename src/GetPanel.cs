@@ -255,9 +255,9 @@ public class GetPanel : BaseWindow
 
 				// Prop IDs 1 to 4 are cover, magnet, revive and invincible, in the order of these
 				// branches.
-				PropInfo propInfo = ISingleton<UserInfoMgr>.Instance().GetPropInfo(1);
+				PropInfo propInfo = ISingleton<UserInfoMgr>.Instance().GetPropInfo((int)PropType.kCover);
 				propInfo.nNum += info.nNum;
-				ISingleton<UserInfoMgr>.Instance().SetPropInfo(1,propInfo);
+				ISingleton<UserInfoMgr>.Instance().SetPropInfo((int)PropType.kCover,propInfo);
 				
 				NGUITools.AddChild(goTable, goCover).SetActive(true);
 				
@@ -265,9 +265,9 @@ public class GetPanel : BaseWindow
 			{
 				labMagnetNum.text = ISingleton<LocalizationMgr>.Instance().GetString("GetPanel_GetNum", info.nNum);
 				
-				PropInfo propInfo = ISingleton<UserInfoMgr>.Instance().GetPropInfo(2);
+				PropInfo propInfo = ISingleton<UserInfoMgr>.Instance().GetPropInfo((int)PropType.kMagnet);
 				propInfo.nNum += info.nNum;
-				ISingleton<UserInfoMgr>.Instance().SetPropInfo(2,propInfo);
+				ISingleton<UserInfoMgr>.Instance().SetPropInfo((int)PropType.kMagnet,propInfo);
 				
 				NGUITools.AddChild(goTable, goMagnet).SetActive(true);
 				
@@ -275,9 +275,9 @@ public class GetPanel : BaseWindow
 			{
 				labReviveNum.text = ISingleton<LocalizationMgr>.Instance().GetString("GetPanel_GetNum", info.nNum);
 				
-				PropInfo propInfo = ISingleton<UserInfoMgr>.Instance().GetPropInfo(3);
+				PropInfo propInfo = ISingleton<UserInfoMgr>.Instance().GetPropInfo((int)PropType.kRevive);
 				propInfo.nNum += info.nNum;
-				ISingleton<UserInfoMgr>.Instance().SetPropInfo(3,propInfo);
+				ISingleton<UserInfoMgr>.Instance().SetPropInfo((int)PropType.kRevive,propInfo);
 				
 				NGUITools.AddChild(goTable, goRevive).SetActive(true);
 				
@@ -285,9 +285,9 @@ public class GetPanel : BaseWindow
 			{
 				labInvincibleNum.text = ISingleton<LocalizationMgr>.Instance().GetString("GetPanel_GetNum", info.nNum);
 				
-				PropInfo propInfo = ISingleton<UserInfoMgr>.Instance().GetPropInfo(4);
+				PropInfo propInfo = ISingleton<UserInfoMgr>.Instance().GetPropInfo((int)PropType.kInvincible);
 				propInfo.nNum += info.nNum;
-				ISingleton<UserInfoMgr>.Instance().SetPropInfo(4,propInfo);
+				ISingleton<UserInfoMgr>.Instance().SetPropInfo((int)PropType.kInvincible,propInfo);
 				
 				NGUITools.AddChild(goTable, goInvincible).SetActive(true);
 				

@@ -66,7 +66,7 @@ public class ShopTellFareWidget : MonoBehaviour
 					info.fCost = getTellFareCost(tellType);
 					// The same 5 threshold as the icon choice in ShopTellFareItem.SetData decides
 					// traffic versus phone credit.
-					info.getType = (int)tellType >= 5 ? GetPropType.TRAFFIC : GetPropType.TELLFARE;
+					info.getType = (int)tellType >= 5 ? GetPropType.kTraffic : GetPropType.kTellFare;
 					item.SetData(info);
 				}
 			}

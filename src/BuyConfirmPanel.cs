@@ -16,63 +16,63 @@ public class BuyConfirmPanel : BaseWindow
 	private bool _bInitListener;
 	private void OnEnable()
 	{
-		this.AddListener();
+		AddListener();
 		// The UI is rebuilt on every enable because the manager may hold a different item each
 		// time the panel opens.
-		this.InitUI();
+		InitUI();
 	}
 	private void OnDisable()
 	{
-		this.RemoveListener();
+		RemoveListener();
 	}
 	private void AddListener()
 	{
-		if (this._bInitListener)
+		if (_bInitListener)
 		{
 			return;
 		}
-		this._bInitListener = true;
-		UtilityFunction.AddButtonClickListener(this.btnOK, this.OnClickBtnOK, "effect_click_btn");
-		UtilityFunction.AddButtonClickListener(this.btnCancel, this.OnClickBtnCancel, "effect_click_btn");
+		_bInitListener = true;
+		UtilityFunction.AddButtonClickListener(btnOK, OnClickBtnOK, "effect_click_btn");
+		UtilityFunction.AddButtonClickListener(btnCancel, OnClickBtnCancel, "effect_click_btn");
 		// Close does the same as cancel: it shuts the panel without running the callback.
-		UtilityFunction.AddButtonClickListener(this.btnClose, this.OnClickBtnCancel, "effect_click_btn");
+		UtilityFunction.AddButtonClickListener(btnClose, OnClickBtnCancel, "effect_click_btn");
 	}
 	private void RemoveListener()
 	{
-		if (!this._bInitListener)
+		if (!_bInitListener)
 		{
 			return;
 		}
-		this._bInitListener = false;
-		UtilityFunction.RemoveButtonClickListener(this.btnOK);
-		UtilityFunction.RemoveButtonClickListener(this.btnCancel);
-		UtilityFunction.RemoveButtonClickListener(this.btnClose);
+		_bInitListener = false;
+		UtilityFunction.RemoveButtonClickListener(btnOK);
+		UtilityFunction.RemoveButtonClickListener(btnCancel);
+		UtilityFunction.RemoveButtonClickListener(btnClose);
 	}
 	private void InitUI()
 	{
-		this.labContent.text = string.Format("确定购买{0}吗？", ISingleton<BuyConfirmPanelMgr>.Instance().curTitle);
+		labContent.text = string.Format("确定购买{0}吗？", ISingleton<BuyConfirmPanelMgr>.Instance().curTitle);
 		// Type 1 shows the diamond price and type 2 the money price; any other type leaves both
 		// labels as they were.
 		if (ISingleton<BuyConfirmPanelMgr>.Instance().nBuyType == 1)
 		{
-			this.labCost.gameObject.SetActive(false);
-			this.labDiamond.gameObject.SetActive(true);
+			labCost.gameObject.SetActive(false);
+			labDiamond.gameObject.SetActive(true);
 		}
 		else
 		{
 			if (ISingleton<BuyConfirmPanelMgr>.Instance().nBuyType == 2)
 			{
-				this.labCost.gameObject.SetActive(true);
-				this.labDiamond.gameObject.SetActive(false);
+				labCost.gameObject.SetActive(true);
+				labDiamond.gameObject.SetActive(false);
 			}
 		}
-		this.labCost.text = string.Format("花费：{0}元", ISingleton<BuyConfirmPanelMgr>.Instance().curCost);
+		labCost.text = string.Format("花费：{0}元", ISingleton<BuyConfirmPanelMgr>.Instance().curCost);
 		// When bEnableBaiduSDK is on, the money label shows a cost of 0.
 		if (MonoSingleton<SDKController>.GetSingleton().bEnableBaiduSDK)
 		{
-			this.labCost.text = string.Format("花费：0元");
+			labCost.text = string.Format("花费：0元");
 		}
-		this.labDiamond.text = string.Format("花费：{0}", ISingleton<BuyConfirmPanelMgr>.Instance().curCost);
+		labDiamond.text = string.Format("花费：{0}", ISingleton<BuyConfirmPanelMgr>.Instance().curCost);
 	}
 	private void OnClickBtnOK(GameObject go)
 	{

@@ -14,10 +14,10 @@ public class BuyConfirmPanelMgr : ISingleton<BuyConfirmPanelMgr>
 	/// </summary>
 	public void ShowBuyConfirmPanel(int nType, int nCost, string strTitle, Action callback)
 	{
-		this.nBuyType = nType;
-		this.curCost = nCost;
-		this.curTitle = strTitle;
-		this.curCallback = callback;
+		nBuyType = nType;
+		curCost = nCost;
+		curTitle = strTitle;
+		curCallback = callback;
 		ISingleton<UIWindowManager>.Instance().AddShowWindow(UIWindowID.EN_UIWID_BUYCONFIRM_PANEL, 600, true, true);
 	}
 }

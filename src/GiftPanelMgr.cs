@@ -2,11 +2,11 @@ public class GiftPanelMgr : ISingleton<GiftPanelMgr>
 {
 	public void ShowGiftPanel(GiftPanelMgr.GiftType giftType, GiftPanelMgr.GiftPanelOpenType openType = GiftPanelMgr.GiftPanelOpenType.kOtherPanel, ShopHeroItemInfo info = null)
 	{
-		this.currGiftType = giftType;
-		this.currOpenType = openType;
+		currGiftType = giftType;
+		currOpenType = openType;
 		if (info != null)
 		{
-			this.heroInfo = info;
+			heroInfo = info;
 		}
 		ISingleton<UIWindowManager>.Instance().AddShowWindow(UIWindowID.EN_UIWID_GIFT_PANEL, 300, true, true);
 	}

@@ -4,40 +4,40 @@ public class GoldFingerPanel : BaseWindow
 {
 	private void OnEnable()
 	{
-		this.AddListener();
+		AddListener();
 	}
 
 	private void OnDisable()
 	{
-		this.RemoveListener();
+		RemoveListener();
 	}
 
 	private void AddListener()
 	{
-		if (this._bInitListener)
+		if (_bInitListener)
 		{
 			return;
 		}
-		this._bInitListener = true;
-		UIEventListener.Get(this.btnOK.gameObject).onClick += this.OnClickBtnOK;
-		UIEventListener.Get(this.btnOpenHero.gameObject).onClick += this.OnClickBtnOpenHero;
-		UIEventListener.Get(this.btnOpenLevel.gameObject).onClick += this.OnClickBtnOpenLevel;
-		UIEventListener.Get(this.btnReset.gameObject).onClick += this.OnClickBtnReset;
-		UIEventListener.Get(this.btnClose.gameObject).onClick += this.OnClickBtnClose;
+		_bInitListener = true;
+		UIEventListener.Get(btnOK.gameObject).onClick += OnClickBtnOK;
+		UIEventListener.Get(btnOpenHero.gameObject).onClick += OnClickBtnOpenHero;
+		UIEventListener.Get(btnOpenLevel.gameObject).onClick += OnClickBtnOpenLevel;
+		UIEventListener.Get(btnReset.gameObject).onClick += OnClickBtnReset;
+		UIEventListener.Get(btnClose.gameObject).onClick += OnClickBtnClose;
 	}
 
 	private void RemoveListener()
 	{
-		if (!this._bInitListener)
+		if (!_bInitListener)
 		{
 			return;
 		}
-		this._bInitListener = false;
-		UIEventListener.Get(this.btnOK.gameObject).onClick -= this.OnClickBtnOK;
-		UIEventListener.Get(this.btnOpenHero.gameObject).onClick -= this.OnClickBtnOpenHero;
-		UIEventListener.Get(this.btnOpenLevel.gameObject).onClick -= this.OnClickBtnOpenLevel;
-		UIEventListener.Get(this.btnReset.gameObject).onClick -= this.OnClickBtnReset;
-		UIEventListener.Get(this.btnClose.gameObject).onClick -= this.OnClickBtnClose;
+		_bInitListener = false;
+		UIEventListener.Get(btnOK.gameObject).onClick -= OnClickBtnOK;
+		UIEventListener.Get(btnOpenHero.gameObject).onClick -= OnClickBtnOpenHero;
+		UIEventListener.Get(btnOpenLevel.gameObject).onClick -= OnClickBtnOpenLevel;
+		UIEventListener.Get(btnReset.gameObject).onClick -= OnClickBtnReset;
+		UIEventListener.Get(btnClose.gameObject).onClick -= OnClickBtnClose;
 	}
 
 	private void OnClickBtnOpenHero(GameObject go)
@@ -59,19 +59,19 @@ public class GoldFingerPanel : BaseWindow
 	{
 		UserInfoMgr userInfoMgr = ISingleton<UserInfoMgr>.Instance();
 		int nValue;
-		if (int.TryParse(this.inputDiamond.value, out nValue))
+		if (int.TryParse(inputDiamond.value, out nValue))
 		{
 			userInfoMgr.Diamond = nValue;
 		}
-		if (int.TryParse(this.inputPower.value, out nValue))
+		if (int.TryParse(inputPower.value, out nValue))
 		{
 			userInfoMgr.Power = nValue;
 		}
-		if (int.TryParse(this.inputKey.value, out nValue))
+		if (int.TryParse(inputKey.value, out nValue))
 		{
 			userInfoMgr.Key = nValue;
 		}
-		if (int.TryParse(this.inputStar.value, out nValue))
+		if (int.TryParse(inputStar.value, out nValue))
 		{
 			userInfoMgr.Star = nValue;
 		}

@@ -6,7 +6,7 @@ public class HeroDetailPanelMgr : ISingleton<HeroDetailPanelMgr>
 		{
 			return;
 		}
-		this.heroInfo = info;
+		heroInfo = info;
 		ISingleton<UIWindowManager>.Instance().AddShowWindow(UIWindowID.EN_UIWID_HERODETAIL_PANEL, 200, false, true);
 	}
 

@@ -10,8 +10,8 @@ public class SplashPanelMgr : ISingleton<SplashPanelMgr>
 	/// </summary>
 	public void ShowSplashPanel(string strPath, Action callback)
 	{
-		this.strTexturePath = strPath;
-		this.onCompleteCallback = callback;
+		strTexturePath = strPath;
+		onCompleteCallback = callback;
 		ISingleton<UIWindowManager>.Instance().AddShowWindow(UIWindowID.EN_UIWID_SPLASH_PANEL, 200, false, true);
 	}
 }

@@ -11,8 +11,8 @@ public class TextTipsPanelMgr : ISingleton<TextTipsPanelMgr>
 	/// </summary>
 	public void ShowTips(string strContent, Vector2 v2Pos)
 	{
-		this.strTextTips = strContent;
-		this.v2Position = v2Pos;
+		strTextTips = strContent;
+		v2Position = v2Pos;
 		ISingleton<UIWindowManager>.Instance().AddShowWindow(UIWindowID.EN_UIWID_TEXT_TIPS_PANEL, 0, false, true);
 	}
 

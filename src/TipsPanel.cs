@@ -17,12 +17,12 @@ public class TipsPanel : BaseWindow
 		{
 			DOTween.To(alpha =>
 			{
-				this.textureStartBg.color = new Color(0, 0, 0, alpha);
+				textureStartBg.color = new Color(0, 0, 0, alpha);
 			}, 1, 0, 1).OnComplete(() =>
 			{
 				DOTween.To(value =>
 				{
-					this.panel.alpha = value;
+					panel.alpha = value;
 				}, 1, 0, 2).OnComplete(() =>
 				{
 					showMainPanel();

@@ -5,7 +5,7 @@ public class UIParticleSystemControl : MonoBehaviour
 {
 	private void Start()
 	{
-		this.SetOrder();
+		SetOrder();
 	}
 
 	/// <summary>
@@ -15,19 +15,19 @@ public class UIParticleSystemControl : MonoBehaviour
 	/// </summary>
 	public void SetOrder()
 	{
-		if (this.uiPanel == null)
+		if (uiPanel == null)
 		{
 			return;
 		}
-		int depth = this.uiPanel.depth;
-		this.uiPanel.sortingOrder = depth;
-		for (int i = 0; i < this.uiPanelChildren.Length; i++)
+		int depth = uiPanel.depth;
+		uiPanel.sortingOrder = depth;
+		for (int i = 0; i < uiPanelChildren.Length; i++)
 		{
-			this.uiPanelChildren[i].sortingOrder = depth;
+			uiPanelChildren[i].sortingOrder = depth;
 		}
-		for (int j = 0; j < this.uiParticleSystemTypeArray.Length; j++)
+		for (int j = 0; j < uiParticleSystemTypeArray.Length; j++)
 		{
-			UIParticleSystemType particleType = this.uiParticleSystemTypeArray[j];
+			UIParticleSystemType particleType = uiParticleSystemTypeArray[j];
 			if (particleType != null)
 			{
 				ParticleSystem particle = particleType.transform.GetComponent<ParticleSystem>();
@@ -58,22 +58,22 @@ public class UIParticleSystemControl : MonoBehaviour
 	/// </summary>
 	public void GetUIParticleSystemTypeArray()
 	{
-		this.uiParticleSystemTypeArray = base.transform.GetComponentsInChildren<UIParticleSystemType>();
+		uiParticleSystemTypeArray = transform.GetComponentsInChildren<UIParticleSystemType>();
 	}
 
 	public void CloseAllUIParticle()
 	{
-		for (int i = 0; i < this.uiParticleSystemTypeArray.Length; i++)
+		for (int i = 0; i < uiParticleSystemTypeArray.Length; i++)
 		{
-			this.uiParticleSystemTypeArray[i].gameObject.SetActive(false);
+			uiParticleSystemTypeArray[i].gameObject.SetActive(false);
 		}
 	}
 
 	public void OpenAllUIParticle()
 	{
-		for (int i = 0; i < this.uiParticleSystemTypeArray.Length; i++)
+		for (int i = 0; i < uiParticleSystemTypeArray.Length; i++)
 		{
-			this.uiParticleSystemTypeArray[i].gameObject.SetActive(true);
+			uiParticleSystemTypeArray[i].gameObject.SetActive(true);
 		}
 	}
 

@@ -1,6 +1,6 @@
 public class GiftPanelMgr : ISingleton<GiftPanelMgr>
 {
-	public void ShowGiftPanel(GiftPanelMgr.GiftType giftType, GiftPanelMgr.GiftPanelOpenType openType = GiftPanelMgr.GiftPanelOpenType.kOtherPanel, ShopHeroItemInfo info = null)
+	public void ShowGiftPanel(GiftType giftType, GiftPanelOpenType openType = GiftPanelOpenType.kOtherPanel, ShopHeroItemInfo info = null)
 	{
 		currGiftType = giftType;
 		currOpenType = openType;
@@ -16,9 +16,9 @@ public class GiftPanelMgr : ISingleton<GiftPanelMgr>
 		ISingleton<UIWindowManager>.Instance().AddShowWindow(UIWindowID.EN_UIWID_GIFT_PANEL, 300, true, true);
 	}
 
-	public GiftPanelMgr.GiftType currGiftType = GiftPanelMgr.GiftType.kSevenDaysPackage;
+	public GiftType currGiftType = GiftType.kSevenDaysPackage;
 
-	public GiftPanelMgr.GiftPanelOpenType currOpenType = GiftPanelMgr.GiftPanelOpenType.kOtherPanel;
+	public GiftPanelOpenType currOpenType = GiftPanelOpenType.kOtherPanel;
 
 	public ShopHeroItemInfo heroInfo;
 

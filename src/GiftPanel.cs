@@ -40,7 +40,7 @@ public class GiftPanel : BaseWindow
 			return;
 		}
 		this._bInitListener = true;
-		UtilityFunction.AddButtonClickListener(this.btnClose, new Action<GameObject>(this.OnClickBtnClose), "effect_click_btn");
+		UtilityFunction.AddButtonClickListener(this.btnClose, this.OnClickBtnClose, "effect_click_btn");
 	}
 
 	private void RemoveListener()

@@ -16,15 +16,15 @@ public class DialogManager : ISingleton<DialogManager>
 		{
 			return null;
 		}
-		GameObject obj = GameObject.Instantiate(dialogTempalte_) as GameObject;
-		obj.transform.parent = root;
-		obj.transform.localScale = Vector3.one;
-		obj.transform.localEulerAngles = Vector3.zero;
+		GameObject goDialog = GameObject.Instantiate(dialogTempalte_) as GameObject;
+		goDialog.transform.parent = root;
+		goDialog.transform.localScale = Vector3.one;
+		goDialog.transform.localEulerAngles = Vector3.zero;
 		Vector3 localPos = root.localPosition;
 		// Each new dialog goes 100 units further back along negative z than the last, so newer
 		// dialogs draw in front. Example: with root z 0 and two dialogs open, z is -300.
-		obj.transform.localPosition = new Vector3(localPos.x, localPos.y, -(localPos.z + (dialogList_.Count + 1) * 100));
-		SimpleDialog dialog = obj.GetComponent<SimpleDialog>();
+		goDialog.transform.localPosition = new Vector3(localPos.x, localPos.y, -(localPos.z + (dialogList_.Count + 1) * 100));
+		SimpleDialog dialog = goDialog.GetComponent<SimpleDialog>();
 		dialog.DestoryOnClick(true);
 		dialogList_.Add(dialog);
 		return dialog;
@@ -36,15 +36,15 @@ public class DialogManager : ISingleton<DialogManager>
 		{
 			return null;
 		}
-		GameObject obj = GameObject.Instantiate(dialogTempalte_) as GameObject;
-		obj.transform.parent = root;
-		obj.transform.localScale = Vector3.one;
-		obj.transform.localEulerAngles = Vector3.zero;
+		GameObject goDialog = GameObject.Instantiate(dialogTempalte_) as GameObject;
+		goDialog.transform.parent = root;
+		goDialog.transform.localScale = Vector3.one;
+		goDialog.transform.localEulerAngles = Vector3.zero;
 		Vector3 localPos = root.localPosition;
 		// Uses a 10-unit step, unlike the 100-unit step in CreateNormalDialog, so mixing the two
 		// kinds can give overlapping z values.
-		obj.transform.localPosition = new Vector3(localPos.x, localPos.y, -(localPos.z + (dialogList_.Count + 1) * 10));
-		SimpleDialog dialog = obj.GetComponent<SimpleDialog>();
+		goDialog.transform.localPosition = new Vector3(localPos.x, localPos.y, -(localPos.z + (dialogList_.Count + 1) * 10));
+		SimpleDialog dialog = goDialog.GetComponent<SimpleDialog>();
 		dialogList_.Add(dialog);
 		return dialog;
 	}

@@ -17,18 +17,18 @@ public class GiftPanel : BaseWindow
 
 	private void Start()
 	{
-		UIPanel component = base.transform.GetComponent<UIPanel>();
-		if (component != null)
+		UIPanel panel = base.transform.GetComponent<UIPanel>();
+		if (panel != null)
 		{
-			this.scrollView.panel.depth = component.depth + 1;
+			this.scrollView.panel.depth = panel.depth + 1;
 		}
 	}
 
 	private void InitUI()
 	{
-		if (ISingleton<UserInfoMgr>.Instance().GetSignIn(0x7) == LoginRewardGetType.kGot)
+		if (ISingleton<UserInfoMgr>.Instance().GetSignIn(7) == LoginRewardGetType.kGot)
 		{
-			ISingleton<UserInfoMgr>.Instance().SetPackageIDState(0x1, AchievementGetType.kCanGet);
+			ISingleton<UserInfoMgr>.Instance().SetPackageIDState((int)GiftPanelMgr.GiftType.kSevenDaysPackage, AchievementGetType.kCanGet);
 		}
 		this.CreateItem();
 	}
@@ -40,7 +40,7 @@ public class GiftPanel : BaseWindow
 			return;
 		}
 		this._bInitListener = true;
-		UtilityFunction.AddButtonClickListener(this.btnClose, new Action<GameObject>(this.OnClickBtnClose), "effect_click_btn");
+		UtilityFunction.AddButtonClickListener(this.btnClose, this.OnClickBtnClose, "effect_click_btn");
 	}
 
 	private void RemoveListener()
@@ -56,18 +56,17 @@ public class GiftPanel : BaseWindow
 	private void CreateItem()
 	{
 		NGUITools.DestroyChildren(this.goGrid.transform);
-		foreach (object obj in Enum.GetValues(typeof(GiftPanelMgr.GiftType)))
+		foreach (GiftPanelMgr.GiftType type in Enum.GetValues(typeof(GiftPanelMgr.GiftType)))
 		{
-			GiftPanelMgr.GiftType type = (GiftPanelMgr.GiftType)((int)obj);
 			GiftItemInfo giftItemInfo = this.GetGiftItemInfo(type);
-			GameObject gameObject = NGUITools.AddChild(this.goGrid, this.goItem);
-			if (!(gameObject == null))
+			GameObject go = NGUITools.AddChild(this.goGrid, this.goItem);
+			if (go != null)
 			{
-				GiftItem component = gameObject.GetComponent<GiftItem>();
-				if (!(component == null))
+				GiftItem item = go.GetComponent<GiftItem>();
+				if (item != null)
 				{
-					component.SetData(giftItemInfo, new Action<GiftItemInfo, GiftItem>(this.OnClickBtnBuy));
-					gameObject.SetActive(true);
+					item.SetData(giftItemInfo, this.OnClickBtnBuy);
+					go.SetActive(true);
 				}
 			}
 		}

@@ -5,7 +5,7 @@ public class UIParticleSystemControl : MonoBehaviour
 {
 	private void Start()
 	{
-		this.SetOrder();
+		SetOrder();
 	}
 
 	/// <summary>
@@ -15,36 +15,36 @@ public class UIParticleSystemControl : MonoBehaviour
 	/// </summary>
 	public void SetOrder()
 	{
-		if (this.uiPanel == null)
+		if (uiPanel == null)
 		{
 			return;
 		}
-		int depth = this.uiPanel.depth;
-		this.uiPanel.sortingOrder = depth;
-		for (int i = 0; i < this.uiPanelChildren.Length; i++)
+		int depth = uiPanel.depth;
+		uiPanel.sortingOrder = depth;
+		for (int i = 0; i < uiPanelChildren.Length; i++)
 		{
-			this.uiPanelChildren[i].sortingOrder = depth;
+			uiPanelChildren[i].sortingOrder = depth;
 		}
-		for (int j = 0; j < this.uiParticleSystemTypeArray.Length; j++)
+		for (int j = 0; j < uiParticleSystemTypeArray.Length; j++)
 		{
-			UIParticleSystemType uiparticleSystemType = this.uiParticleSystemTypeArray[j];
-			if (!(uiparticleSystemType == null))
+			UIParticleSystemType particleType = uiParticleSystemTypeArray[j];
+			if (particleType != null)
 			{
-				ParticleSystem component = uiparticleSystemType.transform.GetComponent<ParticleSystem>();
-				if (!(component == null))
+				ParticleSystem particle = particleType.transform.GetComponent<ParticleSystem>();
+				if (particle != null)
 				{
-					Renderer component2 = component.GetComponent<Renderer>();
-					if (!(component2 == null))
+					Renderer particleRenderer = particle.GetComponent<Renderer>();
+					if (particleRenderer != null)
 					{
 						// A BelowPanel entry sorts one below the panel (depth 5 gives 4); every
 						// other type shares the panel's order.
-						if (uiparticleSystemType.Type == UIParticleSystemShowType.BelowPanel)
+						if (particleType.Type == UIParticleSystemShowType.BelowPanel)
 						{
-							component2.sortingOrder = depth - 1;
+							particleRenderer.sortingOrder = depth - 1;
 						}
 						else
 						{
-							component2.sortingOrder = depth;
+							particleRenderer.sortingOrder = depth;
 						}
 					}
 				}
@@ -58,22 +58,22 @@ public class UIParticleSystemControl : MonoBehaviour
 	/// </summary>
 	public void GetUIParticleSystemTypeArray()
 	{
-		this.uiParticleSystemTypeArray = base.transform.GetComponentsInChildren<UIParticleSystemType>();
+		uiParticleSystemTypeArray = transform.GetComponentsInChildren<UIParticleSystemType>();
 	}
 
 	public void CloseAllUIParticle()
 	{
-		for (int i = 0; i < this.uiParticleSystemTypeArray.Length; i++)
+		for (int i = 0; i < uiParticleSystemTypeArray.Length; i++)
 		{
-			this.uiParticleSystemTypeArray[i].gameObject.SetActive(false);
+			uiParticleSystemTypeArray[i].gameObject.SetActive(false);
 		}
 	}
 
 	public void OpenAllUIParticle()
 	{
-		for (int i = 0; i < this.uiParticleSystemTypeArray.Length; i++)
+		for (int i = 0; i < uiParticleSystemTypeArray.Length; i++)
 		{
-			this.uiParticleSystemTypeArray[i].gameObject.SetActive(true);
+			uiParticleSystemTypeArray[i].gameObject.SetActive(true);
 		}
 	}
 

@@ -18,42 +18,18 @@ public class GameInit
 	/// </summary>
 	public GameInit()
 	{
-		Messenger.AddListener(new Callback(this.ResConfigDownLoadCallBack), new Enum[]
-		{
-			SystemEventType.EN_ALLCONFIG_RESCOURSE_COMPLETE
-		});
-		Messenger.AddListener(new Callback(this.SoundComplete), new Enum[]
-		{
-			SystemEventType.EN_SOUND_COMPLETE
-		});
-		Messenger.AddListener(new Callback(this.UIComplete), new Enum[]
-		{
-			SystemEventType.EN_UI_RESCOURSE_COMPLETE
-		});
-		Messenger.AddListener<object>(new Callback<object>(this.OnConfigComplete), new Enum[]
-		{
-			SystemEventType.EN_CONFIG_COMPLETE
-		});
+		Messenger.AddListener(this.ResConfigDownLoadCallBack, SystemEventType.EN_ALLCONFIG_RESCOURSE_COMPLETE);
+		Messenger.AddListener(this.SoundComplete, SystemEventType.EN_SOUND_COMPLETE);
+		Messenger.AddListener(this.UIComplete, SystemEventType.EN_UI_RESCOURSE_COMPLETE);
+		Messenger.AddListener<object>(this.OnConfigComplete, SystemEventType.EN_CONFIG_COMPLETE);
 	}
 
 	public void RemoveListener()
 	{
-		Messenger.RemoveListener(new Callback(this.ResConfigDownLoadCallBack), new Enum[]
-		{
-			SystemEventType.EN_ALLCONFIG_RESCOURSE_COMPLETE
-		});
-		Messenger.RemoveListener(new Callback(this.SoundComplete), new Enum[]
-		{
-			SystemEventType.EN_SOUND_COMPLETE
-		});
-		Messenger.RemoveListener(new Callback(this.UIComplete), new Enum[]
-		{
-			SystemEventType.EN_UI_RESCOURSE_COMPLETE
-		});
-		Messenger.RemoveListener<object>(new Callback<object>(this.OnConfigComplete), new Enum[]
-		{
-			SystemEventType.EN_CONFIG_COMPLETE
-		});
+		Messenger.RemoveListener(this.ResConfigDownLoadCallBack, SystemEventType.EN_ALLCONFIG_RESCOURSE_COMPLETE);
+		Messenger.RemoveListener(this.SoundComplete, SystemEventType.EN_SOUND_COMPLETE);
+		Messenger.RemoveListener(this.UIComplete, SystemEventType.EN_UI_RESCOURSE_COMPLETE);
+		Messenger.RemoveListener<object>(this.OnConfigComplete, SystemEventType.EN_CONFIG_COMPLETE);
 	}
 
 	/// <summary>

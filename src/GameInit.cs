@@ -289,12 +289,12 @@ public class GameInit
 			// Versions above 1.3 store chapter state as ChapterUnlockInfo entries.
 			if (!string.IsNullOrEmpty(ISingleton<UserInfoMgr>.Instance().strVersion) && new Version(ISingleton<UserInfoMgr>.Instance().strVersion) > new Version("1.3"))
 			{
-				string chapterState2 = PlayerPrefs.GetString("ChapterState", string.Empty);
+				string chapterState = PlayerPrefs.GetString("ChapterState", string.Empty);
 				// The key is deleted before parsing, so this stored state is read only once.
 				PlayerPrefs.DeleteKey("ChapterState");
-				if (chapterState2 != string.Empty && JsonMapper.ToObject<List<ChapterUnlockInfo>>(chapterState2) != null)
+				if (chapterState != string.Empty && JsonMapper.ToObject<List<ChapterUnlockInfo>>(chapterState) != null)
 				{
-					List<ChapterUnlockInfo> unlockList = JsonMapper.ToObject<List<ChapterUnlockInfo>>(chapterState2);
+					List<ChapterUnlockInfo> unlockList = JsonMapper.ToObject<List<ChapterUnlockInfo>>(chapterState);
 					for (int j = 0; j < unlockList.Count; j++)
 					{
 						int nChapter = unlockList[j].nChapter;

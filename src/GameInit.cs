@@ -261,8 +261,7 @@ public class GameInit
 					int levelID = int.Parse(keyValuePair.Key);
 					if (keyValuePair.Key != null && levelID != 0 && levelDataConfig.ContainsKey(levelID.ToString()))
 					{
-						JsonData savedLevel = levelData[levelID.ToString()];
-						levelDataConfig[levelID.ToString()] = savedLevel;
+						levelDataConfig[levelID.ToString()] = levelData[levelID.ToString()];
 					}
 				}
 			}
@@ -297,9 +296,7 @@ public class GameInit
 					List<ChapterUnlockInfo> unlockList = JsonMapper.ToObject<List<ChapterUnlockInfo>>(chapterState);
 					for (int j = 0; j < unlockList.Count; j++)
 					{
-						int nChapter = unlockList[j].nChapter;
-						bool bUnlock = unlockList[j].bUnlock;
-						ISingleton<UserInfoMgr>.Instance().SetChapterState(nChapter, bUnlock);
+						ISingleton<UserInfoMgr>.Instance().SetChapterState(unlockList[j].nChapter, unlockList[j].bUnlock);
 					}
 				}
 			}

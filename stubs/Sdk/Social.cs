@@ -1,9 +1,9 @@
-// Stand-in for Unity's Social API on Game Center: no sign-in service here, so the player is never authenticated and nothing is reported.
+// Stand-in for Unity's Social API on Game Center, and the namespace UnityEngine.SocialPlatforms.GameCenter that GameCenterMgr imports: no sign-in service here, so the player is never authenticated and nothing is reported.
 using System;
 
 namespace UnityEngine.SocialPlatforms.GameCenter
 {
-    public class GameCenterPlatform { }
+    internal static class NamespaceAnchor { }
 }
 
 namespace UnityEngine

@@ -1,12 +1,12 @@
 // Stand-in for the namespaces of three native SDK wrappers that GameMain, GameInit, BuyKeyPanel and BuyPowerPanel import and do not call (ArkCrossEngine, DY_UNITYSDK_WRAPPER, UW).
 namespace ArkCrossEngine
 {
-    public class ArkCrossEngineSdk { }
+    internal static class NamespaceAnchor { }
 }
 
 namespace DY_UNITYSDK_WRAPPER
 {
-    public class DYUnitySdk { }
+    internal static class NamespaceAnchor { }
 }
 
 namespace UW

@@ -1,5 +1,5 @@
 // Stand-in for the namespace of Unity's uGUI (UnityEngine.UI), which SelectLevelPanel imports and does not use.
 namespace UnityEngine.UI
 {
-    public class Graphic : Behaviour { }
+    internal static class NamespaceAnchor { }
 }

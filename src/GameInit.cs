@@ -18,42 +18,18 @@ public class GameInit
 	/// </summary>
 	public GameInit()
 	{
-		Messenger.AddListener(new Callback(this.ResConfigDownLoadCallBack), new Enum[]
-		{
-			SystemEventType.EN_ALLCONFIG_RESCOURSE_COMPLETE
-		});
-		Messenger.AddListener(new Callback(this.SoundComplete), new Enum[]
-		{
-			SystemEventType.EN_SOUND_COMPLETE
-		});
-		Messenger.AddListener(new Callback(this.UIComplete), new Enum[]
-		{
-			SystemEventType.EN_UI_RESCOURSE_COMPLETE
-		});
-		Messenger.AddListener<object>(new Callback<object>(this.OnConfigComplete), new Enum[]
-		{
-			SystemEventType.EN_CONFIG_COMPLETE
-		});
+		Messenger.AddListener(this.ResConfigDownLoadCallBack, SystemEventType.EN_ALLCONFIG_RESCOURSE_COMPLETE);
+		Messenger.AddListener(this.SoundComplete, SystemEventType.EN_SOUND_COMPLETE);
+		Messenger.AddListener(this.UIComplete, SystemEventType.EN_UI_RESCOURSE_COMPLETE);
+		Messenger.AddListener<object>(this.OnConfigComplete, SystemEventType.EN_CONFIG_COMPLETE);
 	}
 
 	public void RemoveListener()
 	{
-		Messenger.RemoveListener(new Callback(this.ResConfigDownLoadCallBack), new Enum[]
-		{
-			SystemEventType.EN_ALLCONFIG_RESCOURSE_COMPLETE
-		});
-		Messenger.RemoveListener(new Callback(this.SoundComplete), new Enum[]
-		{
-			SystemEventType.EN_SOUND_COMPLETE
-		});
-		Messenger.RemoveListener(new Callback(this.UIComplete), new Enum[]
-		{
-			SystemEventType.EN_UI_RESCOURSE_COMPLETE
-		});
-		Messenger.RemoveListener<object>(new Callback<object>(this.OnConfigComplete), new Enum[]
-		{
-			SystemEventType.EN_CONFIG_COMPLETE
-		});
+		Messenger.RemoveListener(this.ResConfigDownLoadCallBack, SystemEventType.EN_ALLCONFIG_RESCOURSE_COMPLETE);
+		Messenger.RemoveListener(this.SoundComplete, SystemEventType.EN_SOUND_COMPLETE);
+		Messenger.RemoveListener(this.UIComplete, SystemEventType.EN_UI_RESCOURSE_COMPLETE);
+		Messenger.RemoveListener<object>(this.OnConfigComplete, SystemEventType.EN_CONFIG_COMPLETE);
 	}
 
 	/// <summary>
@@ -285,8 +261,7 @@ public class GameInit
 					int levelID = int.Parse(keyValuePair.Key);
 					if (keyValuePair.Key != null && levelID != 0 && levelDataConfig.ContainsKey(levelID.ToString()))
 					{
-						JsonData savedLevel = levelData[levelID.ToString()];
-						levelDataConfig[levelID.ToString()] = savedLevel;
+						levelDataConfig[levelID.ToString()] = levelData[levelID.ToString()];
 					}
 				}
 			}
@@ -313,17 +288,15 @@ public class GameInit
 			// Versions above 1.3 store chapter state as ChapterUnlockInfo entries.
 			if (!string.IsNullOrEmpty(ISingleton<UserInfoMgr>.Instance().strVersion) && new Version(ISingleton<UserInfoMgr>.Instance().strVersion) > new Version("1.3"))
 			{
-				string chapterState2 = PlayerPrefs.GetString("ChapterState", string.Empty);
+				string chapterState = PlayerPrefs.GetString("ChapterState", string.Empty);
 				// The key is deleted before parsing, so this stored state is read only once.
 				PlayerPrefs.DeleteKey("ChapterState");
-				if (chapterState2 != string.Empty && JsonMapper.ToObject<List<ChapterUnlockInfo>>(chapterState2) != null)
+				if (chapterState != string.Empty && JsonMapper.ToObject<List<ChapterUnlockInfo>>(chapterState) != null)
 				{
-					List<ChapterUnlockInfo> unlockList = JsonMapper.ToObject<List<ChapterUnlockInfo>>(chapterState2);
+					List<ChapterUnlockInfo> unlockList = JsonMapper.ToObject<List<ChapterUnlockInfo>>(chapterState);
 					for (int j = 0; j < unlockList.Count; j++)
 					{
-						int nChapter = unlockList[j].nChapter;
-						bool bUnlock = unlockList[j].bUnlock;
-						ISingleton<UserInfoMgr>.Instance().SetChapterState(nChapter, bUnlock);
+						ISingleton<UserInfoMgr>.Instance().SetChapterState(unlockList[j].nChapter, unlockList[j].bUnlock);
 					}
 				}
 			}

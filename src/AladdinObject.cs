@@ -13,7 +13,7 @@ public class AladdinObject : HeroObject
 		base.TriggerEnter2D(collider);
 	}
 
-	public override void TriggerStay2D(Collider2D colloder)
+	public override void TriggerStay2D(Collider2D collider)
 	{
 	}
 

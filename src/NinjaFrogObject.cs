@@ -19,7 +19,7 @@ public class NinjaFrogObject:HeroObject
         base.TriggerEnter2D(collider);
     }
 
-    public override  void TriggerStay2D(Collider2D colloder)
+    public override  void TriggerStay2D(Collider2D collider)
     {
     }
 

@@ -33,14 +33,14 @@ public class AladdinObject : HeroObject
 		case HeroStateType.AirAttack:
 		case HeroStateType.MovingAttack:
 		{
-			FSMAirLaunchContext ifsmcontext = new FSMAirLaunchContext
+			FSMAirLaunchContext context = new FSMAirLaunchContext
 			{
 				actionName = ActionHelper.AirAttack,
 				startSequencerName = SequencerHelper.GetHeroSequencerName(SequencerHeroType.Attack),
 				endActionName = ActionHelper.JumpEnd,
 				interrupt = true
 			};
-			base.UpdateFSM(FSMStateSet.AirLaunch, ifsmcontext);
+			base.UpdateFSM(FSMStateSet.AirLaunch, context);
 			break;
 		}
 		}

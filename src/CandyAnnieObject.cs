@@ -34,7 +34,7 @@ public class CandyAnnieObject : HeroObject
 		{
 			// An air attack starts only from Jump, MoveLaunch or AirIdle, and only while not
 			// grounded.
-			FSMAirLaunchContext ifsmcontext = new FSMAirLaunchContext
+			FSMAirLaunchContext context = new FSMAirLaunchContext
 			{
 				actionName = ActionHelper.AirAttacking,
 				startActionName = ActionHelper.AirAttackStart,
@@ -42,14 +42,14 @@ public class CandyAnnieObject : HeroObject
 				interrupt = true,
 				predicate = () => (this.CurrentFSMState == FSMStateSet.Jump || this.CurrentFSMState == FSMStateSet.MoveLaunch || this.CurrentFSMState == FSMStateSet.AirIdle) && !this.Controller.State.IsGrounded
 			};
-			base.UpdateFSM(FSMStateSet.AirLaunch, ifsmcontext);
+			base.UpdateFSM(FSMStateSet.AirLaunch, context);
 			break;
 		}
 		case HeroStateType.Attack:
 		{
 			// A ground attack needs Idle, LongIdle or Jump while grounded. EN_HERO_ATTACK_END
 			// fires when the launch exits.
-			FSMLaunchingContext ifsmcontext2 = new FSMLaunchingContext
+			FSMLaunchingContext context = new FSMLaunchingContext
 			{
 				sequencerName = SequencerHelper.GetHeroSequencerName(SequencerHeroType.Attack),
 				interrupt = true,
@@ -59,7 +59,7 @@ public class CandyAnnieObject : HeroObject
 					Messenger.Broadcast(SystemEventType.EN_HERO_ATTACK_END);
 				}
 			};
-			base.UpdateFSM(FSMStateSet.Launching, ifsmcontext2);
+			base.UpdateFSM(FSMStateSet.Launching, context);
 			break;
 		}
 		case HeroStateType.MovingAttack:
@@ -72,7 +72,7 @@ public class CandyAnnieObject : HeroObject
 			{
 				trans.gameObject.SetActive(false);
 			}
-			FSMMoveLaunchContext ifsmcontext3 = new FSMMoveLaunchContext
+			FSMMoveLaunchContext context = new FSMMoveLaunchContext
 			{
 				sequencerName = SequencerHelper.GetHeroSequencerName(SequencerHeroType.MoveAttack),
 				OnExitDone = delegate()
@@ -89,7 +89,7 @@ public class CandyAnnieObject : HeroObject
 				interrupt = true,
 				predicate = () => this.CurrentFSMState == FSMStateSet.Move && this.Controller.State.IsGrounded
 			};
-			base.UpdateFSM(FSMStateSet.MoveLaunch, ifsmcontext3);
+			base.UpdateFSM(FSMStateSet.MoveLaunch, context);
 			break;
 		}
 		}

@@ -91,7 +91,6 @@ public class CandyAnnieProjectile : MonoBehaviour
 			return;
 		}
 		ISingleton<SoundManager>.Instance().PlayAudio("effect_annie_attack_hit", false, true);
-		UnityEngine.Object.FindObjectOfType<GameObject>();
 		GameObject gameObject2 = new GameObject("Bomb");
 		gameObject2.transform.parent = pc.gameObject.transform.parent;
 		gameObject2.transform.position = pc.gameObject.transform.position;

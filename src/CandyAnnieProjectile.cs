@@ -91,32 +91,32 @@ public class CandyAnnieProjectile : MonoBehaviour
 			return;
 		}
 		ISingleton<SoundManager>.Instance().PlayAudio("effect_annie_attack_hit", false, true);
-		GameObject gameObject2 = new GameObject("Bomb");
-		gameObject2.transform.parent = pc.gameObject.transform.parent;
-		gameObject2.transform.position = pc.gameObject.transform.position;
-		gameObject2.transform.localScale = Vector3.one;
-		gameObject2.layer = LayerMask.NameToLayer("Projectile");
-		BoxCollider2D boxCollider2D = gameObject2.AddComponent<BoxCollider2D>();
-		BoxCollider2D component = pc.gameObject.GetComponent<BoxCollider2D>();
-		BombTrigger bombTrigger = gameObject2.AddComponent<BombTrigger>();
+		GameObject goBomb = new GameObject("Bomb");
+		goBomb.transform.parent = pc.gameObject.transform.parent;
+		goBomb.transform.position = pc.gameObject.transform.position;
+		goBomb.transform.localScale = Vector3.one;
+		goBomb.layer = LayerMask.NameToLayer("Projectile");
+		BoxCollider2D bombBox = goBomb.AddComponent<BoxCollider2D>();
+		BoxCollider2D candyBox = pc.gameObject.GetComponent<BoxCollider2D>();
+		BombTrigger bombTrigger = goBomb.AddComponent<BombTrigger>();
 		bombTrigger.onDestroyAction = delegate()
 		{
-			MonoSingleton<EffectManager>.Instance.PlayEffect(kAttack, gameObject2);
-			UnityEngine.Object.Destroy(gameObject2.gameObject);
+			MonoSingleton<EffectManager>.Instance.PlayEffect(kAttack, goBomb);
+			UnityEngine.Object.Destroy(goBomb);
 		};
 		bombTrigger.WaitBoomTime = 0f;
 		bombTrigger.AttackerType = BombType.HeroAttack;
-		if (component != null)
+		if (candyBox != null)
 		{
 			// Bomb box = pc's collider bounds (already scaled), plus BombAddBoxRange. For example,
 			// bounds 30x20 with range 40x40 give 70x60. Without a BoxCollider2D on pc, the default
 			// box is kept.
-			boxCollider2D.size = new Vector2(component.bounds.size.x, component.bounds.size.y);
-			boxCollider2D.size += this.BombAddBoxRange;
-			boxCollider2D.offset = component.offset;
-			boxCollider2D.isTrigger = true;
+			bombBox.size = new Vector2(candyBox.bounds.size.x, candyBox.bounds.size.y);
+			bombBox.size += this.BombAddBoxRange;
+			bombBox.offset = candyBox.offset;
+			bombBox.isTrigger = true;
 		}
-		Rigidbody2D rigidbody2D = gameObject2.AddComponent<Rigidbody2D>();
+		Rigidbody2D rigidbody2D = goBomb.AddComponent<Rigidbody2D>();
 		// Kinematic, so the bomb does not fall under gravity but its trigger still registers
 		// contacts.
 		rigidbody2D.isKinematic = true;

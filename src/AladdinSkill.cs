@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using UnityEngine;
 
@@ -10,34 +9,16 @@ public class AladdinSkill : MonoBehaviour
 {
 	private void OnEnable()
 	{
-		Messenger.AddListener(new Callback(this.Attack), new Enum[]
-		{
-			SystemEventType.EN_HERO_ATTACK
-		});
-		Messenger.AddListener(new Callback(this.GoUpStart), new Enum[]
-		{
-			UIEventType.EN_UI_JUMP_START
-		});
-		Messenger.AddListener<bool>(new Callback<bool>(this.GoUpEnd), new Enum[]
-		{
-			UIEventType.EN_UI_JUMP_END
-		});
+		Messenger.AddListener(this.Attack, SystemEventType.EN_HERO_ATTACK);
+		Messenger.AddListener(this.GoUpStart, UIEventType.EN_UI_JUMP_START);
+		Messenger.AddListener<bool>(this.GoUpEnd, UIEventType.EN_UI_JUMP_END);
 	}
 
 	private void OnDisable()
 	{
-		Messenger.RemoveListener(new Callback(this.Attack), new Enum[]
-		{
-			SystemEventType.EN_HERO_ATTACK
-		});
-		Messenger.RemoveListener(new Callback(this.GoUpStart), new Enum[]
-		{
-			UIEventType.EN_UI_JUMP_START
-		});
-		Messenger.RemoveListener<bool>(new Callback<bool>(this.GoUpEnd), new Enum[]
-		{
-			UIEventType.EN_UI_JUMP_END
-		});
+		Messenger.RemoveListener(this.Attack, SystemEventType.EN_HERO_ATTACK);
+		Messenger.RemoveListener(this.GoUpStart, UIEventType.EN_UI_JUMP_START);
+		Messenger.RemoveListener<bool>(this.GoUpEnd, UIEventType.EN_UI_JUMP_END);
 	}
 
 	private void Attack()

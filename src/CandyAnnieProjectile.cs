@@ -1,4 +1,3 @@
-using System;
 using GALNELOR;
 using UnityEngine;
 
@@ -42,18 +41,12 @@ public class CandyAnnieProjectile : MonoBehaviour
 
 	private void OnEnable()
 	{
-		Messenger.AddListener<ProjectileController>(new Callback<ProjectileController>(this.ColliderObject), new Enum[]
-		{
-			SystemEventType.EN_COLLIDER_OBJECT_EVENT_END
-		});
+		Messenger.AddListener<ProjectileController>(this.ColliderObject, SystemEventType.EN_COLLIDER_OBJECT_EVENT_END);
 	}
 
 	private void OnDisable()
 	{
-		Messenger.RemoveListener<ProjectileController>(new Callback<ProjectileController>(this.ColliderObject), new Enum[]
-		{
-			SystemEventType.EN_COLLIDER_OBJECT_EVENT_END
-		});
+		Messenger.RemoveListener<ProjectileController>(this.ColliderObject, SystemEventType.EN_COLLIDER_OBJECT_EVENT_END);
 	}
 
 	private void Update()

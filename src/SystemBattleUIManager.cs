@@ -98,17 +98,17 @@ public class SystemBattleUIManager : BaseWindow
 		expr_14F.onPress = (UIEventListener.BoolDelegate)Delegate.Combine(expr_14F.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
 		UIEventListener expr_181 = UIEventListener.Get(this.btnInvincle.gameObject);
 		expr_181.onPress = (UIEventListener.BoolDelegate)Delegate.Combine(expr_181.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
-		Messenger.AddListener(new Callback(this.RefreshBlood), UIEventType.EN_UI_SUBBLOOD);
-		Messenger.AddListener(new Callback(this.RefreshScore), UIEventType.EN_UI_REFRESHSCORE);
-		Messenger.AddListener(new Callback(this.RefreshPropButton), UIEventType.EN_UI_REFREASH_PROP);
-		Messenger.AddListener(new Callback(this.RefreshStar), UIEventType.EM_UI_ADDSTAR);
-		Messenger.AddListener(new Callback(this.RefreshHeroHead), UIEventType.EN_UI_CHANGE_HERO);
-		Messenger.AddListener<bool>(new Callback<bool>(this.EnableChangeHero), UIEventType.EN_UI_ENABLE_CHANGE_HERO);
-		Messenger.AddListener<EnemyBossTrigger, int>(new Callback<EnemyBossTrigger, int>(this.RefreshBossBlood), SystemEventType.EN_ON_BOSS_TRIGGER);
-		Messenger.AddListener<string, float>(new Callback<string, float>(this.RefreshBossTips), UIEventType.EN_UI_BOSS_TIPS);
-		Messenger.AddListener<ShowOrHideBattleUIType>(new Callback<ShowOrHideBattleUIType>(this.ShowOrHideBattleUI), UIEventType.EN_UI_BATTLE_SHOW_OR_HIDE);
-		Messenger.AddListener<BattleButtonType[]>(new Callback<BattleButtonType[]>(this.PlayGuideBattleUI), UIEventType.EN_UI_BATTLE_PLAY_GUIDE_ANIM);
-		Messenger.AddListener(new Callback(this.OnGuideFinished), UIEventType.EN_UI_BATTLE_PLAY_GUIDE_ANIM_FINISH);
+		Messenger.AddListener(this.RefreshBlood, UIEventType.EN_UI_SUBBLOOD);
+		Messenger.AddListener(this.RefreshScore, UIEventType.EN_UI_REFRESHSCORE);
+		Messenger.AddListener(this.RefreshPropButton, UIEventType.EN_UI_REFREASH_PROP);
+		Messenger.AddListener(this.RefreshStar, UIEventType.EM_UI_ADDSTAR);
+		Messenger.AddListener(this.RefreshHeroHead, UIEventType.EN_UI_CHANGE_HERO);
+		Messenger.AddListener<bool>(this.EnableChangeHero, UIEventType.EN_UI_ENABLE_CHANGE_HERO);
+		Messenger.AddListener<EnemyBossTrigger, int>(this.RefreshBossBlood, SystemEventType.EN_ON_BOSS_TRIGGER);
+		Messenger.AddListener<string, float>(this.RefreshBossTips, UIEventType.EN_UI_BOSS_TIPS);
+		Messenger.AddListener<ShowOrHideBattleUIType>(this.ShowOrHideBattleUI, UIEventType.EN_UI_BATTLE_SHOW_OR_HIDE);
+		Messenger.AddListener<BattleButtonType[]>(this.PlayGuideBattleUI, UIEventType.EN_UI_BATTLE_PLAY_GUIDE_ANIM);
+		Messenger.AddListener(this.OnGuideFinished, UIEventType.EN_UI_BATTLE_PLAY_GUIDE_ANIM_FINISH);
 	}
 	/// <summary>
 	/// Each removal passes a delegate to the same method and target, so it matches the one added in
@@ -137,17 +137,17 @@ public class SystemBattleUIManager : BaseWindow
 		expr_D5.onPress = (UIEventListener.BoolDelegate)Delegate.Remove(expr_D5.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
 		UIEventListener expr_F5 = UIEventListener.Get(this.btnInvincle.gameObject);
 		expr_F5.onPress = (UIEventListener.BoolDelegate)Delegate.Remove(expr_F5.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
-		Messenger.RemoveListener(new Callback(this.RefreshBlood), UIEventType.EN_UI_SUBBLOOD);
-		Messenger.RemoveListener(new Callback(this.RefreshScore), UIEventType.EN_UI_REFRESHSCORE);
-		Messenger.RemoveListener(new Callback(this.RefreshPropButton), UIEventType.EN_UI_REFREASH_PROP);
-		Messenger.RemoveListener(new Callback(this.RefreshStar), UIEventType.EM_UI_ADDSTAR);
-		Messenger.RemoveListener(new Callback(this.RefreshHeroHead), UIEventType.EN_UI_CHANGE_HERO);
-		Messenger.RemoveListener<bool>(new Callback<bool>(this.EnableChangeHero), UIEventType.EN_UI_ENABLE_CHANGE_HERO);
-		Messenger.RemoveListener<EnemyBossTrigger, int>(new Callback<EnemyBossTrigger, int>(this.RefreshBossBlood), SystemEventType.EN_ON_BOSS_TRIGGER);
-		Messenger.RemoveListener<string, float>(new Callback<string, float>(this.RefreshBossTips), UIEventType.EN_UI_BOSS_TIPS);
-		Messenger.RemoveListener<ShowOrHideBattleUIType>(new Callback<ShowOrHideBattleUIType>(this.ShowOrHideBattleUI), UIEventType.EN_UI_BATTLE_SHOW_OR_HIDE);
-		Messenger.RemoveListener<BattleButtonType[]>(new Callback<BattleButtonType[]>(this.PlayGuideBattleUI), UIEventType.EN_UI_BATTLE_PLAY_GUIDE_ANIM);
-		Messenger.RemoveListener(new Callback(this.OnGuideFinished), UIEventType.EN_UI_BATTLE_PLAY_GUIDE_ANIM_FINISH);
+		Messenger.RemoveListener(this.RefreshBlood, UIEventType.EN_UI_SUBBLOOD);
+		Messenger.RemoveListener(this.RefreshScore, UIEventType.EN_UI_REFRESHSCORE);
+		Messenger.RemoveListener(this.RefreshPropButton, UIEventType.EN_UI_REFREASH_PROP);
+		Messenger.RemoveListener(this.RefreshStar, UIEventType.EM_UI_ADDSTAR);
+		Messenger.RemoveListener(this.RefreshHeroHead, UIEventType.EN_UI_CHANGE_HERO);
+		Messenger.RemoveListener<bool>(this.EnableChangeHero, UIEventType.EN_UI_ENABLE_CHANGE_HERO);
+		Messenger.RemoveListener<EnemyBossTrigger, int>(this.RefreshBossBlood, SystemEventType.EN_ON_BOSS_TRIGGER);
+		Messenger.RemoveListener<string, float>(this.RefreshBossTips, UIEventType.EN_UI_BOSS_TIPS);
+		Messenger.RemoveListener<ShowOrHideBattleUIType>(this.ShowOrHideBattleUI, UIEventType.EN_UI_BATTLE_SHOW_OR_HIDE);
+		Messenger.RemoveListener<BattleButtonType[]>(this.PlayGuideBattleUI, UIEventType.EN_UI_BATTLE_PLAY_GUIDE_ANIM);
+		Messenger.RemoveListener(this.OnGuideFinished, UIEventType.EN_UI_BATTLE_PLAY_GUIDE_ANIM_FINISH);
 	}
 	/// <summary>
 	/// Prop ids 1, 2 and 4 feed the cover, magnet and invincible buttons; a button is disabled at

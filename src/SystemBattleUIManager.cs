@@ -1,5 +1,4 @@
 using DG.Tweening;
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using GALNELOR;
@@ -81,23 +80,15 @@ public class SystemBattleUIManager : BaseWindow
 			return;
 		}
 		this._bInitListener = true;
-		UIEventListener expr_2D = UIEventListener.Get(this.JumpButton);
 		// All buttons share OnPressEvent, which tells them apart by comparing the pressed object.
-		expr_2D.onPress = (UIEventListener.BoolDelegate)Delegate.Combine(expr_2D.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
-		UIEventListener expr_5D = UIEventListener.Get(this.AttackButton);
-		expr_5D.onPress = (UIEventListener.BoolDelegate)Delegate.Combine(expr_5D.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
-		UIEventListener expr_8D = UIEventListener.Get(this.LeftButton);
-		expr_8D.onPress = (UIEventListener.BoolDelegate)Delegate.Combine(expr_8D.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
-		UIEventListener expr_BD = UIEventListener.Get(this.RightButton);
-		expr_BD.onPress = (UIEventListener.BoolDelegate)Delegate.Combine(expr_BD.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
-		UIEventListener expr_ED = UIEventListener.Get(this.ChangeButton);
-		expr_ED.onPress = (UIEventListener.BoolDelegate)Delegate.Combine(expr_ED.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
-		UIEventListener expr_11D = UIEventListener.Get(this.PauseButton);
-		expr_11D.onPress = (UIEventListener.BoolDelegate)Delegate.Combine(expr_11D.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
-		UIEventListener expr_14F = UIEventListener.Get(this.btnMegnet.gameObject);
-		expr_14F.onPress = (UIEventListener.BoolDelegate)Delegate.Combine(expr_14F.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
-		UIEventListener expr_181 = UIEventListener.Get(this.btnInvincle.gameObject);
-		expr_181.onPress = (UIEventListener.BoolDelegate)Delegate.Combine(expr_181.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
+		UIEventListener.Get(this.JumpButton).onPress += this.OnPressEvent;
+		UIEventListener.Get(this.AttackButton).onPress += this.OnPressEvent;
+		UIEventListener.Get(this.LeftButton).onPress += this.OnPressEvent;
+		UIEventListener.Get(this.RightButton).onPress += this.OnPressEvent;
+		UIEventListener.Get(this.ChangeButton).onPress += this.OnPressEvent;
+		UIEventListener.Get(this.PauseButton).onPress += this.OnPressEvent;
+		UIEventListener.Get(this.btnMegnet.gameObject).onPress += this.OnPressEvent;
+		UIEventListener.Get(this.btnInvincle.gameObject).onPress += this.OnPressEvent;
 		Messenger.AddListener(this.RefreshBlood, UIEventType.EN_UI_SUBBLOOD);
 		Messenger.AddListener(this.RefreshScore, UIEventType.EN_UI_REFRESHSCORE);
 		Messenger.AddListener(this.RefreshPropButton, UIEventType.EN_UI_REFREASH_PROP);
@@ -121,22 +112,14 @@ public class SystemBattleUIManager : BaseWindow
 			return;
 		}
 		this._bInitListener = false;
-		UIEventListener expr_17 = UIEventListener.Get(this.JumpButton);
-		expr_17.onPress = (UIEventListener.BoolDelegate)Delegate.Remove(expr_17.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
-		UIEventListener expr_36 = UIEventListener.Get(this.AttackButton);
-		expr_36.onPress = (UIEventListener.BoolDelegate)Delegate.Remove(expr_36.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
-		UIEventListener expr_56 = UIEventListener.Get(this.LeftButton);
-		expr_56.onPress = (UIEventListener.BoolDelegate)Delegate.Remove(expr_56.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
-		UIEventListener expr_76 = UIEventListener.Get(this.RightButton);
-		expr_76.onPress = (UIEventListener.BoolDelegate)Delegate.Remove(expr_76.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
-		UIEventListener expr_96 = UIEventListener.Get(this.ChangeButton);
-		expr_96.onPress = (UIEventListener.BoolDelegate)Delegate.Remove(expr_96.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
-		UIEventListener expr_B5 = UIEventListener.Get(this.PauseButton);
-		expr_B5.onPress = (UIEventListener.BoolDelegate)Delegate.Remove(expr_B5.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
-		UIEventListener expr_D5 = UIEventListener.Get(this.btnMegnet.gameObject);
-		expr_D5.onPress = (UIEventListener.BoolDelegate)Delegate.Remove(expr_D5.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
-		UIEventListener expr_F5 = UIEventListener.Get(this.btnInvincle.gameObject);
-		expr_F5.onPress = (UIEventListener.BoolDelegate)Delegate.Remove(expr_F5.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
+		UIEventListener.Get(this.JumpButton).onPress -= this.OnPressEvent;
+		UIEventListener.Get(this.AttackButton).onPress -= this.OnPressEvent;
+		UIEventListener.Get(this.LeftButton).onPress -= this.OnPressEvent;
+		UIEventListener.Get(this.RightButton).onPress -= this.OnPressEvent;
+		UIEventListener.Get(this.ChangeButton).onPress -= this.OnPressEvent;
+		UIEventListener.Get(this.PauseButton).onPress -= this.OnPressEvent;
+		UIEventListener.Get(this.btnMegnet.gameObject).onPress -= this.OnPressEvent;
+		UIEventListener.Get(this.btnInvincle.gameObject).onPress -= this.OnPressEvent;
 		Messenger.RemoveListener(this.RefreshBlood, UIEventType.EN_UI_SUBBLOOD);
 		Messenger.RemoveListener(this.RefreshScore, UIEventType.EN_UI_REFRESHSCORE);
 		Messenger.RemoveListener(this.RefreshPropButton, UIEventType.EN_UI_REFREASH_PROP);

@@ -138,15 +138,15 @@ public class SystemBattleUIManager : BaseWindow
 	/// </summary>
 	private void RefreshPropButton()
 	{
-		int nNum = ISingleton<UserInfoMgr>.Instance().GetPropInfo(2).nNum;
-		int nNum2 = ISingleton<UserInfoMgr>.Instance().GetPropInfo(4).nNum;
-		int nNum3 = ISingleton<UserInfoMgr>.Instance().GetPropInfo(1).nNum;
-		this.labCover.text = nNum3.ToString();
-		this.labMegnet.text = nNum.ToString();
-		this.labInvincle.text = nNum2.ToString();
-		this.btnCover.isEnabled = (nNum3 > 0);
-		this.btnMegnet.isEnabled = (nNum > 0);
-		this.btnInvincle.isEnabled = (nNum2 > 0);
+		int nMagnetNum = ISingleton<UserInfoMgr>.Instance().GetPropInfo(2).nNum;
+		int nInvincibleNum = ISingleton<UserInfoMgr>.Instance().GetPropInfo(4).nNum;
+		int nCoverNum = ISingleton<UserInfoMgr>.Instance().GetPropInfo(1).nNum;
+		this.labCover.text = nCoverNum.ToString();
+		this.labMegnet.text = nMagnetNum.ToString();
+		this.labInvincle.text = nInvincibleNum.ToString();
+		this.btnCover.isEnabled = (nCoverNum > 0);
+		this.btnMegnet.isEnabled = (nMagnetNum > 0);
+		this.btnInvincle.isEnabled = (nInvincibleNum > 0);
 	}
 	/// <summary>
 	/// Clears every guide effect, whichever button finished the guide.

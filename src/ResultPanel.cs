@@ -463,14 +463,14 @@ public class ResultPanel : BaseWindow {
 		// Step count is fTotalTime / fTime, so the value rises by (end - start) / 50 per frame;
 		// for a score of 2500 over 0.5 s that is 50 per step. The division runs on int first, so a
 		// range below 50 gives a zero step.
-		float fDetlaValue = (nEndValue - nStartValue) / (fTotalTime / fTime);
+		float fDeltaValue = (nEndValue - nStartValue) / (fTotalTime / fTime);
 		float fCurrValue = nStartValue;
 		// Stops once the running value reaches the end; with a zero step and an end above the
 		// start this loop never exits, and an end at or below the start shows the end value at
 		// once.
 		while (fCurrValue < nEndValue) {
 			label.text = ((int)fCurrValue).ToString();
-			fCurrValue += fDetlaValue;
+			fCurrValue += fDeltaValue;
 			yield return new WaitForSeconds(fTime);
 		}
 		// The float steps rarely land on the end value, so the exact target is written after the

@@ -348,12 +348,12 @@ public class SystemBattleUIManager : BaseWindow
 	private IEnumerator ValueChangeTween(int nStartValue, int nEndValue, float fTotalTime, UILabel label)
 	{
 		float fTime = 0.01f;
-		float fDetlaValue = (float)(nEndValue - nStartValue) / (fTotalTime / fTime);
+		float fDeltaValue = (float)(nEndValue - nStartValue) / (fTotalTime / fTime);
 		float fCurrValue = (float)nStartValue;
 		while (fCurrValue < (float)nEndValue)
 		{
 			label.text = ((int)fCurrValue).ToString();
-			fCurrValue += fDetlaValue;
+			fCurrValue += fDeltaValue;
 			yield return new WaitForSeconds(fTime);
 		}
 		label.text = nEndValue.ToString();

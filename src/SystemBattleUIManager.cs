@@ -379,7 +379,7 @@ public class SystemBattleUIManager : BaseWindow
 			this.BossBloodList[i].gameObject.SetActive(i < nBlood);
 		}
 	}
-	public void RefreshBossTips(string strTips, float nRecoverTime)
+	public void RefreshBossTips(string strTips, float fRecoverTime)
 	{
 		if (string.IsNullOrEmpty(strTips))
 		{
@@ -392,9 +392,9 @@ public class SystemBattleUIManager : BaseWindow
 		}
 		// A positive time hides the tip later; zero or less leaves it showing until the next call.
 		base.CancelInvoke("Attenuation");
-		if (nRecoverTime > 0f)
+		if (fRecoverTime > 0f)
 		{
-			base.Invoke("Attenuation", nRecoverTime);
+			base.Invoke("Attenuation", fRecoverTime);
 		}
 	}
 	private void Attenuation()

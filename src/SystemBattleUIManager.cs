@@ -262,9 +262,9 @@ public class SystemBattleUIManager : BaseWindow
 		// always hold plain digits.
 		base.StartCoroutine(this.ValueChangeTween(int.Parse(this.Score.text), ISingleton<GameDataManager>.Instance().GetScore(), 0.5f, this.Score));
 		// Pops the score to 1.5x over 0.2s, then back to 1x over 0.2s.
-		TweenSettingsExtensions.OnComplete<Tweener>(ShortcutExtensions.DOScale(this.Score.transform, 1.5f, 0.2f), delegate
+		this.Score.transform.DOScale(1.5f, 0.2f).OnComplete(delegate
 		{
-			ShortcutExtensions.DOScale(this.Score.transform, 1f, 0.2f);
+			this.Score.transform.DOScale(1f, 0.2f);
 		});
 	}
 	private void RefreshBlood()
@@ -297,7 +297,7 @@ public class SystemBattleUIManager : BaseWindow
 				{
 					this.StarList[i].SetActive(true);
 					this.StarList[i].transform.localScale = Vector3.zero;
-					TweenSettingsExtensions.SetDelay<Tweener>(TweenSettingsExtensions.SetEase<Tweener>(ShortcutExtensions.DOScale(this.StarList[i].transform, 1f, 1f), Ease.OutBack), 0.4f);
+					this.StarList[i].transform.DOScale(1f, 1f).SetEase(Ease.OutBack).SetDelay(0.4f);
 				}
 			}
 			else
@@ -477,24 +477,24 @@ public class SystemBattleUIManager : BaseWindow
 				// Scale is reset before each pulse so repeated guides always start from normal
 				// size.
 				this.AttackButton.transform.localScale = Vector2.one;
-				TweenSettingsExtensions.OnComplete<Tweener>(ShortcutExtensions.DOScale(this.AttackButton.transform, 1.3f, 0.6f), delegate
+				this.AttackButton.transform.DOScale(1.3f, 0.6f).OnComplete(delegate
 				{
 					// Turning the effect off and on restarts it from the beginning even when it is
 					// already active.
 					this.goEffectAttackButton.SetActive(false);
 					this.goEffectAttackButton.SetActive(true);
-					TweenSettingsExtensions.OnComplete<Tweener>(ShortcutExtensions.DOScale(this.AttackButton.transform, 1f, 0.4f), delegate
+					this.AttackButton.transform.DOScale(1f, 0.4f).OnComplete(delegate
 					{
 					});
 				});
 				break;
 			case BattleButtonType.Change:
 				this.ChangeButton.transform.localScale = Vector2.one;
-				TweenSettingsExtensions.OnComplete<Tweener>(ShortcutExtensions.DOScale(this.ChangeButton.transform, 1.3f, 0.6f), delegate
+				this.ChangeButton.transform.DOScale(1.3f, 0.6f).OnComplete(delegate
 				{
 					this.goEffectChangeButton.SetActive(false);
 					this.goEffectChangeButton.SetActive(true);
-					TweenSettingsExtensions.OnComplete<Tweener>(ShortcutExtensions.DOScale(this.ChangeButton.transform, 1f, 0.4f), delegate
+					this.ChangeButton.transform.DOScale(1f, 0.4f).OnComplete(delegate
 					{
 					});
 				});
@@ -502,29 +502,29 @@ public class SystemBattleUIManager : BaseWindow
 			// The left button only pulses and has no guide effect to show.
 			case BattleButtonType.Left:
 				this.LeftButton.transform.localScale = Vector2.one;
-				TweenSettingsExtensions.OnComplete<Tweener>(ShortcutExtensions.DOScale(this.LeftButton.transform, 1.3f, 0.6f), delegate
+				this.LeftButton.transform.DOScale(1.3f, 0.6f).OnComplete(delegate
 				{
-					ShortcutExtensions.DOScale(this.LeftButton.transform, 1f, 0.4f);
+					this.LeftButton.transform.DOScale(1f, 0.4f);
 				});
 				break;
 			case BattleButtonType.Right:
 				this.RightButton.transform.localScale = Vector2.one;
-				TweenSettingsExtensions.OnComplete<Tweener>(ShortcutExtensions.DOScale(this.RightButton.transform, 1.3f, 0.6f), delegate
+				this.RightButton.transform.DOScale(1.3f, 0.6f).OnComplete(delegate
 				{
 					this.goEffectRightButton.SetActive(false);
 					this.goEffectRightButton.SetActive(true);
-					TweenSettingsExtensions.OnComplete<Tweener>(ShortcutExtensions.DOScale(this.RightButton.transform, 1f, 0.4f), delegate
+					this.RightButton.transform.DOScale(1f, 0.4f).OnComplete(delegate
 					{
 					});
 				});
 				break;
 			case BattleButtonType.Jump:
 				this.JumpButton.transform.localScale = Vector2.one;
-				TweenSettingsExtensions.OnComplete<Tweener>(ShortcutExtensions.DOScale(this.JumpButton.transform, 1.3f, 0.6f), delegate
+				this.JumpButton.transform.DOScale(1.3f, 0.6f).OnComplete(delegate
 				{
 					this.goEffectJumpButton.SetActive(false);
 					this.goEffectJumpButton.SetActive(true);
-					TweenSettingsExtensions.OnComplete<Tweener>(ShortcutExtensions.DOScale(this.JumpButton.transform, 1f, 0.4f), delegate
+					this.JumpButton.transform.DOScale(1f, 0.4f).OnComplete(delegate
 					{
 					});
 				});

@@ -63,7 +63,7 @@ public class SystemBattleUIManager : BaseWindow
 		// strParam, and int.Parse throws if that text is not a whole number.
 		if (ISingleton<GameControl>.Instance().bInstance)
 		{
-			this._fCurrTime = (float)int.Parse(ISingleton<InstanceConfigMgr>.Instance().GetInstanceByItemID(ISingleton<GameControl>.Instance().SceneData.id).strParam);
+			this._fCurrTime = int.Parse(ISingleton<InstanceConfigMgr>.Instance().GetInstanceByItemID(ISingleton<GameControl>.Instance().SceneData.id).strParam);
 			this.StartTimer();
 		}
 	}
@@ -348,16 +348,15 @@ public class SystemBattleUIManager : BaseWindow
 	private IEnumerator ValueChangeTween(int nStartValue, int nEndValue, float fTotalTime, UILabel label)
 	{
 		float fTime = 0.01f;
-		float fDeltaValue = (float)(nEndValue - nStartValue) / (fTotalTime / fTime);
-		float fCurrValue = (float)nStartValue;
-		while (fCurrValue < (float)nEndValue)
+		float fDeltaValue = (nEndValue - nStartValue) / (fTotalTime / fTime);
+		float fCurrValue = nStartValue;
+		while (fCurrValue < nEndValue)
 		{
 			label.text = ((int)fCurrValue).ToString();
 			fCurrValue += fDeltaValue;
 			yield return new WaitForSeconds(fTime);
 		}
 		label.text = nEndValue.ToString();
-		yield break;
 	}
 	public void RefreshBossBlood(EnemyBossTrigger ebt, int nBlood)
 	{

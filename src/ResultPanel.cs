@@ -461,13 +461,11 @@ public class ResultPanel : BaseWindow {
 	private IEnumerator ValueChangeTween(int nStartValue, int nEndValue, float fTotalTime, UILabel label) {
 		float fTime = 0.01f;
 		// Step count is fTotalTime / fTime, so the value rises by (end - start) / 50 per frame;
-		// for a score of 2500 over 0.5 s that is 50 per step. The division runs on int first, so a
-		// range below 50 gives a zero step.
+		// for a score of 2500 over 0.5 s that is 50 per step.
 		float fDeltaValue = (nEndValue - nStartValue) / (fTotalTime / fTime);
 		float fCurrValue = nStartValue;
-		// Stops once the running value reaches the end; with a zero step and an end above the
-		// start this loop never exits, and an end at or below the start shows the end value at
-		// once.
+		// Stops once the running value reaches the end; an end at or below the start shows the
+		// end value at once.
 		while (fCurrValue < nEndValue) {
 			label.text = ((int)fCurrValue).ToString();
 			fCurrValue += fDeltaValue;

@@ -80,7 +80,7 @@ public class AladdinSkill : MonoBehaviour
 		ISingleton<GameDataManager>.Instance().Hero.Player.BehaviorState.IsUpFlying = true;
 	}
 
-	private void GoUpEnd(bool isbl)
+	private void GoUpEnd(bool bEnd)
 	{
 		if (!ISingleton<GameDataManager>.Instance().Hero.Player.BehaviorState.Attacking)
 		{

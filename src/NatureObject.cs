@@ -186,10 +186,10 @@ public class NatureObject : BaseObject, AnimationOverInterface, GameInterface, T
 
         BoxCollider2D boxC = go.AddComponent<BoxCollider2D>();
         BoxCollider2D objBoxC = Obj.GetComponent<BoxCollider2D>();
-        BombTrigger tirrger = go.AddComponent<BombTrigger>();
+        BombTrigger bombTrigger = go.AddComponent<BombTrigger>();
 
-        tirrger.WaitBoomTime = time;
-        tirrger.isContinue = true;
+        bombTrigger.WaitBoomTime = time;
+        bombTrigger.isContinue = true;
 
         if (objBoxC != null)
         {

@@ -234,7 +234,7 @@ public class PlayerBehavior : MonoBehaviour
 		Messenger.Broadcast(UIEventType.EN_UI_JUMP_START);
 		if (_trBolt != null)
 		{
-			ToGroundingResetCharaterData(true);
+			ToGroundingResetCharacterData(true);
 		}
 		else if (Hero.Controller.State.IsGrounded)
 		{
@@ -251,7 +251,7 @@ public class PlayerBehavior : MonoBehaviour
 		BehaviorState.IsCanHit = !HeroSpecialSkillMgr.GetSingleton().IsUsingProp(PropType.kInvincible);
 		if (Hero.Controller.State.IsGrounded)
 		{
-			ToGroundingResetCharaterData(true);
+			ToGroundingResetCharacterData(true);
 			_trLastBolt = null;
 		}
 		else if (_trBolt != null)
@@ -296,7 +296,7 @@ public class PlayerBehavior : MonoBehaviour
 	/// Puts the hero back as on landing: off the rope, under gravity again, no shooting from the
 	/// rope, and its speed dropped unless bKeepSpeed.
 	/// </summary>
-	public void ToGroundingResetCharaterData(bool bKeepSpeed)
+	public void ToGroundingResetCharacterData(bool bKeepSpeed)
 	{
 		if (_trBolt != null)
 		{

@@ -150,7 +150,7 @@ public class NatureObject : BaseObject, AnimationOverInterface, GameInterface, T
         {
             // Neither breakable nor pushable: the hero is reset as if grounded, and is knocked out
             // of a dash when not standing on anything.
-            arg2.Player.ToGroundingResetCharaterData(false);
+            arg2.Player.ToGroundingResetCharacterData(false);
             if (arg2.Controller.StandingOn == null)
             {
                 Messenger.Broadcast(SystemEventType.EN_HERO_DASH_OUT);

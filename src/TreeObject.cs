@@ -42,7 +42,7 @@ public class TreeObject : NatureObject
                 return;
             }
         }
-        ISingleton<GameDataManager>.Instance().Hero.Player.ToGroundingResetCharaterData(false);
+        ISingleton<GameDataManager>.Instance().Hero.Player.ToGroundingResetCharacterData(false);
     }
 
 

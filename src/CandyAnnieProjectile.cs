@@ -9,7 +9,7 @@ public class CandyAnnieProjectile : MonoBehaviour
 {
 	private const int kAttack = 8411;
 
-	public bool groudedTrigger;
+	public bool groundedTrigger;
 
 	private float Direction_ = 1f;
 

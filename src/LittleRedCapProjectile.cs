@@ -8,7 +8,7 @@ using GALNELOR;
 /// </summary>
 public class LittleRedCapProjectile : MonoBehaviour {
 
-	public bool groudedTrigger;
+	public bool groundedTrigger;
     public Vector2 StartForce;    
     private PhysicsController Controller_;
     private float Direction_ = 1f;
@@ -39,7 +39,7 @@ public class LittleRedCapProjectile : MonoBehaviour {
 		Direction_ = Owner.transform.localScale.x;
 		Controller_.enabled = true;
 		// Clearing the flag lets the ground-hit attack fire once more for this drop.
-		groudedTrigger = false;
+		groundedTrigger = false;
 		transform.position = new Vector3 (position.x, position.y, position.z);
 		transform.rotation = rotation;
 
@@ -72,15 +72,15 @@ public class LittleRedCapProjectile : MonoBehaviour {
         {
 			// The flag keeps the landing attack and sound to one per drop; hero contacts never
 			// start it.
-			if (!groudedTrigger && !collider.gameObject.CompareTag("Hero"))
+			if (!groundedTrigger && !collider.gameObject.CompareTag("Hero"))
             {
-				GroudedTriggerStart ();
+				GroundedTriggerStart ();
 			}
 		}
 
         if (Controller_.State.IsGrounded)
         {
-            groudedTrigger |= !collider.gameObject.CompareTag("Hero");
+            groundedTrigger |= !collider.gameObject.CompareTag("Hero");
             Controller_.ResetObjSpeed();
         }
 
@@ -100,8 +100,8 @@ public class LittleRedCapProjectile : MonoBehaviour {
         }
     }
 
-	public void GroudedTriggerStart(){
-        groudedTrigger = true;
+	public void GroundedTriggerStart(){
+        groundedTrigger = true;
 		Messenger.Broadcast(AnimatorEventModule.OnCharacterAttackResponse, GameDataManager.Instance ().Hero.Obj, gameObject, OperationStateCode.ScNormalAttackHit);
 
 		SoundManager.Instance ().PlayAudio ("effect_lrc_summon_ground");

@@ -50,7 +50,7 @@ public class LittleRedCapProjectile : MonoBehaviour {
     {
     }
 
-    IEnumerator CloseObjectHorezontalMove()
+    IEnumerator CloseObjectHorizontalMove()
     {
         yield return new WaitForSeconds(0.1f);
         Controller_.isCloseHorizontalMove = true;

@@ -86,13 +86,13 @@ public class LittleRedCapSkill : MonoBehaviour{
               
 		LayerMask mask = 1860096;
 
-        float nSerchHigh = boxsize.y;
+        float fSearchHeight = boxsize.y;
 
         for (int i = 0; i < rayCount; i++)
         {
             // t runs 0, 0.2, ... 1.0, so the first and last rays sit on the box edges.
             Vector2 pos = Vector2.Lerp(rayOriginLeft, rayOriginRight, (float)i / (float)(rayCount - 1));
-            hits[i] = UtilityFunction.PhysicsRayCast(pos, Vector2.up, nSerchHigh, mask, true, Color.yellow);
+            hits[i] = UtilityFunction.PhysicsRayCast(pos, Vector2.up, fSearchHeight, mask, true, Color.yellow);
             if (hits[i].collider != null)
             {
                 return false;

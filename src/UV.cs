@@ -18,7 +18,7 @@ public class UV : MonoBehaviour
     {
         // 设置材质颜色属性
         Material m = GetComponent<Renderer>().sharedMaterial;
-        if ((bool)m)
+        if (m)
         {
             m.mainTextureOffset = offset;
             m.mainTextureScale = tile;

@@ -41,7 +41,7 @@ public class ObjectMove : MonoBehaviour
     private Collider2D Collider_;                                       //轨迹运动的移动
     public Vector2 CurSpeed { get; set; }
     private Vector3 StartPosition_ = Vector3.zero;                      //开始的坐标
-    private List<Transform> RuningObject_ = new List<Transform>();      //物体在移动上运动 
+    private List<Transform> RunningObject_ = new List<Transform>();      //物体在移动上运动 
 
     private Transform PushingBoxTf;
 
@@ -104,12 +104,12 @@ public class ObjectMove : MonoBehaviour
             Percent = (int)((SingleTimeFinished_ * 100) / SingleTime);
 
         transform.Translate(CurSpeed * Time.deltaTime);
-        if (RuningObject_.Count != 0)
+        if (RunningObject_.Count != 0)
         {
-            for (var i = 0; i < RuningObject_.Count; i++)
+            for (var i = 0; i < RunningObject_.Count; i++)
             {
                 // Bodies resting on the platform are moved by the same step so they ride along.
-                RuningObject_[i].Translate(CurSpeed * Time.deltaTime);
+                RunningObject_[i].Translate(CurSpeed * Time.deltaTime);
             }
         }
         if (SingleTimeFinished_ >= SingleTime)
@@ -171,11 +171,11 @@ public class ObjectMove : MonoBehaviour
 
     private void OnTriggerExit2D(Collider2D collider)
     {
-        if (RuningObject_.Count == 0)
+        if (RunningObject_.Count == 0)
             return;
-        if (RuningObject_.Contains(collider.transform))
+        if (RunningObject_.Contains(collider.transform))
         {
-            RuningObject_.Remove(collider.transform);
+            RunningObject_.Remove(collider.transform);
             Rigidbody2D rig = collider.GetComponent<Rigidbody2D>();
             // Objects carried on the platform are made kinematic again on leaving; one without a
             // Rigidbody2D would throw here.
@@ -197,15 +197,15 @@ public class ObjectMove : MonoBehaviour
             return;
         rig.velocity = Vector2.zero;
 
-        RuningObject_.Add(collision.transform);
+        RunningObject_.Add(collision.transform);
     }
 
     private void OnCollisionExit2D(Collision2D collision)
     {
-        if (RuningObject_.Count == 0) return;
-        if (RuningObject_.Contains(collision.transform))
+        if (RunningObject_.Count == 0) return;
+        if (RunningObject_.Contains(collision.transform))
         {
-            RuningObject_.Remove(collision.transform);
+            RunningObject_.Remove(collision.transform);
         }
     }
 

@@ -34,7 +34,7 @@ public class ObjectMove : MonoBehaviour
     public MoveObjOnType MoveObjType = MoveObjOnType.Default;               //此类关闭的类型 
     public int[] MyKeyId;                                                   //此类触发关闭的方式（默认是 0 MyKeyId[0]）
     public float CloseCameraWaitTime = 0f;                                             //镜头在物体关闭后的等待是短
-    protected List<int> _ActivitedKey = new List<int>();           //控制此类关闭的已开关机列表
+    protected List<int> _ActivatedKey = new List<int>();           //控制此类关闭的已开关机列表
 
     public float CameraWaitTime = 2f;                                    //镜头跟随延迟散开的时间
 
@@ -224,11 +224,11 @@ public class ObjectMove : MonoBehaviour
         }
         else if (MoveObjType == MoveObjOnType.Many && MyKeyId.Length != 0)
         {
-            if (!_ActivitedKey.Contains(keyId))
-                _ActivitedKey.Add(keyId);
+            if (!_ActivatedKey.Contains(keyId))
+                _ActivatedKey.Add(keyId);
             for (int i = 0; i < MyKeyId.Length;i++ )
             {
-                if (!_ActivitedKey.Contains(MyKeyId[i]))
+                if (!_ActivatedKey.Contains(MyKeyId[i]))
                     return;
             }
             StartMove();
@@ -246,11 +246,11 @@ public class ObjectMove : MonoBehaviour
         else if (MoveObjType == MoveObjOnType.Many && MyKeyId.Length!=0)
         {
             // Removing any one activated key stops the platform.
-            for (int i = 0; i < _ActivitedKey.Count; i++)
+            for (int i = 0; i < _ActivatedKey.Count; i++)
             {
-                if (_ActivitedKey.Contains(keyId))
+                if (_ActivatedKey.Contains(keyId))
                 {
-                    _ActivitedKey.Remove(keyId);
+                    _ActivatedKey.Remove(keyId);
                     StopMove();                   
                 }
             }

@@ -46,19 +46,19 @@ public class PeterPanProjectile : MonoBehaviour {
 
 	void Update()
 	{
-		//If the timer's activated, destroy the prujectile after the time is over
+		//If the timer's activated, destroy the projectile after the time is over
 		if (TimeToLive > 0 && (TimeToLive -= Time.deltaTime) <= 0)
 		{
 			DestroyProjectile ();
 			return;
 		}
-		//Move the prujectile every frame in the direction it's facing with the desired speed adding the initial velocity of the shooter
+		//Move the projectile every frame in the direction it's facing with the desired speed adding the initial velocity of the shooter
 		transform.Translate (Direction * ((Mathf.Abs(InitialVelocity.x) + Speed) * Time.deltaTime), Space.World); 
 	}
 	//When the projectile enter in a trigger collider
 	void OnTriggerEnter2D(Collider2D collider)
 	{
-		//Check if we collided with something that should blow up the prujectile, if we didn't just return
+		//Check if we collided with something that should blow up the projectile, if we didn't just return
 		if ((CollisionMask.value & (1 << collider.gameObject.layer)) == 0)
 			return;
 
@@ -80,7 +80,7 @@ public class PeterPanProjectile : MonoBehaviour {
 			}
 		}
 
-		//Destroy the prujectile
+		//Destroy the projectile
 		DestroyProjectile ();
 	}
 

@@ -99,7 +99,7 @@ public class NinjaFrogProjectile : MonoBehaviour {
 		if (DestroyedEffect != null)
 		{
 			GameObject exploEffect = Instantiate (DestroyedEffect, transform.position, transform.rotation) as GameObject;
-			exploEffect.gameObject.SetActive (true);
+			exploEffect.SetActive (true);
 		}
 		Destroy (this.gameObject);
 	}

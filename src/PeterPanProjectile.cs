@@ -89,7 +89,7 @@ public class PeterPanProjectile : MonoBehaviour {
 		if (DestroyedEffect != null)
 		{
 			GameObject exploEffect = Instantiate (DestroyedEffect, transform.position, transform.rotation) as GameObject;
-			exploEffect.gameObject.SetActive (true);
+			exploEffect.SetActive (true);
 		}
 		Destroy (this.gameObject);
 	}

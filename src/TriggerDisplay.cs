@@ -12,8 +12,8 @@ public class TriggerDisplay : MonoBehaviour
     {
         // Spawns the effect and sound, then broadcasts ID so TriggerDisplayGroups reveal matching
         // items. Finally hides itself, so it fires once until reactivated.
-        EffectObject _effect = new EffectObject(EffectID, transform.localPosition);
-        ISingleton<GameObjectManager>.Instance().AddAction(_effect, 0);
+        EffectObject effect = new EffectObject(EffectID, transform.localPosition);
+        ISingleton<GameObjectManager>.Instance().AddAction(effect, 0);
         ISingleton<SoundManager>.Instance().PlayAudio ("effect_smash", false, true);
         Messenger.Broadcast<int>(SystemEventType.EN_TRIGGERDISPLAY, ID);
         gameObject.SetActive(false);

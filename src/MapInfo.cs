@@ -20,7 +20,7 @@ public class MapInfo : MonoBehaviour
         MapJson gm = new MapJson();
         // Searches all loaded active objects, not only children, so list order follows
         // FindObjectsOfType.
-        ItemType[] cells = FindObjectsOfType<ItemType>() as ItemType[];
+        ItemType[] cells = FindObjectsOfType<ItemType>();
         for (int i = 0; i < cells.Length; ++i)
         {
             if (cells[i].id > 0)

@@ -65,7 +65,6 @@ public class AladdinSkill : MonoBehaviour
 			ISingleton<UserInfoMgr>.Instance().SetAchievementState(44, AchievementGetType.kCanGet);
 		}
 		this.bFirst = false;
-		yield break;
 	}
 
 	private void GoUpStart()

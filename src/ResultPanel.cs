@@ -530,8 +530,7 @@ public class ResultPanel : BaseWindow {
 
 	///创建宝箱所获得的东西
 	private void CreateChestThing() {
-		List<GetInfo> listGI = new List<GetInfo>();
-		listGI = ISingleton<UserInfoMgr>.Instance().GetOpenChestThingsList(ISingleton<ResultPanelMgr>.Instance().ChestType);
+		List<GetInfo> listGI = ISingleton<UserInfoMgr>.Instance().GetOpenChestThingsList(ISingleton<ResultPanelMgr>.Instance().ChestType);
 		// A chest also grants one gem per full 1000 points of the stored score.
 		int nDiamond = ISingleton<ResultPanelMgr>.Instance().Score / 1000;
 		if (nDiamond > 0) {

@@ -40,7 +40,7 @@ public class AladdinObject : HeroObject
 				endActionName = ActionHelper.JumpEnd,
 				interrupt = true
 			};
-			base.UpdateFSM(FSMStateSet.AirLaunch, context);
+			UpdateFSM(FSMStateSet.AirLaunch, context);
 			break;
 		}
 		}

@@ -23,13 +23,13 @@ public class AladdinSkill : MonoBehaviour
 
 	private void Attack()
 	{
-		base.StartCoroutine(this.AttackEnd());
+		StartCoroutine(this.AttackEnd());
 		ISingleton<SoundManager>.Instance().PlayAudio("effect_aladdin_attack", false, true);
 		// posStart keeps the position from the first attack until AttackEnd clears bFirst, so the
 		// distance check spans the whole attack.
 		if (!this.bFirst)
 		{
-			this.posStart = base.transform.parent.localPosition;
+			this.posStart = transform.parent.localPosition;
 			this.bFirst = true;
 		}
 	}
@@ -60,7 +60,7 @@ public class AladdinSkill : MonoBehaviour
 		ISingleton<GameDataManager>.Instance().Hero.Player.Permissions.AttackEnabled = true;
 		// Achievement 44 unlocks after at least 500 units of horizontal travel in one attack,
 		// except on levels 2001 to 2003.
-		if (Mathf.Abs(base.transform.parent.localPosition.x - this.posStart.x) >= 500f && ISingleton<UserInfoMgr>.Instance().CurrLevelID != 2001 && ISingleton<UserInfoMgr>.Instance().CurrLevelID != 2002 && ISingleton<UserInfoMgr>.Instance().CurrLevelID != 2003)
+		if (Mathf.Abs(transform.parent.localPosition.x - this.posStart.x) >= 500f && ISingleton<UserInfoMgr>.Instance().CurrLevelID != 2001 && ISingleton<UserInfoMgr>.Instance().CurrLevelID != 2002 && ISingleton<UserInfoMgr>.Instance().CurrLevelID != 2003)
 		{
 			ISingleton<UserInfoMgr>.Instance().SetAchievementState(44, AchievementGetType.kCanGet);
 		}

@@ -8,7 +8,7 @@ public class CandyAnnieObject : HeroObject
 	public CandyAnnieObject(HeroModel model, Vector3 position) : base(model, position)
 	{
 		ISingleton<GameObjectManager>.Instance().AddAction(this, 0);
-		base.vecModelOffset = new Vector3(45f, 0f, -500f);
+		vecModelOffset = new Vector3(45f, 0f, -500f);
 	}
 
 	public override void TriggerEnter2D(Collider2D collider)
@@ -42,7 +42,7 @@ public class CandyAnnieObject : HeroObject
 				interrupt = true,
 				predicate = () => (this.CurrentFSMState == FSMStateSet.Jump || this.CurrentFSMState == FSMStateSet.MoveLaunch || this.CurrentFSMState == FSMStateSet.AirIdle) && !this.Controller.State.IsGrounded
 			};
-			base.UpdateFSM(FSMStateSet.AirLaunch, context);
+			UpdateFSM(FSMStateSet.AirLaunch, context);
 			break;
 		}
 		case HeroStateType.Attack:
@@ -59,7 +59,7 @@ public class CandyAnnieObject : HeroObject
 					Messenger.Broadcast(SystemEventType.EN_HERO_ATTACK_END);
 				}
 			};
-			base.UpdateFSM(FSMStateSet.Launching, context);
+			UpdateFSM(FSMStateSet.Launching, context);
 			break;
 		}
 		case HeroStateType.MovingAttack:
@@ -67,7 +67,7 @@ public class CandyAnnieObject : HeroObject
 			// A "Model" child is required, because Find on a missing one throws; only Object004
 			// may be absent. It is hidden for the moving attack and shown again one frame after
 			// the attack exits.
-			Transform trans = base.Obj.transform.Find("Model").Find("Object004");
+			Transform trans = Obj.transform.Find("Model").Find("Object004");
 			if (trans != null)
 			{
 				trans.gameObject.SetActive(false);
@@ -89,7 +89,7 @@ public class CandyAnnieObject : HeroObject
 				interrupt = true,
 				predicate = () => this.CurrentFSMState == FSMStateSet.Move && this.Controller.State.IsGrounded
 			};
-			base.UpdateFSM(FSMStateSet.MoveLaunch, context);
+			UpdateFSM(FSMStateSet.MoveLaunch, context);
 			break;
 		}
 		}

@@ -30,12 +30,12 @@ public class CandyAnnieProjectile : MonoBehaviour
 	public void Initialize(GameObject owner)
 	{
 		this.Owner = owner;
-		base.transform.parent = ISingleton<GameControl>.Instance().GoodsRoot;
-		base.gameObject.SetActive(true);
+		transform.parent = ISingleton<GameControl>.Instance().GoodsRoot;
+		gameObject.SetActive(true);
 		// Direction_ is the owner's x scale, so -1 mirrors both the force and the spin, and a
 		// scale of 2 would double the horizontal force.
 		this.Direction_ = owner.transform.localScale.x;
-		this.Controller_ = base.GetComponent<ProjectileController>();
+		this.Controller_ = GetComponent<ProjectileController>();
 		this.Controller_.SetForce(new Vector2(this.StartForce.x * this.Direction_, this.StartForce.y));
 	}
 
@@ -63,12 +63,12 @@ public class CandyAnnieProjectile : MonoBehaviour
 			}
 		}
 		// TimeToLive counts down each frame; once it reaches 0 or below, the object is destroyed.
-		if (base.gameObject.activeSelf)
+		if (gameObject.activeSelf)
 		{
 			this.TimeToLive -= Time.deltaTime;
 			if (this.TimeToLive <= 0f)
 			{
-				UnityEngine.Object.Destroy(base.gameObject);
+				UnityEngine.Object.Destroy(gameObject);
 			}
 		}
 	}

@@ -10,7 +10,7 @@ public class LassoBoltObject : NatureObject
     public override void Update()
     {
         base.Update();
-        if (!base.Obj.activeInHierarchy)
+        if (!Obj.activeInHierarchy)
             return;
         // Counts active frames only, so the hero is told to swing from this point on every fifth
         // active frame rather than every frame.

@@ -260,7 +260,7 @@ public class SystemBattleUIManager : BaseWindow
 	{
 		// Counts up from the number on the label, which int.Parse reads back, so the label must
 		// always hold plain digits.
-		base.StartCoroutine(this.ValueChangeTween(int.Parse(this.Score.text), ISingleton<GameDataManager>.Instance().GetScore(), 0.5f, this.Score));
+		StartCoroutine(this.ValueChangeTween(int.Parse(this.Score.text), ISingleton<GameDataManager>.Instance().GetScore(), 0.5f, this.Score));
 		// Pops the score to 1.5x over 0.2s, then back to 1x over 0.2s.
 		this.Score.transform.DOScale(1.5f, 0.2f).OnComplete(delegate
 		{
@@ -327,7 +327,7 @@ public class SystemBattleUIManager : BaseWindow
 		this.labTimer.gameObject.SetActive(true);
 		// Ticks every second starting now, so the first tick already takes one second off: 60
 		// shows 59 at once.
-		base.InvokeRepeating("CountDown", 0f, 1f);
+		InvokeRepeating("CountDown", 0f, 1f);
 	}
 	private void CountDown()
 	{
@@ -336,7 +336,7 @@ public class SystemBattleUIManager : BaseWindow
 		// At zero the repeat stops and completion is broadcast once.
 		if (this._fCurrTime <= 0f)
 		{
-			base.CancelInvoke("CountDown");
+			CancelInvoke("CountDown");
 			Messenger.Broadcast(UIEventType.EN_UI_COUNT_DOWN_COMPLETE);
 		}
 	}
@@ -390,10 +390,10 @@ public class SystemBattleUIManager : BaseWindow
 			this.labBossTips.text = strTips;
 		}
 		// A positive time hides the tip later; zero or less leaves it showing until the next call.
-		base.CancelInvoke("Attenuation");
+		CancelInvoke("Attenuation");
 		if (fRecoverTime > 0f)
 		{
-			base.Invoke("Attenuation", fRecoverTime);
+			Invoke("Attenuation", fRecoverTime);
 		}
 	}
 	private void Attenuation()

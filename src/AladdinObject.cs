@@ -13,7 +13,7 @@ public class AladdinObject : HeroObject
 		base.TriggerEnter2D(collider);
 	}
 
-	public override void TriggerStay2D(Collider2D colloder)
+	public override void TriggerStay2D(Collider2D collider)
 	{
 	}
 
@@ -33,14 +33,14 @@ public class AladdinObject : HeroObject
 		case HeroStateType.AirAttack:
 		case HeroStateType.MovingAttack:
 		{
-			FSMAirLaunchContext ifsmcontext = new FSMAirLaunchContext
+			FSMAirLaunchContext context = new FSMAirLaunchContext
 			{
 				actionName = ActionHelper.AirAttack,
 				startSequencerName = SequencerHelper.GetHeroSequencerName(SequencerHeroType.Attack),
 				endActionName = ActionHelper.JumpEnd,
 				interrupt = true
 			};
-			base.UpdateFSM(FSMStateSet.AirLaunch, ifsmcontext);
+			UpdateFSM(FSMStateSet.AirLaunch, context);
 			break;
 		}
 		}

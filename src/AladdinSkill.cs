@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using UnityEngine;
 
@@ -10,45 +9,27 @@ public class AladdinSkill : MonoBehaviour
 {
 	private void OnEnable()
 	{
-		Messenger.AddListener(new Callback(this.Attack), new Enum[]
-		{
-			SystemEventType.EN_HERO_ATTACK
-		});
-		Messenger.AddListener(new Callback(this.GoUpStart), new Enum[]
-		{
-			UIEventType.EN_UI_JUMP_START
-		});
-		Messenger.AddListener<bool>(new Callback<bool>(this.GoUpEnd), new Enum[]
-		{
-			UIEventType.EN_UI_JUMP_END
-		});
+		Messenger.AddListener(this.Attack, SystemEventType.EN_HERO_ATTACK);
+		Messenger.AddListener(this.GoUpStart, UIEventType.EN_UI_JUMP_START);
+		Messenger.AddListener<bool>(this.GoUpEnd, UIEventType.EN_UI_JUMP_END);
 	}
 
 	private void OnDisable()
 	{
-		Messenger.RemoveListener(new Callback(this.Attack), new Enum[]
-		{
-			SystemEventType.EN_HERO_ATTACK
-		});
-		Messenger.RemoveListener(new Callback(this.GoUpStart), new Enum[]
-		{
-			UIEventType.EN_UI_JUMP_START
-		});
-		Messenger.RemoveListener<bool>(new Callback<bool>(this.GoUpEnd), new Enum[]
-		{
-			UIEventType.EN_UI_JUMP_END
-		});
+		Messenger.RemoveListener(this.Attack, SystemEventType.EN_HERO_ATTACK);
+		Messenger.RemoveListener(this.GoUpStart, UIEventType.EN_UI_JUMP_START);
+		Messenger.RemoveListener<bool>(this.GoUpEnd, UIEventType.EN_UI_JUMP_END);
 	}
 
 	private void Attack()
 	{
-		base.StartCoroutine(this.AttackEnd());
+		StartCoroutine(this.AttackEnd());
 		ISingleton<SoundManager>.Instance().PlayAudio("effect_aladdin_attack", false, true);
 		// posStart keeps the position from the first attack until AttackEnd clears bFirst, so the
 		// distance check spans the whole attack.
 		if (!this.bFirst)
 		{
-			this.posStart = base.transform.parent.localPosition;
+			this.posStart = transform.parent.localPosition;
 			this.bFirst = true;
 		}
 	}
@@ -79,12 +60,11 @@ public class AladdinSkill : MonoBehaviour
 		ISingleton<GameDataManager>.Instance().Hero.Player.Permissions.AttackEnabled = true;
 		// Achievement 44 unlocks after at least 500 units of horizontal travel in one attack,
 		// except on levels 2001 to 2003.
-		if (Mathf.Abs(base.transform.parent.localPosition.x - this.posStart.x) >= 500f && ISingleton<UserInfoMgr>.Instance().CurrLevelID != 2001 && ISingleton<UserInfoMgr>.Instance().CurrLevelID != 2002 && ISingleton<UserInfoMgr>.Instance().CurrLevelID != 2003)
+		if (Mathf.Abs(transform.parent.localPosition.x - this.posStart.x) >= 500f && ISingleton<UserInfoMgr>.Instance().CurrLevelID != 2001 && ISingleton<UserInfoMgr>.Instance().CurrLevelID != 2002 && ISingleton<UserInfoMgr>.Instance().CurrLevelID != 2003)
 		{
 			ISingleton<UserInfoMgr>.Instance().SetAchievementState(44, AchievementGetType.kCanGet);
 		}
 		this.bFirst = false;
-		yield break;
 	}
 
 	private void GoUpStart()
@@ -99,7 +79,7 @@ public class AladdinSkill : MonoBehaviour
 		ISingleton<GameDataManager>.Instance().Hero.Player.BehaviorState.IsUpFlying = true;
 	}
 
-	private void GoUpEnd(bool isbl)
+	private void GoUpEnd(bool bEnd)
 	{
 		if (!ISingleton<GameDataManager>.Instance().Hero.Player.BehaviorState.Attacking)
 		{

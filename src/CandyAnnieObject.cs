@@ -8,7 +8,7 @@ public class CandyAnnieObject : HeroObject
 	public CandyAnnieObject(HeroModel model, Vector3 position) : base(model, position)
 	{
 		ISingleton<GameObjectManager>.Instance().AddAction(this, 0);
-		base.vecModelOffset = new Vector3(45f, 0f, -500f);
+		vecModelOffset = new Vector3(45f, 0f, -500f);
 	}
 
 	public override void TriggerEnter2D(Collider2D collider)
@@ -34,7 +34,7 @@ public class CandyAnnieObject : HeroObject
 		{
 			// An air attack starts only from Jump, MoveLaunch or AirIdle, and only while not
 			// grounded.
-			FSMAirLaunchContext ifsmcontext = new FSMAirLaunchContext
+			FSMAirLaunchContext context = new FSMAirLaunchContext
 			{
 				actionName = ActionHelper.AirAttacking,
 				startActionName = ActionHelper.AirAttackStart,
@@ -42,14 +42,14 @@ public class CandyAnnieObject : HeroObject
 				interrupt = true,
 				predicate = () => (this.CurrentFSMState == FSMStateSet.Jump || this.CurrentFSMState == FSMStateSet.MoveLaunch || this.CurrentFSMState == FSMStateSet.AirIdle) && !this.Controller.State.IsGrounded
 			};
-			base.UpdateFSM(FSMStateSet.AirLaunch, ifsmcontext);
+			UpdateFSM(FSMStateSet.AirLaunch, context);
 			break;
 		}
 		case HeroStateType.Attack:
 		{
 			// A ground attack needs Idle, LongIdle or Jump while grounded. EN_HERO_ATTACK_END
 			// fires when the launch exits.
-			FSMLaunchingContext ifsmcontext2 = new FSMLaunchingContext
+			FSMLaunchingContext context = new FSMLaunchingContext
 			{
 				sequencerName = SequencerHelper.GetHeroSequencerName(SequencerHeroType.Attack),
 				interrupt = true,
@@ -59,7 +59,7 @@ public class CandyAnnieObject : HeroObject
 					Messenger.Broadcast(SystemEventType.EN_HERO_ATTACK_END);
 				}
 			};
-			base.UpdateFSM(FSMStateSet.Launching, ifsmcontext2);
+			UpdateFSM(FSMStateSet.Launching, context);
 			break;
 		}
 		case HeroStateType.MovingAttack:
@@ -67,12 +67,12 @@ public class CandyAnnieObject : HeroObject
 			// A "Model" child is required, because Find on a missing one throws; only Object004
 			// may be absent. It is hidden for the moving attack and shown again one frame after
 			// the attack exits.
-			Transform trans = base.Obj.transform.Find("Model").Find("Object004");
+			Transform trans = Obj.transform.Find("Model").Find("Object004");
 			if (trans != null)
 			{
 				trans.gameObject.SetActive(false);
 			}
-			FSMMoveLaunchContext ifsmcontext3 = new FSMMoveLaunchContext
+			FSMMoveLaunchContext context = new FSMMoveLaunchContext
 			{
 				sequencerName = SequencerHelper.GetHeroSequencerName(SequencerHeroType.MoveAttack),
 				OnExitDone = delegate()
@@ -89,7 +89,7 @@ public class CandyAnnieObject : HeroObject
 				interrupt = true,
 				predicate = () => this.CurrentFSMState == FSMStateSet.Move && this.Controller.State.IsGrounded
 			};
-			base.UpdateFSM(FSMStateSet.MoveLaunch, ifsmcontext3);
+			UpdateFSM(FSMStateSet.MoveLaunch, context);
 			break;
 		}
 		}

@@ -1,4 +1,3 @@
-using System;
 using GALNELOR;
 using UnityEngine;
 
@@ -10,7 +9,7 @@ public class CandyAnnieProjectile : MonoBehaviour
 {
 	private const int kAttack = 8411;
 
-	public bool groudedTrigger;
+	public bool groundedTrigger;
 
 	private float Direction_ = 1f;
 
@@ -31,29 +30,23 @@ public class CandyAnnieProjectile : MonoBehaviour
 	public void Initialize(GameObject owner)
 	{
 		this.Owner = owner;
-		base.transform.parent = ISingleton<GameControl>.Instance().GoodsRoot;
-		base.gameObject.SetActive(true);
+		transform.parent = ISingleton<GameControl>.Instance().GoodsRoot;
+		gameObject.SetActive(true);
 		// Direction_ is the owner's x scale, so -1 mirrors both the force and the spin, and a
 		// scale of 2 would double the horizontal force.
 		this.Direction_ = owner.transform.localScale.x;
-		this.Controller_ = base.GetComponent<ProjectileController>();
+		this.Controller_ = GetComponent<ProjectileController>();
 		this.Controller_.SetForce(new Vector2(this.StartForce.x * this.Direction_, this.StartForce.y));
 	}
 
 	private void OnEnable()
 	{
-		Messenger.AddListener<ProjectileController>(new Callback<ProjectileController>(this.ColliderObject), new Enum[]
-		{
-			SystemEventType.EN_COLLIDER_OBJECT_EVENT_END
-		});
+		Messenger.AddListener<ProjectileController>(this.ColliderObject, SystemEventType.EN_COLLIDER_OBJECT_EVENT_END);
 	}
 
 	private void OnDisable()
 	{
-		Messenger.RemoveListener<ProjectileController>(new Callback<ProjectileController>(this.ColliderObject), new Enum[]
-		{
-			SystemEventType.EN_COLLIDER_OBJECT_EVENT_END
-		});
+		Messenger.RemoveListener<ProjectileController>(this.ColliderObject, SystemEventType.EN_COLLIDER_OBJECT_EVENT_END);
 	}
 
 	private void Update()
@@ -70,12 +63,12 @@ public class CandyAnnieProjectile : MonoBehaviour
 			}
 		}
 		// TimeToLive counts down each frame; once it reaches 0 or below, the object is destroyed.
-		if (base.gameObject.activeSelf)
+		if (gameObject.activeSelf)
 		{
 			this.TimeToLive -= Time.deltaTime;
 			if (this.TimeToLive <= 0f)
 			{
-				UnityEngine.Object.Destroy(base.gameObject);
+				UnityEngine.Object.Destroy(gameObject);
 			}
 		}
 	}
@@ -91,33 +84,32 @@ public class CandyAnnieProjectile : MonoBehaviour
 			return;
 		}
 		ISingleton<SoundManager>.Instance().PlayAudio("effect_annie_attack_hit", false, true);
-		UnityEngine.Object.FindObjectOfType<GameObject>();
-		GameObject gameObject2 = new GameObject("Bomb");
-		gameObject2.transform.parent = pc.gameObject.transform.parent;
-		gameObject2.transform.position = pc.gameObject.transform.position;
-		gameObject2.transform.localScale = Vector3.one;
-		gameObject2.layer = LayerMask.NameToLayer("Projectile");
-		BoxCollider2D boxCollider2D = gameObject2.AddComponent<BoxCollider2D>();
-		BoxCollider2D component = pc.gameObject.GetComponent<BoxCollider2D>();
-		BombTrigger bombTrigger = gameObject2.AddComponent<BombTrigger>();
+		GameObject goBomb = new GameObject("Bomb");
+		goBomb.transform.parent = pc.gameObject.transform.parent;
+		goBomb.transform.position = pc.gameObject.transform.position;
+		goBomb.transform.localScale = Vector3.one;
+		goBomb.layer = LayerMask.NameToLayer("Projectile");
+		BoxCollider2D bombBox = goBomb.AddComponent<BoxCollider2D>();
+		BoxCollider2D candyBox = pc.gameObject.GetComponent<BoxCollider2D>();
+		BombTrigger bombTrigger = goBomb.AddComponent<BombTrigger>();
 		bombTrigger.onDestroyAction = delegate()
 		{
-			MonoSingleton<EffectManager>.Instance.PlayEffect(kAttack, gameObject2);
-			UnityEngine.Object.Destroy(gameObject2.gameObject);
+			MonoSingleton<EffectManager>.Instance.PlayEffect(kAttack, goBomb);
+			UnityEngine.Object.Destroy(goBomb);
 		};
 		bombTrigger.WaitBoomTime = 0f;
 		bombTrigger.AttackerType = BombType.HeroAttack;
-		if (component != null)
+		if (candyBox != null)
 		{
 			// Bomb box = pc's collider bounds (already scaled), plus BombAddBoxRange. For example,
 			// bounds 30x20 with range 40x40 give 70x60. Without a BoxCollider2D on pc, the default
 			// box is kept.
-			boxCollider2D.size = new Vector2(component.bounds.size.x, component.bounds.size.y);
-			boxCollider2D.size += this.BombAddBoxRange;
-			boxCollider2D.offset = component.offset;
-			boxCollider2D.isTrigger = true;
+			bombBox.size = new Vector2(candyBox.bounds.size.x, candyBox.bounds.size.y);
+			bombBox.size += this.BombAddBoxRange;
+			bombBox.offset = candyBox.offset;
+			bombBox.isTrigger = true;
 		}
-		Rigidbody2D rigidbody2D = gameObject2.AddComponent<Rigidbody2D>();
+		Rigidbody2D rigidbody2D = goBomb.AddComponent<Rigidbody2D>();
 		// Kinematic, so the bomb does not fall under gravity but its trigger still registers
 		// contacts.
 		rigidbody2D.isKinematic = true;

@@ -150,7 +150,7 @@ public class NatureObject : BaseObject, AnimationOverInterface, GameInterface, T
         {
             // Neither breakable nor pushable: the hero is reset as if grounded, and is knocked out
             // of a dash when not standing on anything.
-            arg2.Player.ToGroundingResetCharaterData(false);
+            arg2.Player.ToGroundingResetCharacterData(false);
             if (arg2.Controller.StandingOn == null)
             {
                 Messenger.Broadcast(SystemEventType.EN_HERO_DASH_OUT);
@@ -186,10 +186,10 @@ public class NatureObject : BaseObject, AnimationOverInterface, GameInterface, T
 
         BoxCollider2D boxC = go.AddComponent<BoxCollider2D>();
         BoxCollider2D objBoxC = Obj.GetComponent<BoxCollider2D>();
-        BombTrigger tirrger = go.AddComponent<BombTrigger>();
+        BombTrigger bombTrigger = go.AddComponent<BombTrigger>();
 
-        tirrger.WaitBoomTime = time;
-        tirrger.isContinue = true;
+        bombTrigger.WaitBoomTime = time;
+        bombTrigger.isContinue = true;
 
         if (objBoxC != null)
         {

@@ -461,16 +461,14 @@ public class ResultPanel : BaseWindow {
 	private IEnumerator ValueChangeTween(int nStartValue, int nEndValue, float fTotalTime, UILabel label) {
 		float fTime = 0.01f;
 		// Step count is fTotalTime / fTime, so the value rises by (end - start) / 50 per frame;
-		// for a score of 2500 over 0.5 s that is 50 per step. The division runs on int first, so a
-		// range below 50 gives a zero step.
-		float fDetlaValue = (nEndValue - nStartValue) / (fTotalTime / fTime);
+		// for a score of 2500 over 0.5 s that is 50 per step.
+		float fDeltaValue = (nEndValue - nStartValue) / (fTotalTime / fTime);
 		float fCurrValue = nStartValue;
-		// Stops once the running value reaches the end; with a zero step and an end above the
-		// start this loop never exits, and an end at or below the start shows the end value at
-		// once.
+		// Stops once the running value reaches the end; an end at or below the start shows the
+		// end value at once.
 		while (fCurrValue < nEndValue) {
 			label.text = ((int)fCurrValue).ToString();
-			fCurrValue += fDetlaValue;
+			fCurrValue += fDeltaValue;
 			yield return new WaitForSeconds(fTime);
 		}
 		// The float steps rarely land on the end value, so the exact target is written after the
@@ -532,8 +530,7 @@ public class ResultPanel : BaseWindow {
 
 	///创建宝箱所获得的东西
 	private void CreateChestThing() {
-		List<GetInfo> listGI = new List<GetInfo>();
-		listGI = ISingleton<UserInfoMgr>.Instance().GetOpenChestThingsList(ISingleton<ResultPanelMgr>.Instance().ChestType);
+		List<GetInfo> listGI = ISingleton<UserInfoMgr>.Instance().GetOpenChestThingsList(ISingleton<ResultPanelMgr>.Instance().ChestType);
 		// A chest also grants one gem per full 1000 points of the stored score.
 		int nDiamond = ISingleton<ResultPanelMgr>.Instance().Score / 1000;
 		if (nDiamond > 0) {

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using GALNELOR;
@@ -64,7 +63,7 @@ public class SystemBattleUIManager : BaseWindow
 		// strParam, and int.Parse throws if that text is not a whole number.
 		if (ISingleton<GameControl>.Instance().bInstance)
 		{
-			this._fCurrTime = (float)int.Parse(ISingleton<InstanceConfigMgr>.Instance().GetInstanceByItemID(ISingleton<GameControl>.Instance().SceneData.id).strParam);
+			this._fCurrTime = int.Parse(ISingleton<InstanceConfigMgr>.Instance().GetInstanceByItemID(ISingleton<GameControl>.Instance().SceneData.id).strParam);
 			this.StartTimer();
 		}
 	}
@@ -81,34 +80,26 @@ public class SystemBattleUIManager : BaseWindow
 			return;
 		}
 		this._bInitListener = true;
-		UIEventListener expr_2D = UIEventListener.Get(this.JumpButton);
 		// All buttons share OnPressEvent, which tells them apart by comparing the pressed object.
-		expr_2D.onPress = (UIEventListener.BoolDelegate)Delegate.Combine(expr_2D.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
-		UIEventListener expr_5D = UIEventListener.Get(this.AttackButton);
-		expr_5D.onPress = (UIEventListener.BoolDelegate)Delegate.Combine(expr_5D.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
-		UIEventListener expr_8D = UIEventListener.Get(this.LeftButton);
-		expr_8D.onPress = (UIEventListener.BoolDelegate)Delegate.Combine(expr_8D.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
-		UIEventListener expr_BD = UIEventListener.Get(this.RightButton);
-		expr_BD.onPress = (UIEventListener.BoolDelegate)Delegate.Combine(expr_BD.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
-		UIEventListener expr_ED = UIEventListener.Get(this.ChangeButton);
-		expr_ED.onPress = (UIEventListener.BoolDelegate)Delegate.Combine(expr_ED.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
-		UIEventListener expr_11D = UIEventListener.Get(this.PauseButton);
-		expr_11D.onPress = (UIEventListener.BoolDelegate)Delegate.Combine(expr_11D.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
-		UIEventListener expr_14F = UIEventListener.Get(this.btnMegnet.gameObject);
-		expr_14F.onPress = (UIEventListener.BoolDelegate)Delegate.Combine(expr_14F.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
-		UIEventListener expr_181 = UIEventListener.Get(this.btnInvincle.gameObject);
-		expr_181.onPress = (UIEventListener.BoolDelegate)Delegate.Combine(expr_181.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
-		Messenger.AddListener(new Callback(this.RefreshBlood), UIEventType.EN_UI_SUBBLOOD);
-		Messenger.AddListener(new Callback(this.RefreshScore), UIEventType.EN_UI_REFRESHSCORE);
-		Messenger.AddListener(new Callback(this.RefreshPropButton), UIEventType.EN_UI_REFREASH_PROP);
-		Messenger.AddListener(new Callback(this.RefreshStar), UIEventType.EM_UI_ADDSTAR);
-		Messenger.AddListener(new Callback(this.RefreshHeroHead), UIEventType.EN_UI_CHANGE_HERO);
-		Messenger.AddListener<bool>(new Callback<bool>(this.EnableChangeHero), UIEventType.EN_UI_ENABLE_CHANGE_HERO);
-		Messenger.AddListener<EnemyBossTrigger, int>(new Callback<EnemyBossTrigger, int>(this.RefreshBossBlood), SystemEventType.EN_ON_BOSS_TRIGGER);
-		Messenger.AddListener<string, float>(new Callback<string, float>(this.RefreshBossTips), UIEventType.EN_UI_BOSS_TIPS);
-		Messenger.AddListener<ShowOrHideBattleUIType>(new Callback<ShowOrHideBattleUIType>(this.ShowOrHideBattleUI), UIEventType.EN_UI_BATTLE_SHOW_OR_HIDE);
-		Messenger.AddListener<BattleButtonType[]>(new Callback<BattleButtonType[]>(this.PlayGuideBattleUI), UIEventType.EN_UI_BATTLE_PLAY_GUIDE_ANIM);
-		Messenger.AddListener(new Callback(this.OnGuideFinished), UIEventType.EN_UI_BATTLE_PLAY_GUIDE_ANIM_FINISH);
+		UIEventListener.Get(this.JumpButton).onPress += this.OnPressEvent;
+		UIEventListener.Get(this.AttackButton).onPress += this.OnPressEvent;
+		UIEventListener.Get(this.LeftButton).onPress += this.OnPressEvent;
+		UIEventListener.Get(this.RightButton).onPress += this.OnPressEvent;
+		UIEventListener.Get(this.ChangeButton).onPress += this.OnPressEvent;
+		UIEventListener.Get(this.PauseButton).onPress += this.OnPressEvent;
+		UIEventListener.Get(this.btnMegnet.gameObject).onPress += this.OnPressEvent;
+		UIEventListener.Get(this.btnInvincle.gameObject).onPress += this.OnPressEvent;
+		Messenger.AddListener(this.RefreshBlood, UIEventType.EN_UI_SUBBLOOD);
+		Messenger.AddListener(this.RefreshScore, UIEventType.EN_UI_REFRESHSCORE);
+		Messenger.AddListener(this.RefreshPropButton, UIEventType.EN_UI_REFREASH_PROP);
+		Messenger.AddListener(this.RefreshStar, UIEventType.EM_UI_ADDSTAR);
+		Messenger.AddListener(this.RefreshHeroHead, UIEventType.EN_UI_CHANGE_HERO);
+		Messenger.AddListener<bool>(this.EnableChangeHero, UIEventType.EN_UI_ENABLE_CHANGE_HERO);
+		Messenger.AddListener<EnemyBossTrigger, int>(this.RefreshBossBlood, SystemEventType.EN_ON_BOSS_TRIGGER);
+		Messenger.AddListener<string, float>(this.RefreshBossTips, UIEventType.EN_UI_BOSS_TIPS);
+		Messenger.AddListener<ShowOrHideBattleUIType>(this.ShowOrHideBattleUI, UIEventType.EN_UI_BATTLE_SHOW_OR_HIDE);
+		Messenger.AddListener<BattleButtonType[]>(this.PlayGuideBattleUI, UIEventType.EN_UI_BATTLE_PLAY_GUIDE_ANIM);
+		Messenger.AddListener(this.OnGuideFinished, UIEventType.EN_UI_BATTLE_PLAY_GUIDE_ANIM_FINISH);
 	}
 	/// <summary>
 	/// Each removal passes a delegate to the same method and target, so it matches the one added in
@@ -121,33 +112,25 @@ public class SystemBattleUIManager : BaseWindow
 			return;
 		}
 		this._bInitListener = false;
-		UIEventListener expr_17 = UIEventListener.Get(this.JumpButton);
-		expr_17.onPress = (UIEventListener.BoolDelegate)Delegate.Remove(expr_17.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
-		UIEventListener expr_36 = UIEventListener.Get(this.AttackButton);
-		expr_36.onPress = (UIEventListener.BoolDelegate)Delegate.Remove(expr_36.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
-		UIEventListener expr_56 = UIEventListener.Get(this.LeftButton);
-		expr_56.onPress = (UIEventListener.BoolDelegate)Delegate.Remove(expr_56.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
-		UIEventListener expr_76 = UIEventListener.Get(this.RightButton);
-		expr_76.onPress = (UIEventListener.BoolDelegate)Delegate.Remove(expr_76.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
-		UIEventListener expr_96 = UIEventListener.Get(this.ChangeButton);
-		expr_96.onPress = (UIEventListener.BoolDelegate)Delegate.Remove(expr_96.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
-		UIEventListener expr_B5 = UIEventListener.Get(this.PauseButton);
-		expr_B5.onPress = (UIEventListener.BoolDelegate)Delegate.Remove(expr_B5.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
-		UIEventListener expr_D5 = UIEventListener.Get(this.btnMegnet.gameObject);
-		expr_D5.onPress = (UIEventListener.BoolDelegate)Delegate.Remove(expr_D5.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
-		UIEventListener expr_F5 = UIEventListener.Get(this.btnInvincle.gameObject);
-		expr_F5.onPress = (UIEventListener.BoolDelegate)Delegate.Remove(expr_F5.onPress, new UIEventListener.BoolDelegate(this.OnPressEvent));
-		Messenger.RemoveListener(new Callback(this.RefreshBlood), UIEventType.EN_UI_SUBBLOOD);
-		Messenger.RemoveListener(new Callback(this.RefreshScore), UIEventType.EN_UI_REFRESHSCORE);
-		Messenger.RemoveListener(new Callback(this.RefreshPropButton), UIEventType.EN_UI_REFREASH_PROP);
-		Messenger.RemoveListener(new Callback(this.RefreshStar), UIEventType.EM_UI_ADDSTAR);
-		Messenger.RemoveListener(new Callback(this.RefreshHeroHead), UIEventType.EN_UI_CHANGE_HERO);
-		Messenger.RemoveListener<bool>(new Callback<bool>(this.EnableChangeHero), UIEventType.EN_UI_ENABLE_CHANGE_HERO);
-		Messenger.RemoveListener<EnemyBossTrigger, int>(new Callback<EnemyBossTrigger, int>(this.RefreshBossBlood), SystemEventType.EN_ON_BOSS_TRIGGER);
-		Messenger.RemoveListener<string, float>(new Callback<string, float>(this.RefreshBossTips), UIEventType.EN_UI_BOSS_TIPS);
-		Messenger.RemoveListener<ShowOrHideBattleUIType>(new Callback<ShowOrHideBattleUIType>(this.ShowOrHideBattleUI), UIEventType.EN_UI_BATTLE_SHOW_OR_HIDE);
-		Messenger.RemoveListener<BattleButtonType[]>(new Callback<BattleButtonType[]>(this.PlayGuideBattleUI), UIEventType.EN_UI_BATTLE_PLAY_GUIDE_ANIM);
-		Messenger.RemoveListener(new Callback(this.OnGuideFinished), UIEventType.EN_UI_BATTLE_PLAY_GUIDE_ANIM_FINISH);
+		UIEventListener.Get(this.JumpButton).onPress -= this.OnPressEvent;
+		UIEventListener.Get(this.AttackButton).onPress -= this.OnPressEvent;
+		UIEventListener.Get(this.LeftButton).onPress -= this.OnPressEvent;
+		UIEventListener.Get(this.RightButton).onPress -= this.OnPressEvent;
+		UIEventListener.Get(this.ChangeButton).onPress -= this.OnPressEvent;
+		UIEventListener.Get(this.PauseButton).onPress -= this.OnPressEvent;
+		UIEventListener.Get(this.btnMegnet.gameObject).onPress -= this.OnPressEvent;
+		UIEventListener.Get(this.btnInvincle.gameObject).onPress -= this.OnPressEvent;
+		Messenger.RemoveListener(this.RefreshBlood, UIEventType.EN_UI_SUBBLOOD);
+		Messenger.RemoveListener(this.RefreshScore, UIEventType.EN_UI_REFRESHSCORE);
+		Messenger.RemoveListener(this.RefreshPropButton, UIEventType.EN_UI_REFREASH_PROP);
+		Messenger.RemoveListener(this.RefreshStar, UIEventType.EM_UI_ADDSTAR);
+		Messenger.RemoveListener(this.RefreshHeroHead, UIEventType.EN_UI_CHANGE_HERO);
+		Messenger.RemoveListener<bool>(this.EnableChangeHero, UIEventType.EN_UI_ENABLE_CHANGE_HERO);
+		Messenger.RemoveListener<EnemyBossTrigger, int>(this.RefreshBossBlood, SystemEventType.EN_ON_BOSS_TRIGGER);
+		Messenger.RemoveListener<string, float>(this.RefreshBossTips, UIEventType.EN_UI_BOSS_TIPS);
+		Messenger.RemoveListener<ShowOrHideBattleUIType>(this.ShowOrHideBattleUI, UIEventType.EN_UI_BATTLE_SHOW_OR_HIDE);
+		Messenger.RemoveListener<BattleButtonType[]>(this.PlayGuideBattleUI, UIEventType.EN_UI_BATTLE_PLAY_GUIDE_ANIM);
+		Messenger.RemoveListener(this.OnGuideFinished, UIEventType.EN_UI_BATTLE_PLAY_GUIDE_ANIM_FINISH);
 	}
 	/// <summary>
 	/// Prop ids 1, 2 and 4 feed the cover, magnet and invincible buttons; a button is disabled at
@@ -155,15 +138,15 @@ public class SystemBattleUIManager : BaseWindow
 	/// </summary>
 	private void RefreshPropButton()
 	{
-		int nNum = ISingleton<UserInfoMgr>.Instance().GetPropInfo(2).nNum;
-		int nNum2 = ISingleton<UserInfoMgr>.Instance().GetPropInfo(4).nNum;
-		int nNum3 = ISingleton<UserInfoMgr>.Instance().GetPropInfo(1).nNum;
-		this.labCover.text = nNum3.ToString();
-		this.labMegnet.text = nNum.ToString();
-		this.labInvincle.text = nNum2.ToString();
-		this.btnCover.isEnabled = (nNum3 > 0);
-		this.btnMegnet.isEnabled = (nNum > 0);
-		this.btnInvincle.isEnabled = (nNum2 > 0);
+		int nMagnetNum = ISingleton<UserInfoMgr>.Instance().GetPropInfo(2).nNum;
+		int nInvincibleNum = ISingleton<UserInfoMgr>.Instance().GetPropInfo(4).nNum;
+		int nCoverNum = ISingleton<UserInfoMgr>.Instance().GetPropInfo(1).nNum;
+		this.labCover.text = nCoverNum.ToString();
+		this.labMegnet.text = nMagnetNum.ToString();
+		this.labInvincle.text = nInvincibleNum.ToString();
+		this.btnCover.isEnabled = (nCoverNum > 0);
+		this.btnMegnet.isEnabled = (nMagnetNum > 0);
+		this.btnInvincle.isEnabled = (nInvincibleNum > 0);
 	}
 	/// <summary>
 	/// Clears every guide effect, whichever button finished the guide.
@@ -277,11 +260,11 @@ public class SystemBattleUIManager : BaseWindow
 	{
 		// Counts up from the number on the label, which int.Parse reads back, so the label must
 		// always hold plain digits.
-		base.StartCoroutine(this.ValueChangeTween(int.Parse(this.Score.text), ISingleton<GameDataManager>.Instance().GetScore(), 0.5f, this.Score));
+		StartCoroutine(this.ValueChangeTween(int.Parse(this.Score.text), ISingleton<GameDataManager>.Instance().GetScore(), 0.5f, this.Score));
 		// Pops the score to 1.5x over 0.2s, then back to 1x over 0.2s.
-		TweenSettingsExtensions.OnComplete<Tweener>(ShortcutExtensions.DOScale(this.Score.transform, 1.5f, 0.2f), delegate
+		this.Score.transform.DOScale(1.5f, 0.2f).OnComplete(delegate
 		{
-			ShortcutExtensions.DOScale(this.Score.transform, 1f, 0.2f);
+			this.Score.transform.DOScale(1f, 0.2f);
 		});
 	}
 	private void RefreshBlood()
@@ -314,7 +297,7 @@ public class SystemBattleUIManager : BaseWindow
 				{
 					this.StarList[i].SetActive(true);
 					this.StarList[i].transform.localScale = Vector3.zero;
-					TweenSettingsExtensions.SetDelay<Tweener>(TweenSettingsExtensions.SetEase<Tweener>(ShortcutExtensions.DOScale(this.StarList[i].transform, 1f, 1f), Ease.OutBack), 0.4f);
+					this.StarList[i].transform.DOScale(1f, 1f).SetEase(Ease.OutBack).SetDelay(0.4f);
 				}
 			}
 			else
@@ -344,7 +327,7 @@ public class SystemBattleUIManager : BaseWindow
 		this.labTimer.gameObject.SetActive(true);
 		// Ticks every second starting now, so the first tick already takes one second off: 60
 		// shows 59 at once.
-		base.InvokeRepeating("CountDown", 0f, 1f);
+		InvokeRepeating("CountDown", 0f, 1f);
 	}
 	private void CountDown()
 	{
@@ -353,7 +336,7 @@ public class SystemBattleUIManager : BaseWindow
 		// At zero the repeat stops and completion is broadcast once.
 		if (this._fCurrTime <= 0f)
 		{
-			base.CancelInvoke("CountDown");
+			CancelInvoke("CountDown");
 			Messenger.Broadcast(UIEventType.EN_UI_COUNT_DOWN_COMPLETE);
 		}
 	}
@@ -365,16 +348,15 @@ public class SystemBattleUIManager : BaseWindow
 	private IEnumerator ValueChangeTween(int nStartValue, int nEndValue, float fTotalTime, UILabel label)
 	{
 		float fTime = 0.01f;
-		float fDetlaValue = (float)(nEndValue - nStartValue) / (fTotalTime / fTime);
-		float fCurrValue = (float)nStartValue;
-		while (fCurrValue < (float)nEndValue)
+		float fDeltaValue = (nEndValue - nStartValue) / (fTotalTime / fTime);
+		float fCurrValue = nStartValue;
+		while (fCurrValue < nEndValue)
 		{
 			label.text = ((int)fCurrValue).ToString();
-			fCurrValue += fDetlaValue;
+			fCurrValue += fDeltaValue;
 			yield return new WaitForSeconds(fTime);
 		}
 		label.text = nEndValue.ToString();
-		yield break;
 	}
 	public void RefreshBossBlood(EnemyBossTrigger ebt, int nBlood)
 	{
@@ -396,7 +378,7 @@ public class SystemBattleUIManager : BaseWindow
 			this.BossBloodList[i].gameObject.SetActive(i < nBlood);
 		}
 	}
-	public void RefreshBossTips(string strTips, float nRecoverTime)
+	public void RefreshBossTips(string strTips, float fRecoverTime)
 	{
 		if (string.IsNullOrEmpty(strTips))
 		{
@@ -408,10 +390,10 @@ public class SystemBattleUIManager : BaseWindow
 			this.labBossTips.text = strTips;
 		}
 		// A positive time hides the tip later; zero or less leaves it showing until the next call.
-		base.CancelInvoke("Attenuation");
-		if (nRecoverTime > 0f)
+		CancelInvoke("Attenuation");
+		if (fRecoverTime > 0f)
 		{
-			base.Invoke("Attenuation", nRecoverTime);
+			Invoke("Attenuation", fRecoverTime);
 		}
 	}
 	private void Attenuation()
@@ -494,24 +476,24 @@ public class SystemBattleUIManager : BaseWindow
 				// Scale is reset before each pulse so repeated guides always start from normal
 				// size.
 				this.AttackButton.transform.localScale = Vector2.one;
-				TweenSettingsExtensions.OnComplete<Tweener>(ShortcutExtensions.DOScale(this.AttackButton.transform, 1.3f, 0.6f), delegate
+				this.AttackButton.transform.DOScale(1.3f, 0.6f).OnComplete(delegate
 				{
 					// Turning the effect off and on restarts it from the beginning even when it is
 					// already active.
 					this.goEffectAttackButton.SetActive(false);
 					this.goEffectAttackButton.SetActive(true);
-					TweenSettingsExtensions.OnComplete<Tweener>(ShortcutExtensions.DOScale(this.AttackButton.transform, 1f, 0.4f), delegate
+					this.AttackButton.transform.DOScale(1f, 0.4f).OnComplete(delegate
 					{
 					});
 				});
 				break;
 			case BattleButtonType.Change:
 				this.ChangeButton.transform.localScale = Vector2.one;
-				TweenSettingsExtensions.OnComplete<Tweener>(ShortcutExtensions.DOScale(this.ChangeButton.transform, 1.3f, 0.6f), delegate
+				this.ChangeButton.transform.DOScale(1.3f, 0.6f).OnComplete(delegate
 				{
 					this.goEffectChangeButton.SetActive(false);
 					this.goEffectChangeButton.SetActive(true);
-					TweenSettingsExtensions.OnComplete<Tweener>(ShortcutExtensions.DOScale(this.ChangeButton.transform, 1f, 0.4f), delegate
+					this.ChangeButton.transform.DOScale(1f, 0.4f).OnComplete(delegate
 					{
 					});
 				});
@@ -519,29 +501,29 @@ public class SystemBattleUIManager : BaseWindow
 			// The left button only pulses and has no guide effect to show.
 			case BattleButtonType.Left:
 				this.LeftButton.transform.localScale = Vector2.one;
-				TweenSettingsExtensions.OnComplete<Tweener>(ShortcutExtensions.DOScale(this.LeftButton.transform, 1.3f, 0.6f), delegate
+				this.LeftButton.transform.DOScale(1.3f, 0.6f).OnComplete(delegate
 				{
-					ShortcutExtensions.DOScale(this.LeftButton.transform, 1f, 0.4f);
+					this.LeftButton.transform.DOScale(1f, 0.4f);
 				});
 				break;
 			case BattleButtonType.Right:
 				this.RightButton.transform.localScale = Vector2.one;
-				TweenSettingsExtensions.OnComplete<Tweener>(ShortcutExtensions.DOScale(this.RightButton.transform, 1.3f, 0.6f), delegate
+				this.RightButton.transform.DOScale(1.3f, 0.6f).OnComplete(delegate
 				{
 					this.goEffectRightButton.SetActive(false);
 					this.goEffectRightButton.SetActive(true);
-					TweenSettingsExtensions.OnComplete<Tweener>(ShortcutExtensions.DOScale(this.RightButton.transform, 1f, 0.4f), delegate
+					this.RightButton.transform.DOScale(1f, 0.4f).OnComplete(delegate
 					{
 					});
 				});
 				break;
 			case BattleButtonType.Jump:
 				this.JumpButton.transform.localScale = Vector2.one;
-				TweenSettingsExtensions.OnComplete<Tweener>(ShortcutExtensions.DOScale(this.JumpButton.transform, 1.3f, 0.6f), delegate
+				this.JumpButton.transform.DOScale(1.3f, 0.6f).OnComplete(delegate
 				{
 					this.goEffectJumpButton.SetActive(false);
 					this.goEffectJumpButton.SetActive(true);
-					TweenSettingsExtensions.OnComplete<Tweener>(ShortcutExtensions.DOScale(this.JumpButton.transform, 1f, 0.4f), delegate
+					this.JumpButton.transform.DOScale(1f, 0.4f).OnComplete(delegate
 					{
 					});
 				});

@@ -45,7 +45,7 @@ public class AchievementItem : MonoBehaviour
 
         // Only Chinese shows labContent; every other language shows labContentEng, with a smaller
         // font and tighter spacing so longer text fits.
-        if (ISingleton<LocalizationMgr>.Instance().GetLanguageType() == LanguageType.CN)
+        if (ISingleton<LocalizationMgr>.Instance().GetLanguageType() == LanguageType.Chinese)
         {
             labContent.gameObject.SetActive(true);
             labContentEng.gameObject.SetActive(false);

@@ -1,5 +1,3 @@
-global using LocalizationLanguage = LanguageType;
-
 /// <summary>Events of the game's systems, broadcast through Messenger.</summary>
 public enum SystemEventType
 {
@@ -101,12 +99,10 @@ public enum UIWindowID
 	EN_UIWID_BUY_TELLFARE_PANEL,
 }
 
-/// <summary>Chinese is the default (0); CN and LocalizationLanguage.kChinese name the same value.</summary>
+/// <summary>Chinese is the default (0).</summary>
 public enum LanguageType
 {
 	Chinese = 0,
-	CN = 0,
-	kChinese = 0,
 	English = 1,
 }
 

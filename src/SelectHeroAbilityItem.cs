@@ -21,7 +21,7 @@ public class SelectHeroAbilityItem : MonoBehaviour {
     /// </summary>
     private void initUI()
     {
-        if(ISingleton<LocalizationMgr>.Instance().GetLanguageType() == LocalizationLanguage.kChinese)
+        if(ISingleton<LocalizationMgr>.Instance().GetLanguageType() == LanguageType.Chinese)
         {
             labDetail.gameObject.SetActive(true);
             labDetailEng.gameObject.SetActive(false);

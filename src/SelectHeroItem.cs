@@ -48,7 +48,7 @@ public class SelectHeroItem : MonoBehaviour {
         labUse.text = ISingleton<LocalizationMgr>.Instance().GetString("SelectHeroPanel_labUse");
         labBuy.text = ISingleton<LocalizationMgr>.Instance().GetString("SelectHeroPanel_labBuy");
         labDemo.text = ISingleton<LocalizationMgr>.Instance().GetString("SelectHeroPanel_ButtonDemo");
-        if(ISingleton<LocalizationMgr>.Instance().GetLanguageType() == LocalizationLanguage.kChinese)
+        if(ISingleton<LocalizationMgr>.Instance().GetLanguageType() == LanguageType.Chinese)
         {
             labName.gameObject.SetActive(true);
             labNameEng.gameObject.SetActive(false);

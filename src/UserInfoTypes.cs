@@ -1,5 +1,5 @@
 /// <summary>
-/// What a reward (GetInfo) grants. TELLFARE and TRAFFIC are second names of kTellFare and kTraffic.
+/// What a reward (GetInfo) grants.
 /// </summary>
 public enum GetPropType
 {
@@ -15,9 +15,7 @@ public enum GetPropType
 	kInvincible,
 	kHero,
 	kTellFare,
-	TELLFARE = kTellFare,
 	kTraffic,
-	TRAFFIC = kTraffic,
 }
 
 /// <summary>

@@ -39,7 +39,7 @@ public class AchievementConfigMgr : ISingleton<AchievementConfigMgr>
     {
         // On failure it returns without broadcasting, so listeners waiting for EN_CONFIG_COMPLETE
         // get nothing from this table.
-        if (asset == null || reuslt != DownLoadResult.SUCCESS)
+        if (asset == null || reuslt != DownLoadResult.DRT_SUCCEED)
         {
             return;
         }
@@ -82,7 +82,7 @@ public class AchievementConfigMgr : ISingleton<AchievementConfigMgr>
     /// </summary>
     private void LoadConfig(AssetBundle asset, DownLoadResult reuslt)
     {
-        if (asset == null || reuslt != DownLoadResult.SUCCESS)
+        if (asset == null || reuslt != DownLoadResult.DRT_SUCCEED)
         {
             return;
         }

@@ -28,7 +28,7 @@ public class AlbumConfigMgr : ISingleton<AlbumConfigMgr>
     }
     private void LoadResourceConfig(UnityEngine.Object asset, DownLoadResult reuslt)
     {
-        if (asset == null || reuslt != DownLoadResult.SUCCESS)
+        if (asset == null || reuslt != DownLoadResult.DRT_SUCCEED)
         {
             return;
         }
@@ -65,7 +65,7 @@ public class AlbumConfigMgr : ISingleton<AlbumConfigMgr>
     /// </summary>
     private void LoadConfig(AssetBundle asset, DownLoadResult reuslt)
     {
-        if (asset == null || reuslt != DownLoadResult.SUCCESS)
+        if (asset == null || reuslt != DownLoadResult.DRT_SUCCEED)
         {
             return;
         }

@@ -38,7 +38,7 @@ public class BuyDiamondConfigMgr : ISingleton<BuyDiamondConfigMgr>
     }
     private void LoadResourceConfig(UnityEngine.Object asset, DownLoadResult reuslt)
     {
-        if (asset == null || reuslt != DownLoadResult.SUCCESS)
+        if (asset == null || reuslt != DownLoadResult.DRT_SUCCEED)
         {
             return;
         }
@@ -80,7 +80,7 @@ public class BuyDiamondConfigMgr : ISingleton<BuyDiamondConfigMgr>
     /// </summary>
     private void LoadConfig(AssetBundle asset, DownLoadResult reuslt)
     {
-        if (asset == null || reuslt != DownLoadResult.SUCCESS)
+        if (asset == null || reuslt != DownLoadResult.DRT_SUCCEED)
         {
             return;
         }

@@ -32,7 +32,7 @@ public class BuyPowerConfigMgr : ISingleton<BuyPowerConfigMgr>
     }
     private void LoadResourceConfig(UnityEngine.Object asset, DownLoadResult reuslt)
     {
-        if (asset == null || reuslt != DownLoadResult.SUCCESS)
+        if (asset == null || reuslt != DownLoadResult.DRT_SUCCEED)
         {
             return;
         }
@@ -74,7 +74,7 @@ public class BuyPowerConfigMgr : ISingleton<BuyPowerConfigMgr>
     /// </summary>
     private void LoadConfig(AssetBundle asset, DownLoadResult reuslt)
     {
-        if (asset == null || reuslt != DownLoadResult.SUCCESS)
+        if (asset == null || reuslt != DownLoadResult.DRT_SUCCEED)
         {
             return;
         }

@@ -32,7 +32,7 @@ public class ChapterConfigMgr : ISingleton<ChapterConfigMgr>
 
     void LoadResourceConfig(UnityEngine.Object asset, DownLoadResult reuslt)
     {
-        if (asset == null || reuslt != DownLoadResult.SUCCESS)
+        if (asset == null || reuslt != DownLoadResult.DRT_SUCCEED)
             return;
 
         _table.Clear();
@@ -70,7 +70,7 @@ public class ChapterConfigMgr : ISingleton<ChapterConfigMgr>
 
     void LoadConfig(AssetBundle asset, DownLoadResult reuslt)
     {
-        if (asset == null || reuslt != DownLoadResult.SUCCESS)
+        if (asset == null || reuslt != DownLoadResult.DRT_SUCCEED)
             return;
 
         _table.Clear();

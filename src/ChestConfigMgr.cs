@@ -37,7 +37,7 @@ public class ChestConfigMgr : ISingleton<ChestConfigMgr>
 
     void LoadResourceConfig(UnityEngine.Object asset, DownLoadResult reuslt)
     {
-        if (asset == null || reuslt != DownLoadResult.SUCCESS)
+        if (asset == null || reuslt != DownLoadResult.DRT_SUCCEED)
             return;
 
         _table.Clear();
@@ -83,7 +83,7 @@ public class ChestConfigMgr : ISingleton<ChestConfigMgr>
 
     void LoadConfig(AssetBundle asset, DownLoadResult reuslt)
     {
-        if (asset == null || reuslt != DownLoadResult.SUCCESS)
+        if (asset == null || reuslt != DownLoadResult.DRT_SUCCEED)
             return;
 
         _table.Clear();

@@ -35,7 +35,7 @@ public class ChestDetailConfigMgr : ISingleton<ChestDetailConfigMgr>
 
     void LoadResourceConfig(UnityEngine.Object asset, DownLoadResult reuslt)
     {
-        if (asset == null || reuslt != DownLoadResult.SUCCESS)
+        if (asset == null || reuslt != DownLoadResult.DRT_SUCCEED)
             return;
 
         _table.Clear();
@@ -70,7 +70,7 @@ public class ChestDetailConfigMgr : ISingleton<ChestDetailConfigMgr>
 
     void LoadConfig(AssetBundle asset, DownLoadResult reuslt)
     {
-        if (asset == null || reuslt != DownLoadResult.SUCCESS)
+        if (asset == null || reuslt != DownLoadResult.DRT_SUCCEED)
             return;
 
         _table.Clear();

@@ -37,7 +37,7 @@ public class ChestNormalConfigMgr : ISingleton<ChestNormalConfigMgr>
 
     void LoadResourceConfig(UnityEngine.Object asset, DownLoadResult reuslt)
     {
-        if (asset == null || reuslt != DownLoadResult.SUCCESS)
+        if (asset == null || reuslt != DownLoadResult.DRT_SUCCEED)
             return;
 
         _table.Clear();
@@ -71,7 +71,7 @@ public class ChestNormalConfigMgr : ISingleton<ChestNormalConfigMgr>
 
     void LoadConfig(AssetBundle asset, DownLoadResult reuslt)
     {
-        if (asset == null || reuslt != DownLoadResult.SUCCESS)
+        if (asset == null || reuslt != DownLoadResult.DRT_SUCCEED)
             return;
 
         _table.Clear();

@@ -51,7 +51,7 @@ public class DialogManager : ISingleton<DialogManager>
 
 	public void DownLoadCallBack(Object obj, DownLoadResult result)
 	{
-		if (obj != null && DownLoadResult.EN_DOWNLOAD_SUCESS == result)
+		if (obj != null && DownLoadResult.DRT_SUCCEED == result)
 		{
 			dialogTempalte_ = obj;
 		}

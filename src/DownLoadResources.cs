@@ -1,10 +1,6 @@
-/// <summary>Success is spelled four ways by its callers; all four are one value.</summary>
 public enum DownLoadResult
 {
 	DRT_SUCCEED = 0,
-	SUCCESS = 0,
-	Success = 0,
-	EN_DOWNLOAD_SUCESS = 0,
 	DRT_FAILED = 1,
 }
 

@@ -34,7 +34,7 @@ public class DropOutConfigMgr : ISingleton<DropOutConfigMgr>
 
     void LoadResourceConfig(UnityEngine.Object asset, DownLoadResult reuslt)
     {
-        if (asset == null || reuslt != DownLoadResult.SUCCESS)
+        if (asset == null || reuslt != DownLoadResult.DRT_SUCCEED)
             return;
         _table.Clear();
         TextAsset textasset = (TextAsset)asset;
@@ -80,7 +80,7 @@ public class DropOutConfigMgr : ISingleton<DropOutConfigMgr>
 
     void LoadConfig(AssetBundle asset, DownLoadResult reuslt)
     {
-        if (asset == null || reuslt != DownLoadResult.SUCCESS)
+        if (asset == null || reuslt != DownLoadResult.DRT_SUCCEED)
             return;
         _table.Clear();
         TextAsset textasset = (TextAsset)asset.LoadAsset(_strAssetPath, typeof(TextAsset));

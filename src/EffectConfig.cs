@@ -26,7 +26,7 @@ public class EffectConfig : ISingleton<EffectConfig>
 
     void LoadResourceConfig(UnityEngine.Object asset, DownLoadResult reuslt)
     {
-        if (asset == null || reuslt != DownLoadResult.SUCCESS)
+        if (asset == null || reuslt != DownLoadResult.DRT_SUCCEED)
             return;
 
         Table_.Clear();
@@ -79,7 +79,7 @@ public class EffectConfig : ISingleton<EffectConfig>
     
     void LoadConfig(AssetBundle asset, DownLoadResult reuslt)
     {
-        if (asset == null || reuslt != DownLoadResult.SUCCESS)
+        if (asset == null || reuslt != DownLoadResult.DRT_SUCCEED)
             return;
 
         Table_.Clear();

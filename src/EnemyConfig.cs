@@ -30,7 +30,7 @@ public class EnemyConfig : ISingleton<EnemyConfig>
     {
         // On failure nothing is cleared and no completion event is sent, so any previously loaded
         // table stays in use.
-        if (asset == null || reuslt != DownLoadResult.Success) return;
+        if (asset == null || reuslt != DownLoadResult.DRT_SUCCEED) return;
 
         // Clearing first makes a reload replace the table instead of appending to it. Add below
         // throws if an id repeats within the file.
@@ -96,7 +96,7 @@ public class EnemyConfig : ISingleton<EnemyConfig>
 
     private void LoadConfig(AssetBundle asset, DownLoadResult reuslt)
     {
-        if (asset == null || reuslt != DownLoadResult.Success) return;
+        if (asset == null || reuslt != DownLoadResult.DRT_SUCCEED) return;
 
         Table_.Clear();
         TextAsset textText = (TextAsset)asset.LoadAsset(strAssetPath_, typeof(TextAsset));

@@ -26,7 +26,7 @@ public class FragmentTypeConfigMgr: ISingleton<FragmentTypeConfigMgr> {
     private void LoadResourceConfig(UnityEngine.Object asset, DownLoadResult reuslt)
     {
         // On failure the previous table stays and no completion event is sent.
-        if (asset == null || reuslt != DownLoadResult.Success) return;
+        if (asset == null || reuslt != DownLoadResult.DRT_SUCCEED) return;
 
         // Clearing makes a reload replace the table. A repeated nID in the file makes Add throw.
         _table.Clear();
@@ -65,7 +65,7 @@ public class FragmentTypeConfigMgr: ISingleton<FragmentTypeConfigMgr> {
 
     private void LoadConfig(AssetBundle asset, DownLoadResult reuslt)
     {
-        if (asset == null || reuslt != DownLoadResult.Success) return;
+        if (asset == null || reuslt != DownLoadResult.DRT_SUCCEED) return;
 
         _table.Clear();
         TextAsset textText = (TextAsset)asset.LoadAsset(_strAssetPath, typeof(TextAsset));

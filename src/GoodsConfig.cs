@@ -29,7 +29,7 @@ public class GoodsConfig : ISingleton<GoodsConfig>
     {
         // A failed load logs the asset name. The previous table stays, and no completion event is
         // sent.
-        if (asset == null || reuslt != DownLoadResult.Success)
+        if (asset == null || reuslt != DownLoadResult.DRT_SUCCEED)
         {
             Logger.e("没有找到文件" + strAssetPath_);
             return;
@@ -82,7 +82,7 @@ public class GoodsConfig : ISingleton<GoodsConfig>
 
     private void LoadConfig(AssetBundle asset, DownLoadResult reuslt)
     {
-        if (asset == null || reuslt != DownLoadResult.Success)
+        if (asset == null || reuslt != DownLoadResult.DRT_SUCCEED)
         {
             Logger.e("没有找到文件" + strAssetPath_);
             return;

@@ -36,7 +36,7 @@ public class HeroAbilityConfigMgr: ISingleton<HeroAbilityConfigMgr> {
     
     private void LoadResourceConfig(UnityEngine.Object asset, DownLoadResult reuslt)
     {
-        if (asset == null || reuslt != DownLoadResult.Success) return;
+        if (asset == null || reuslt != DownLoadResult.DRT_SUCCEED) return;
 
         // Clearing makes a reload replace the id table and the per-hero lists. A repeated nID in
         // the file makes Add throw.
@@ -90,7 +90,7 @@ public class HeroAbilityConfigMgr: ISingleton<HeroAbilityConfigMgr> {
 
     private void LoadConfig(AssetBundle asset, DownLoadResult reuslt)
     {
-        if (asset == null || reuslt != DownLoadResult.Success) return;
+        if (asset == null || reuslt != DownLoadResult.DRT_SUCCEED) return;
 
         _table.Clear();
         _heroAbilityConfigByHeroIDDict.Clear();

@@ -33,7 +33,7 @@ public class HeroConfig : ISingleton<HeroConfig>
     private void LoadResourceConfig(UnityEngine.Object asset, DownLoadResult reuslt)
     {
         // On failure the previous table stays and no completion event is sent.
-        if (asset == null || reuslt != DownLoadResult.Success) return;
+        if (asset == null || reuslt != DownLoadResult.DRT_SUCCEED) return;
 
         // Clearing makes a reload replace the table. A repeated id in the file makes Add throw.
         Table_.Clear( );
@@ -99,7 +99,7 @@ public class HeroConfig : ISingleton<HeroConfig>
 
     private void LoadConfig(AssetBundle asset, DownLoadResult reuslt)
     {
-        if (asset == null || reuslt != DownLoadResult.Success) return;
+        if (asset == null || reuslt != DownLoadResult.DRT_SUCCEED) return;
 
         Table_.Clear();
         TextAsset textText = (TextAsset)asset.LoadAsset(strAssetPath_, typeof(TextAsset));

@@ -36,7 +36,7 @@ public class SceneConfig : ISingleton<SceneConfig>
     void LoadResourceConfig(UnityEngine.Object asset, DownLoadResult reuslt)
     {
         // On failure nothing is broadcast, so the config chain stops here.
-        if (asset == null || reuslt != DownLoadResult.SUCCESS)
+        if (asset == null || reuslt != DownLoadResult.DRT_SUCCEED)
             return;
 
         _table.Clear();

@@ -46,7 +46,7 @@ public class SoundManager : ISingleton<SoundManager>
 
 	private void LoadClipCallBack(Object obj, DownLoadResult result)
 	{
-		if (obj != null && result == DownLoadResult.SUCCESS)
+		if (obj != null && result == DownLoadResult.DRT_SUCCEED)
 		{
 			AudioClip clip = new AudioClip();
 			clip.name = obj.name;

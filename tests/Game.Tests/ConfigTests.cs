@@ -35,7 +35,7 @@ public class ConfigTests
 		object broadcast = null;
 		Callback<object> listener = config => broadcast = config;
 		Messenger.AddListener<object>(listener, SystemEventType.EN_CONFIG_COMPLETE);
-		Assert.Throws<TargetInvocationException>(() => parser.Invoke(hero, new object[] { bad, DownLoadResult.Success }));
+		Assert.Throws<TargetInvocationException>(() => parser.Invoke(hero, new object[] { bad, DownLoadResult.DRT_SUCCEED }));
 		Messenger.RemoveListener<object>(listener, SystemEventType.EN_CONFIG_COMPLETE);
 		Assert.Null(broadcast);
 	}
@@ -56,7 +56,7 @@ public class ConfigTests
 
 			ChestConfigMgr chest = ISingleton<ChestConfigMgr>.Instance();
 			MethodInfo parser = typeof(ChestConfigMgr).GetMethod("LoadResourceConfig", BindingFlags.Instance | BindingFlags.NonPublic);
-			parser.Invoke(chest, new object[] { new TextAsset("title\nheader\n1,Chest,0,1,0.5\n"), DownLoadResult.Success });
+			parser.Invoke(chest, new object[] { new TextAsset("title\nheader\n1,Chest,0,1,0.5\n"), DownLoadResult.DRT_SUCCEED });
 			Assert.Equal(0.5f, chest.GetChestConfigListByType(ChestType.kNormal)[0].fProbability);
 		}
 		finally

@@ -288,7 +288,7 @@ public class NatureTests
 	private static void Read(object config, string text)
 	{
 		MethodInfo reader = config.GetType().GetMethod("LoadResourceConfig", BindingFlags.Instance | BindingFlags.NonPublic);
-		Assert.Same(config, ConfigTests.Load(() => reader.Invoke(config, new object[] { new TextAsset(text), DownLoadResult.Success })));
+		Assert.Same(config, ConfigTests.Load(() => reader.Invoke(config, new object[] { new TextAsset(text), DownLoadResult.DRT_SUCCEED })));
 	}
 
 	// Level 2 as loaded is the designer's scene: each scene object marked with its config id, the
